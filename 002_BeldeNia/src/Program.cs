@@ -1,0 +1,65 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace BeldeNia
+{
+    static class Program
+    {
+        private static Mutex mutex = new Mutex(true, "{8e319f64-d826-11eb-b8bc-0242ac130003}");
+
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            // prevent multiple instances
+            bool createdNew;
+            Mutex mutex = new Mutex(true, @"UniqueAppId", out createdNew); // unique identifier
+            // The zero timeout returns at once; true means this process holds the named mutex and
+            // becomes the running copy.
+            if (mutex.WaitOne(TimeSpan.Zero, true))
+            {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+                Application.Run(new JobManager(args));
+
+                // The mutex is released only after the message loop ends, so a later launch can
+                // become the running copy.
+                mutex.ReleaseMutex();
+            }
+            else
+            {
+                NativeMethods.COPYDATASTRUCT cds = new NativeMethods.COPYDATASTRUCT();
+
+                // Broadcasting sends the messages to every top-level window, because this process
+                // has no handle to the running copy.
+                IntPtr HWND_BROADCAST = (IntPtr)0xffff;
+                uint WM_COPYDATA = 0x004A;
+                uint WM_NOTIFY_INSTANCE = 0x004B;
+
+                // send msg to running instance
+                NativeMethods.SendMessage(HWND_BROADCAST, WM_NOTIFY_INSTANCE, IntPtr.Zero, ref cds);
+
+                // send command line strings
+                string custMsg = "";
+                if (args.Length > 0)
+                {
+                    // Each argument goes in its own WM_COPYDATA message, in command-line order.
+                    for (int n = 0; n < args.Length; n++)
+                    {
+                        custMsg = args[n];
+                        cds.dwData = 0;
+                        cds.lpData = (int)Marshal.StringToHGlobalAnsi(custMsg);
+                        // cbData is the character count, so "a.nc" sends 4 bytes and leaves out
+                        // the terminating zero.
+                        cds.cbData = custMsg.Length;
+                        NativeMethods.SendMessage(HWND_BROADCAST, WM_COPYDATA, IntPtr.Zero, ref cds);
+                    }
+                }
+            }
+        }
+    }
+}
