@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using FAO;
-using Parser;
+using static BeldeNiaLib.FAO;
+using static BeldeNiaLib.Parser;
 
 namespace BeldeNiaLib
 {

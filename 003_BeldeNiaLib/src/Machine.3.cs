@@ -1,4 +1,4 @@
-using FAO;
+using static BeldeNiaLib.FAO;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-using FAO;
+using static BeldeNiaLib.FAO;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -64,7 +64,7 @@ namespace BeldeNiaLib
             public enum CameraPlane : int { XY, YZ, XZ }                    // mozne roviny kamery
         }
 
-        public enum MachineType { Mill, Lathe, Plasma, Laser, WaterJet}
+        public enum MachineType { Mill, Lathe, Plasma, Laser, WaterJet, LatheOnSpindle, Robot, Printer }
         public enum SubPgmManagment { Flat, Nested }                        // jak si ridici system udrzuje LIFO stack pri podprogramech, u SI a SIEMENS - linearni, FANUC nested
 
         public enum WizardIsoType   // typ vystupniho souboru dynamiku

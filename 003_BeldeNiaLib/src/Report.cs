@@ -4,8 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Globalization;
-using FAO;
-using static Machine.MachineParams;
+using static BeldeNiaLib.FAO;
+using static BeldeNiaLib.Machine.MachineParams;
 
 namespace BeldeNiaLib
 {
