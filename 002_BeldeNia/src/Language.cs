@@ -393,7 +393,23 @@ namespace BeldeNia {
 
                 SELECTION,
                 ADD,
-                REMOVE
+                REMOVE,
+
+                // USED BY THE OPTION AND MACHINE DIALOGS
+                SAVE,
+                GRAPHICS_HIGHLIGHT,
+                GRAPHICS_RAPID_STIPPLE,
+                GRAPHICS_SEL,
+                GRAPHICS_OVER,
+                MACH_ROT_A,
+                MACH_ROT_B,
+                MACH_ROT_C,
+                MACH_ORI_A,
+                MACH_ORI_B,
+                MACH_ORI_C,
+                MACH_ORI_XYZ,
+                MACH_KIN_STATION_ID,
+                MACH_IS_RCP
             }
 
 
@@ -626,7 +642,7 @@ namespace BeldeNia {
                 StrKeys.Add(StrKey.MACH_TOOL, "Tool");
                 StrKeys.Add(StrKey.MACH_PRINT, "Print");
                 StrKeys.Add(StrKey.MACH_CONVERSION_ABC, "Conversion");
-                StrKeys.Add(StrKey.MACH_HOME_ABC, "Position d'origine");
+                StrKeys.Add(StrKey.MACH_HOME_ABC, "Home Position");
                 StrKeys.Add(StrKey.MACH_ROT, "Rotations");
                 StrKeys.Add(StrKey.MACH_KIN_MAIN, "Main");
                 StrKeys.Add(StrKey.MACH_POST, "Post-processor");
@@ -691,6 +707,20 @@ namespace BeldeNia {
                 StrKeys.Add(StrKey.SELECTION, "Selection");
                 StrKeys.Add(StrKey.ADD, "Add");
                 StrKeys.Add(StrKey.REMOVE, "Remove");
+                StrKeys.Add(StrKey.SAVE, "Save");
+                StrKeys.Add(StrKey.GRAPHICS_HIGHLIGHT, "Highlight");
+                StrKeys.Add(StrKey.GRAPHICS_RAPID_STIPPLE, "Rapid stipple");
+                StrKeys.Add(StrKey.GRAPHICS_SEL, "Selection color");
+                StrKeys.Add(StrKey.GRAPHICS_OVER, "Over color");
+                StrKeys.Add(StrKey.MACH_ROT_A, "Rotation A");
+                StrKeys.Add(StrKey.MACH_ROT_B, "Rotation B");
+                StrKeys.Add(StrKey.MACH_ROT_C, "Rotation C");
+                StrKeys.Add(StrKey.MACH_ORI_A, "Origin A");
+                StrKeys.Add(StrKey.MACH_ORI_B, "Origin B");
+                StrKeys.Add(StrKey.MACH_ORI_C, "Origin C");
+                StrKeys.Add(StrKey.MACH_ORI_XYZ, "Origin");
+                StrKeys.Add(StrKey.MACH_KIN_STATION_ID, "Station ID");
+                StrKeys.Add(StrKey.MACH_IS_RCP, "RCP");
 
 
 
@@ -704,7 +734,7 @@ namespace BeldeNia {
                     using(StreamReader sr = new StreamReader(AppDomain.CurrentDomain.BaseDirectory + "RSC/languages.txt"))
                     {
                         // Find language
-                        string line = sr.ReadLine().Trim();
+                        string line = (sr.ReadLine() ?? "").Trim();
                         // The first line is a header: column 0 sits over the key names and each
                         // later cell names a language. For example, with the header "KEY;en;fr"
                         // and l = "fr", l_ind becomes 2, and the row "FILE_TAB;File;Fichier" sets

@@ -39,8 +39,6 @@ namespace BeldeNia
             this.Grid.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.Grid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.Grid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.Grid.HelpVisible = false;
             this.Grid.LineColor = System.Drawing.Color.White;
             this.Grid.Location = new System.Drawing.Point(0, 12);

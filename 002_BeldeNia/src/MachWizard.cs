@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Language;
-using BeldeNiaLib.Machine;
-using BeldeNia.CustomControls;
+using static BeldeNia.Language;
+using static BeldeNiaLib.Machine;
+using CustomControls;
 
 namespace BeldeNia
 {
@@ -59,7 +59,7 @@ namespace BeldeNia
             wParams = new WizardParams();
 
             ImgBox.SizeMode = PictureBoxSizeMode.CenterImage;
-            // Same glyph and size the handler uses for M3X_TABLE, matching the starting AxisType
+            // Same glyph and size the handler uses for w3A, matching the starting AxisType
             // of 0. The size is 1.25 times the box width, so the 353 px box gives (int)441.25 =
             // 441.
             ImgBox.Image = Misc.DrawStylingIcon((int)(1.25*ImgBox.Width), Convert.ToChar(0xE97F).ToString(), "", Color.Black, Color.Black);
@@ -90,6 +90,10 @@ namespace BeldeNia
                     AxisType = AxisTypeSL.ID;
                     wParams = new WizardParams();
                     wParams.Name = machname;
+                    // The kinematics and layout indices point into the old type's lists, which
+                    // may be longer than the new ones, so both start again at the first entry.
+                    ((StrList)CClass[(int)WizardProperty.KIN_TYPE].PropertyValue).ID = 0;
+                    ((StrList)CClass[(int)WizardProperty.AXIS_CONFIG].PropertyValue).ID = 0;
                 }
     
                 // This must run before PopulateGrid. PopulateGrid rebuilds CClass from the fields
@@ -101,83 +105,83 @@ namespace BeldeNia
                 // with no case keeps the previous picture.
                 switch (wParams.MachType)
                 {
-                    case WizardMachType.M3X_TABLE: 
+                    case WizardMachType.w3A: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE97F).ToString(), "", Color.Black, Color.Black); 
                         break;
                     
-                    case WizardMachType.M4X3Y_TABLE_TABLE: 
+                    case WizardMachType.w4A_A: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE991).ToString(), "", Color.Black, Color.Black); 
                         break;
                     
-                    case WizardMachType.M4X3Y_TABLE_HEAD: 
+                    case WizardMachType.w4A_B: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE990).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M4X3Y_HEAD_HEAD: 
+                    case WizardMachType.w4A_C: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE98F).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M4X3Z_TABLE_TABLE: 
+                    case WizardMachType.w4AH_A: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE98E).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M4X3Z_TABLE_HEAD: 
+                    case WizardMachType.w4AH_B: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE98D).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M4X3Z_HEAD_HEAD: 
+                    case WizardMachType.w4AH_C: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE98C).ToString(), "", Color.Black, Color.Black); 
                         break;
 
                     // Both types use the same picture.
-                    case WizardMachType.M4X_APOINTTABLE: 
-                    case WizardMachType.M4X_BPOINTTABLE: 
+                    case WizardMachType.w5A_AB: 
+                    case WizardMachType.w5A_BA: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE98B).ToString(), "", Color.Black, Color.Black);
                         break;
 
-                    case WizardMachType.M4X_APOINTHEAD:
+                    case WizardMachType.w5A_CA:
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE98A).ToString(), "", Color.Black, Color.Black);
                         break;
 
-                    case WizardMachType.M4X_APOINTBPOINT: 
+                    case WizardMachType.w5A_CB: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE989).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M5XYZAC_TABLE_TABLE: 
+                    case WizardMachType.w5AH_AB: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE985).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M5XYZAC_TABLE_HEAD: 
+                    case WizardMachType.w5AH_BA: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE984).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M5XYZAC_HEAD_HEAD: 
+                    case WizardMachType.w5AH_CA: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE983).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M5XYZAC_HEAD_TABLE: 
+                    case WizardMachType.w5AH_CB: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE982).ToString(), "", Color.Black, Color.Black); 
                         break;
 
                     // Both types use the same picture.
-                    case WizardMachType.M5XYZBC_TABLE_TABLE:
-                    case WizardMachType.M5XYZBC_HEAD_TABLE: 
+                    case WizardMachType.w5AHH_AB:
+                    case WizardMachType.w5AHH_BA: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE988).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M5XYZBC_TABLE_HEAD: 
+                    case WizardMachType.w5AHH_AC: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE987).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.M5XYZBC_HEAD_HEAD: 
+                    case WizardMachType.w5AHH_BC: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE986).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.MLX_ZX: 
+                    case WizardMachType.wLth_ZX: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE981).ToString(), "", Color.Black, Color.Black); 
                         break;
 
-                    case WizardMachType.MLX_ZY: 
+                    case WizardMachType.wLth_ZY: 
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE980).ToString(), "", Color.Black, Color.Black); 
                         break;
                 }                
@@ -372,54 +376,55 @@ namespace BeldeNia
             switch (AxisTypeSL.ID)
             {
                 case 0:
-                    wParams.MachType = WizardMachType.M3X_TABLE;
+                    wParams.MachType = WizardMachType.w3A;
                     break;
 
                 case 1:
-                    // For 4 axis, kinematics index 0 gives the M4X3Y types and 1 the M4X3Z types.
-                    // Layout index 0 to 2 picks TABLE_TABLE, TABLE_HEAD or HEAD_HEAD.
+                    // For 4 axis, kinematics index 0 (TABLE) gives the w4A types and 1 (HEAD) the
+                    // w4AH types. Layout index 0 to 2 picks the rotary axis A, B or C.
                     if (KinTypeSL.ID == 0 && AxisConfigSL.ID == 0)
-                        wParams.MachType = WizardMachType.M4X3Y_TABLE_TABLE;
+                        wParams.MachType = WizardMachType.w4A_A;
                     else if (KinTypeSL.ID == 0 && AxisConfigSL.ID == 1)
-                        wParams.MachType = WizardMachType.M4X3Y_TABLE_HEAD;
+                        wParams.MachType = WizardMachType.w4A_B;
                     else if (KinTypeSL.ID == 0 && AxisConfigSL.ID == 2)
-                        wParams.MachType = WizardMachType.M4X3Y_HEAD_HEAD;
+                        wParams.MachType = WizardMachType.w4A_C;
                     else if (KinTypeSL.ID == 1 && AxisConfigSL.ID == 0)
-                        wParams.MachType = WizardMachType.M4X3Z_TABLE_TABLE;
+                        wParams.MachType = WizardMachType.w4AH_A;
                     else if (KinTypeSL.ID == 1 && AxisConfigSL.ID == 1)
-                        wParams.MachType = WizardMachType.M4X3Z_TABLE_HEAD;
+                        wParams.MachType = WizardMachType.w4AH_B;
                     else if (KinTypeSL.ID == 1 && AxisConfigSL.ID == 2)
-                        wParams.MachType = WizardMachType.M4X3Z_HEAD_HEAD;
+                        wParams.MachType = WizardMachType.w4AH_C;
                     break;
 
                 case 2:
-                    // For 5 axis, the kinematics index picks the family (0 the M4X types, 1 the
-                    // M5XYZAC types, 2 the M5XYZBC types) and the layout index picks the member.
+                    // For 5 axis, the kinematics index picks the family (0 TABLE-TABLE the w5A types,
+                    // 1 TABLE-HEAD the w5AH types, 2 HEAD-HEAD the w5AHH types) and the layout
+                    // index picks the member in the enum's order.
                     // The chains are not linked by else, but only one kinematics index can match.
                     if (KinTypeSL.ID == 0 && AxisConfigSL.ID == 0)
-                        wParams.MachType = WizardMachType.M4X_APOINTTABLE;
+                        wParams.MachType = WizardMachType.w5A_AB;
                     else if (KinTypeSL.ID == 0 && AxisConfigSL.ID == 1)
-                        wParams.MachType = WizardMachType.M4X_BPOINTTABLE;
+                        wParams.MachType = WizardMachType.w5A_BA;
                     else if (KinTypeSL.ID == 0 && AxisConfigSL.ID == 2)
-                        wParams.MachType = WizardMachType.M4X_APOINTHEAD;
+                        wParams.MachType = WizardMachType.w5A_CA;
                     else if (KinTypeSL.ID == 0 && AxisConfigSL.ID == 3)
-                        wParams.MachType = WizardMachType.M4X_APOINTBPOINT;
+                        wParams.MachType = WizardMachType.w5A_CB;
                     if (KinTypeSL.ID == 1 && AxisConfigSL.ID == 0)
-                        wParams.MachType = WizardMachType.M5XYZAC_TABLE_TABLE;
+                        wParams.MachType = WizardMachType.w5AH_AB;
                     else if (KinTypeSL.ID == 1 && AxisConfigSL.ID == 1)
-                        wParams.MachType = WizardMachType.M5XYZAC_TABLE_HEAD;
+                        wParams.MachType = WizardMachType.w5AH_BA;
                     else if (KinTypeSL.ID == 1 && AxisConfigSL.ID == 2)
-                        wParams.MachType = WizardMachType.M5XYZAC_HEAD_HEAD;
+                        wParams.MachType = WizardMachType.w5AH_CA;
                     else if (KinTypeSL.ID == 1 && AxisConfigSL.ID == 3)
-                        wParams.MachType = WizardMachType.M5XYZAC_HEAD_TABLE;
+                        wParams.MachType = WizardMachType.w5AH_CB;
                     if (KinTypeSL.ID == 2 && AxisConfigSL.ID == 0)
-                        wParams.MachType = WizardMachType.M5XYZBC_TABLE_TABLE;
+                        wParams.MachType = WizardMachType.w5AHH_AB;
                     else if (KinTypeSL.ID == 2 && AxisConfigSL.ID == 1)
-                        wParams.MachType = WizardMachType.M5XYZBC_HEAD_TABLE;
+                        wParams.MachType = WizardMachType.w5AHH_BA;
                     else if (KinTypeSL.ID == 2 && AxisConfigSL.ID == 2)
-                        wParams.MachType = WizardMachType.M5XYZBC_TABLE_HEAD;
+                        wParams.MachType = WizardMachType.w5AHH_AC;
                     else if (KinTypeSL.ID == 2 && AxisConfigSL.ID == 3)
-                        wParams.MachType = WizardMachType.M5XYZBC_HEAD_HEAD;
+                        wParams.MachType = WizardMachType.w5AHH_BC;
                     break;
 
                 case 3:
@@ -436,9 +441,9 @@ namespace BeldeNia
                     wParams.InvRot2 = false;
                     // Layout index 0 is ZX and 1 is ZY, following the lathe list in PopulateGrid.
                     if (AxisConfigSL.ID == 0)
-                        wParams.MachType = WizardMachType.MLX_ZX;
+                        wParams.MachType = WizardMachType.wLth_ZX;
                     else if (AxisConfigSL.ID == 1)
-                        wParams.MachType = WizardMachType.MLX_ZY;
+                        wParams.MachType = WizardMachType.wLth_ZY;
                     break;
             }
         }

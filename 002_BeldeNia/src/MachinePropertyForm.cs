@@ -5,13 +5,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Linq;
-using Language;
+using static BeldeNia.Language;
 using BeldeNiaLib;
-using BeldeNiaLib.Machine;
-using BeldeNiaLib.FAO;
-using MachiningMode = BeldeNiaLib.FAO.Move.MachiningMode;
-using WorkingPlane = BeldeNiaLib.FAO.Move.WorkingPlane;
-using ArcType = BeldeNiaLib.FAO.Move.ArcType;
+using static BeldeNiaLib.Machine;
+using static BeldeNiaLib.FAO;
 
 namespace BeldeNia
 {
@@ -25,12 +22,9 @@ namespace BeldeNia
         private CustomControls.CustomClass DefaultCClass;
         private CustomControls.CustomClass MultiAxisCClass;
         private CustomControls.CustomClass OffsetTablesCClass;
-        private CustomControls.CustomClass VarsCClass;
         private CustomControls.CustomClass SpeVarsCClass;
         private CustomControls.CustomClass KinematicsCClass;
-        private CustomControls.CustomClass StationsCClass;
         private ContextMenu OffsetTablesCM;
-        private ContextMenu VarsCM;
         private ContextMenu SpeVarsCM;
         private ContextMenu KinematicsCM;
         internal Button DiscardButton;
@@ -159,7 +153,6 @@ namespace BeldeNia
             // The context menus and rename handlers are attached once here. The populate methods
             // only replace SelectedObject, so the handlers survive each rebuild.
             IniEventsOffsetGrid();
-            IniEventsVarsGrid();
             IniEventsSpeVarsGrid();
             IniEventsKinematicsGrid();
             // The grid stores an edited type only in the CustomClass, so it is copied to
@@ -181,9 +174,11 @@ namespace BeldeNia
         /// </summary>
         public void PopulateGrid()
         {
-            // StationsTab is removed on every rebuild, and nothing shown adds it back, so the
-            // stations grid is filled but never shown.
+            // The machine parameters hold no stations and no macro variables with links (the
+            // machine's variables are named text values, edited in the specific variables tab),
+            // so those two tabs are not shown.
             TabControl.TabPages.Remove(StationsTab);
+            TabControl.TabPages.Remove(VarsTab);
             Dictionary<LanguageOptions.StrKey, string> TmpStr = LanguageOptions.StrKeys;
             MachineTab.Text = TmpStr[LanguageOptions.StrKey.MACH_MACH_TAB];
             ConversionTab.Text = TmpStr[LanguageOptions.StrKey.MACH_CONVERSION_TAB];
@@ -373,9 +368,9 @@ namespace BeldeNia
                 MachineParams.FConversionFactor,
                 CustomControls.CustomProperty.Type.DBL
             );
-            // The S factor is shown only for MILLING and TURNING. In other modes it stays in the
+            // The S factor is shown only for Mill and Lathe. In other modes it stays in the
             // class, hidden, because SaveProperty still reads it by index.
-            if (MachineParams.Type == MachineType.MILLING || MachineParams.Type == MachineType.TURNING)
+            if (MachineParams.Type == MachineType.Mill || MachineParams.Type == MachineType.Lathe)
             {
                 ConversionCClass[(int)ConversionProperty.S] = new
                 CustomControls.CustomProperty
@@ -630,45 +625,6 @@ namespace BeldeNia
             );
             MultiAxisGrid.SelectedObject = MultiAxisCClass;
             
-            StationsCClass = new CustomControls.CustomClass();
-            StationsCClass.AddRange(Enum.GetNames(typeof(BevelMultiProperty)).Length, new CustomControls.CustomProperty());
-            Tab = "\t";
-            StationsCClass[(int)BevelMultiProperty.STATION_NB] = new CustomControls.CustomProperty
-            (
-                Tab + "STATION",
-                "NB",
-                MachineParams.DefaultStationsParams.Nb ,
-                CustomControls.CustomProperty.Type.PINT
-            );
-            StationsCClass[(int)BevelMultiProperty.STATION_MASTER] = new CustomControls.CustomProperty
-            (
-                Tab + "STATION",
-                "MASTER",
-                MachineParams.DefaultStationsParams.Master,
-                CustomControls.CustomProperty.Type.PINT
-            );
-            StationsCClass[(int)BevelMultiProperty.STATION_ID_SHIFT] = new CustomControls.CustomProperty
-            (
-                Tab + "STATION",
-                "ID_SHIFT",
-                MachineParams.StationIdShift,
-                CustomControls.CustomProperty.Type.INT
-            );
-            StationsCClass[(int)BevelMultiProperty.STATION_AXIS] = new CustomControls.CustomProperty
-            (
-                Tab + "STATION",
-                "AXIS",
-                MachineParams.DefaultStationsParams.Axis,
-                CustomControls.CustomProperty.Type.NONE
-            );
-            StationsCClass[(int)BevelMultiProperty.STATION_OFFSET_CONV] = new CustomControls.CustomProperty
-            (
-                Tab + "STATION",
-                "OFFSET_CONVERSION_FACTOR",
-                MachineParams.StationOffsetConversionFactor,
-                CustomControls.CustomProperty.Type.DBL
-            );
-            SationsGrid.SelectedObject = StationsCClass;
 
 
             DefaultCClass = new CustomControls.CustomClass();
@@ -788,8 +744,7 @@ namespace BeldeNia
             DefaultGrid.SelectedObject = DefaultCClass;
 
             PopulateOffsetsGrid(MachineParams.OffSetTables);
-            PopulateVarsGrid(MachineParams.Vars);
-            PopulateSpeVarsGrid(MachineParams.SpecificVars);
+            PopulateSpeVarsGrid(MachineParams.Vars);
             // Without a Kinematics object the tab is removed, and SaveProperty skips the kinematic
             // read-back.
             if (Kin != null)
@@ -854,10 +809,8 @@ namespace BeldeNia
 
                     if (offsettables[i].Active)
                     {
-                        // ID is the table's index in the full list, while Options only grows for
-                        // visible tables, so the two match only when no hidden table precedes this
-                        // one.
-                        StrList.ID = i;
+                        // ID is the option just added: Options only grows for visible tables.
+                        StrList.ID = StrList.Options.Count - 1;
                     }
                 }
                 else
@@ -911,65 +864,7 @@ namespace BeldeNia
             ));
             OffsetsGrid.SelectedObject = OffsetTablesCClass;
         }
-        private void PopulateVarsGrid(List<Var> Vars)
-        {
-            Dictionary<LanguageOptions.StrKey, string> TmpStr = LanguageOptions.StrKeys;
-            VarsCClass = new CustomControls.CustomClass();
-            for (int i = 0; i < Vars.Count(); i++)
-            {
-                // Hidden variables keep their 3 slots so that index i * 3 stays aligned.
-                if (!(Vars[i].Hide))
-                {
-                    VarsCClass.Add(new CustomControls.CustomProperty
-                    (
-                        Vars[i].Name,
-                        "\t\t" + TmpStr[LanguageOptions.StrKey.MACH_VAR_NAME],
-                        Vars[i].Name,
-                        CustomControls.CustomProperty.Type.NONE
-                    ));
-                    VarsCClass.Add(new CustomControls.CustomProperty
-                    (
-                        Vars[i].Name,
-                        TmpStr[LanguageOptions.StrKey.MACH_VAR_LINK],
-                        Vars[i].Link,
-                        CustomControls.CustomProperty.Type.NONE
-                    ));
-                    VarsCClass.Add(new CustomControls.CustomProperty
-                    (
-                        Vars[i].Name,
-                        TmpStr[LanguageOptions.StrKey.MACH_VAR_DEF],
-                        Vars[i].Value,
-                        CustomControls.CustomProperty.Type.DBL
-                    ));
-                }
-                else
-                {
-                    VarsCClass.Add(new CustomControls.CustomProperty
-                    (
-                        Vars[i].Name,
-                        "\t\t" + TmpStr[LanguageOptions.StrKey.MACH_VAR_NAME],
-                        Vars[i].Name,
-                        CustomControls.CustomProperty.Type.HIDE
-                    ));
-                    VarsCClass.Add(new CustomControls.CustomProperty
-                    (
-                        Vars[i].Name,
-                        TmpStr[LanguageOptions.StrKey.MACH_VAR_LINK],
-                        Vars[i].Link,
-                        CustomControls.CustomProperty.Type.HIDE
-                    ));
-                    VarsCClass.Add(new CustomControls.CustomProperty
-                    (
-                        Vars[i].Name,
-                        TmpStr[LanguageOptions.StrKey.MACH_VAR_DEF],
-                        Vars[i].Value,
-                        CustomControls.CustomProperty.Type.HIDE
-                    ));
-                }
-            }
-            VarsGrid.SelectedObject = VarsCClass;
-        }
-        private void PopulateSpeVarsGrid(List<SpecificVar> SpeVars)
+        private void PopulateSpeVarsGrid(List<Var> SpeVars)
         {
             Dictionary<LanguageOptions.StrKey, string> TmpStr = LanguageOptions.StrKeys;
             SpeVarsCClass = new CustomControls.CustomClass();
@@ -1061,7 +956,7 @@ namespace BeldeNia
                 (
                     i.ToString(),
                     "\t\t\t\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_WIREFRAME],
-                    Kin.Elements[i].WireFrame,
+                    Kin.Elements[i].transparent,
                     CustomControls.CustomProperty.Type.CHECK
                 ));
                 KinematicsCClass.Add(new CustomControls.CustomProperty
@@ -1111,10 +1006,8 @@ namespace BeldeNia
                     CustomControls.CustomProperty.Type.DBL
                 ));
             }
-            // In STATIONS mode the main kinematic properties are still added, but hidden, so the
-            // trailing block is always 6 entries long. SaveProperty's "Count - 12" bound and
+            // The trailing block is always 6 entries long. SaveProperty's "Count - 12" bound and
             // j-based reads depend on that count.
-            if (MachineParams.Mode != MachiningMode.STATIONS)
             {
                 KinematicsCClass.Add(new CustomControls.CustomProperty
                 (
@@ -1144,7 +1037,7 @@ namespace BeldeNia
                     MachineParams.IsRCP,
                     CustomControls.CustomProperty.Type.CHECK
                 ));
-                CustomControls.StrList StrList = new CustomControls.StrList((int)MachineParams.Mode, new List<string> { "NONE", TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE_1], TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE_2], TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE_3] });
+                CustomControls.StrList StrList = new CustomControls.StrList((int)MachineParams.Mode, new List<string> { TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE_NONE], TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE_4A], TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE_4AH], TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE_5A], TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE_5AH], TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE_5AHH] });
                 KinematicsCClass.Add(new CustomControls.CustomProperty
                 (
                     "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
@@ -1153,45 +1046,7 @@ namespace BeldeNia
                     CustomControls.CustomProperty.Type.STRLLIST
                 ));
             }
-            else
-            {
-                KinematicsCClass.Add(new CustomControls.CustomProperty
-                (
-                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
-                    TmpStr[LanguageOptions.StrKey.MACH_KIN_TABLE_X],
-                    Kin.TableX,
-                    CustomControls.CustomProperty.Type.HIDE
-                ));
-                KinematicsCClass.Add(new CustomControls.CustomProperty
-                (
-                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
-                    TmpStr[LanguageOptions.StrKey.MACH_KIN_TABLE_Y],
-                    Kin.TableY,
-                    CustomControls.CustomProperty.Type.HIDE
-                ));
-                KinematicsCClass.Add(new CustomControls.CustomProperty
-                (
-                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
-                    TmpStr[LanguageOptions.StrKey.MACH_KIN_TABLE_Z],
-                    Kin.TableZ,
-                    CustomControls.CustomProperty.Type.HIDE
-                ));
-                KinematicsCClass.Add(new CustomControls.CustomProperty
-                (
-                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
-                    TmpStr[LanguageOptions.StrKey.MACH_IS_RCP],
-                    MachineParams.IsRCP,
-                    CustomControls.CustomProperty.Type.HIDE
-                ));
-                KinematicsCClass.Add(new CustomControls.CustomProperty
-                (
-                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
-                    TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE],
-                    MachineParams.Mode,
-                    CustomControls.CustomProperty.Type.HIDE
-                ));
-            }
-            // Reverse Kinematics is added in both modes and must remain the last property, at j +
+            // Reverse Kinematics must remain the last property, at j +
             // 5 in SaveProperty.
             KinematicsCClass.Add(new CustomControls.CustomProperty
             (
@@ -1276,17 +1131,6 @@ namespace BeldeNia
             MachineParams.Ori[2].Y = (double)MultiAxisCClass[(int)MultiAxisProperty.ORICY].PropertyValue;
             MachineParams.Ori[2].Z = (double)MultiAxisCClass[(int)MultiAxisProperty.ORICZ].PropertyValue;
 
-            // The stations grid is read back only in STATIONS mode. In any other mode, edits on
-            // that tab are discarded.
-            if (MachineParams.Mode == MachiningMode.STATIONS)
-            {
-                MachineParams.DefaultStationsParams.Nb = (int)StationsCClass[(int)BevelMultiProperty.STATION_NB].PropertyValue;
-                MachineParams.DefaultStationsParams.Master = (int)StationsCClass[(int)BevelMultiProperty.STATION_MASTER].PropertyValue;
-                MachineParams.StationIdShift = (int)StationsCClass[(int)BevelMultiProperty.STATION_ID_SHIFT].PropertyValue;
-                MachineParams.DefaultStationsParams.Axis = (StationsParams.StationAxis)StationsCClass[(int)BevelMultiProperty.STATION_AXIS].PropertyValue;
-                MachineParams.StationOffsetConversionFactor = (double)StationsCClass[(int)BevelMultiProperty.STATION_OFFSET_CONV].PropertyValue;
-            }
-
             for (int i = 0; i < MachineParams.OffSetTables.Count; i++)
             {
                 // Offset tables take 5 properties each (name, id, X, Y, Z), and hidden tables are
@@ -1304,9 +1148,7 @@ namespace BeldeNia
             {
                 foreach (OffsetTable offtab in MachineParams.OffSetTables)
                 {
-                    // Options[0] is "NONE" and each visible table's name follows it. tmp.ID is
-                    // also set to the table's list index i in PopulateOffsetsGrid, so the selected
-                    // option and the table index agree only while no hidden table comes before it.
+                    // Options[0] is "NONE" and each visible table's name follows it.
                     if (offtab.Name == tmp.Options[tmp.ID])
                     {
                         offtab.Active = true;
@@ -1320,19 +1162,10 @@ namespace BeldeNia
 
             for (int i = 0; i < MachineParams.Vars.Count; i++)
             {
-                // Each variable takes 3 properties (name, link, value), hidden or not, so index i
-                // * 3 addresses variable i.
-                MachineParams.Vars[i].Name = (string)VarsCClass[i * 3].PropertyValue;
-                MachineParams.Vars[i].Link = (Var.VarLink)VarsCClass[i * 3 + 1].PropertyValue;
-                MachineParams.Vars[i].Value = (double)VarsCClass[i * 3 + 2].PropertyValue;
-            }
-
-            for (int i = 0; i < MachineParams.SpecificVars.Count; i++)
-            {
                 // Each specific variable takes 2 properties (name, value), so index i * 2
                 // addresses entry i.
-                MachineParams.SpecificVars[i].Name = (string)SpeVarsCClass[i * 2].PropertyValue;
-                MachineParams.SpecificVars[i].Value = (string)SpeVarsCClass[i * 2 + 1].PropertyValue;
+                MachineParams.Vars[i].Name = (string)SpeVarsCClass[i * 2].PropertyValue;
+                MachineParams.Vars[i].Value = (string)SpeVarsCClass[i * 2 + 1].PropertyValue;
             }
 
             if (Kin != null)
@@ -1371,17 +1204,13 @@ namespace BeldeNia
                 Kin.TableY = (bool)KinematicsCClass[j + 1].PropertyValue;
                 Kin.TableZ = (bool)KinematicsCClass[j + 2].PropertyValue;
                 MachineParams.IsRCP = (bool)KinematicsCClass[j + 3].PropertyValue;
-                // The rotation type is a StrList only when the mode is not STATIONS. In STATIONS
-                // mode the hidden property holds the raw mode instead, so the "as" cast yields
-                // null and Mode is left unchanged.
                 CustomControls.StrList tmp2 = KinematicsCClass[j + 4].PropertyValue as CustomControls.StrList;
                 if (tmp2 != null)
                 {
                     try
                     {
-                        // The StrList index maps directly onto the MachiningMode values. Index 0
-                        // ("NONE") and the three rotation types must stay in the same order as
-                        // that enum.
+                        // The StrList index maps directly onto the MachiningMode values: the six
+                        // rotation types are listed in the order of that enum, from Standard.
                         MachineParams.Mode = (MachiningMode)tmp2.ID;
                     }
                     catch
@@ -1415,7 +1244,7 @@ namespace BeldeNia
             }));
             OffsetTablesCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_REMOVE], new EventHandler((object s, EventArgs ea) =>
             {
-                if (OffsetsGrid.SelectedGridItem.PropertyDescriptor != null)
+                if (OffsetsGrid.SelectedGridItem?.PropertyDescriptor != null)
                 {
                     // Tables are found by matching the grid category to the table name, which only
                     // works because names are kept unique.
@@ -1439,7 +1268,7 @@ namespace BeldeNia
             }));
             OffsetTablesCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_RESET], new EventHandler((object s, EventArgs ea) =>
             {
-                if (OffsetsGrid.SelectedGridItem.PropertyDescriptor != null)
+                if (OffsetsGrid.SelectedGridItem?.PropertyDescriptor != null)
                 {
                     OffsetTable op = MachineParams.OffSetTables.Find(x => x.Name == OffsetsGrid.SelectedGridItem.PropertyDescriptor.Category);
                     if (op != null)
@@ -1454,9 +1283,8 @@ namespace BeldeNia
             OffsetsGrid.ContextMenu = OffsetTablesCM;
             OffsetsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
-                // The match relies on the name property's label being exactly "\t\tName". If the
-                // localized label for MACH_OFFSET_NAME differs, renames are never applied here.
-                if (ea.ChangedItem.PropertyDescriptor.Name == "\t\tName")
+                // The name row is the one labelled "\t\t" and the localized MACH_OFFSET_NAME.
+                if (ea.ChangedItem.PropertyDescriptor.Name == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_OFFSET_NAME])
                 {
                     OffsetTable op = MachineParams.OffSetTables.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
@@ -1472,59 +1300,6 @@ namespace BeldeNia
                 }
             };
         }
-        private void IniEventsVarsGrid()
-        {
-            Dictionary<LanguageOptions.StrKey, string> TmpStr = LanguageOptions.StrKeys;
-            VarsCM = new ContextMenu();
-            VarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_ADD], new EventHandler((object s, EventArgs ea) =>
-            {
-
-                // Variable names start at "#1" and use the first free number.
-                int i = 1;
-                string name = "#" + i.ToString();
-                while (MachineParams.Vars.Find(x => x.Name == name) != null)
-                {
-                    i++;
-                    name = "#" + i.ToString();
-                }
-                MachineParams.Vars.Add(new Var(name, 0, Var.VarLink.NONE, false));
-                PopulateVarsGrid(MachineParams.Vars);
-            }));
-            VarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_REMOVE], new EventHandler((object s, EventArgs ea) =>
-            {
-                if (VarsGrid.SelectedGridItem.PropertyDescriptor != null)
-                {
-                    Var op = MachineParams.Vars.Find(x => x.Name == VarsGrid.SelectedGridItem.PropertyDescriptor.Category);
-                    if (op != null)
-                    {
-                        MachineParams.Vars.RemoveAt(MachineParams.Vars.FindIndex(x => x.Name == VarsGrid.SelectedGridItem.PropertyDescriptor.Category));
-                        PopulateVarsGrid(MachineParams.Vars);
-                    }
-                }
-            }));
-            VarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_REMOVE_ALL], new EventHandler((object s, EventArgs ea) =>
-            {
-                // Unlike offsets, variables may be cleared to an empty list.
-                MachineParams.Vars = new List<Var>();
-                PopulateVarsGrid(MachineParams.Vars);
-            }));
-            VarsGrid.ContextMenu = VarsCM;
-            VarsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
-            {
-                if (ea.ChangedItem.PropertyDescriptor.Name == "\t\tName")
-                {
-                    Var op = MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
-                    if (op != null)
-                    {
-                        if (MachineParams.Vars.Find(x => x.Name == (string)ea.ChangedItem.Value) == null)
-                        {
-                            MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category).Name = (string)ea.ChangedItem.Value;
-                        }
-                    }
-                    PopulateVarsGrid(MachineParams.Vars);
-                }
-            };
-        }
         private void IniEventsSpeVarsGrid()
         {
             Dictionary<LanguageOptions.StrKey, string> TmpStr = LanguageOptions.StrKeys;
@@ -1536,45 +1311,45 @@ namespace BeldeNia
                 // with an empty value.
                 int i = 1;
                 string name = "SPEVAR_" + i.ToString();
-                while (MachineParams.SpecificVars.Find(x => x.Name == name) != null)
+                while (MachineParams.Vars.Find(x => x.Name == name) != null)
                 {
                     i++;
                     name = "SPEVAR_" + i.ToString();
                 }
-                MachineParams.SpecificVars.Add(new SpecificVar(name, "", false));
-                PopulateSpeVarsGrid(MachineParams.SpecificVars);
+                MachineParams.Vars.Add(new Var(name, ""));
+                PopulateSpeVarsGrid(MachineParams.Vars);
             }));
             SpeVarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_REMOVE], new EventHandler((object s, EventArgs ea) =>
             {
-                if (SpeVarsGrid.SelectedGridItem.PropertyDescriptor != null)
+                if (SpeVarsGrid.SelectedGridItem?.PropertyDescriptor != null)
                 {
-                    SpecificVar op = MachineParams.SpecificVars.Find(x => x.Name == SpeVarsGrid.SelectedGridItem.PropertyDescriptor.Category);
+                    Var op = MachineParams.Vars.Find(x => x.Name == SpeVarsGrid.SelectedGridItem.PropertyDescriptor.Category);
                     if (op != null)
                     {
-                        MachineParams.SpecificVars.RemoveAt(MachineParams.SpecificVars.FindIndex(x => x.Name == SpeVarsGrid.SelectedGridItem.PropertyDescriptor.Category));
-                        PopulateSpeVarsGrid(MachineParams.SpecificVars);
+                        MachineParams.Vars.RemoveAt(MachineParams.Vars.FindIndex(x => x.Name == SpeVarsGrid.SelectedGridItem.PropertyDescriptor.Category));
+                        PopulateSpeVarsGrid(MachineParams.Vars);
                     }
                 }
             }));
             SpeVarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_REMOVE_ALL], new EventHandler((object s, EventArgs ea) =>
             {
-                MachineParams.SpecificVars = new List<SpecificVar>();
-                PopulateSpeVarsGrid(MachineParams.SpecificVars);
+                MachineParams.Vars = new List<Var>();
+                PopulateSpeVarsGrid(MachineParams.Vars);
             }));
             SpeVarsGrid.ContextMenu = SpeVarsCM;
             SpeVarsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
-                if (ea.ChangedItem.PropertyDescriptor.Name == "\t\tName")
+                if (ea.ChangedItem.PropertyDescriptor.Name == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_SPEVAR_NAME])
                 {
-                    SpecificVar op = MachineParams.SpecificVars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
+                    Var op = MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
                     {
-                        if (MachineParams.SpecificVars.Find(x => x.Name == (string)ea.ChangedItem.Value) == null)
+                        if (MachineParams.Vars.Find(x => x.Name == (string)ea.ChangedItem.Value) == null)
                         {
-                            MachineParams.SpecificVars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category).Name = (string)ea.ChangedItem.Value;
+                            MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category).Name = (string)ea.ChangedItem.Value;
                         }
                     }
-                    PopulateSpeVarsGrid(MachineParams.SpecificVars);
+                    PopulateSpeVarsGrid(MachineParams.Vars);
                 }
             };
         }
@@ -1590,7 +1365,7 @@ namespace BeldeNia
                 {
                     // A new element starts with station -1, so the ordering by station on save
                     // puts it first.
-                    Kin.Elements.Add(new Kinematics.Element(OFD.FileName, -1, Kinematics.ElementType.NONE, Color.Red, false, 0, 0, 0, 0, 0, 0));
+                    Kin.Elements.Add(new Kinematics.Element(OFD.FileName, -1, Kinematics.ElementType.O, Color.Red, false, 0, 0, 0, 0, 0, 0));
                     PopulateKinematicsGrid(Kin);
                 }
             }));
@@ -1689,8 +1464,6 @@ namespace BeldeNia
             // 
             // SpeVarsGrid
             // 
-            this.SpeVarsGrid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.SpeVarsGrid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.SpeVarsGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.SpeVarsGrid.HelpVisible = false;
             this.SpeVarsGrid.LineColor = System.Drawing.Color.White;
@@ -1712,8 +1485,6 @@ namespace BeldeNia
             // 
             // VarsGrid
             // 
-            this.VarsGrid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.VarsGrid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.VarsGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.VarsGrid.HelpVisible = false;
             this.VarsGrid.LineColor = System.Drawing.Color.White;
@@ -1735,8 +1506,6 @@ namespace BeldeNia
             // 
             // OffsetsGrid
             // 
-            this.OffsetsGrid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.OffsetsGrid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.OffsetsGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.OffsetsGrid.HelpVisible = false;
             this.OffsetsGrid.LineColor = System.Drawing.Color.White;
@@ -1758,8 +1527,6 @@ namespace BeldeNia
             // 
             // MultiAxisGrid
             // 
-            this.MultiAxisGrid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.MultiAxisGrid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.MultiAxisGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.MultiAxisGrid.HelpVisible = false;
             this.MultiAxisGrid.LineColor = System.Drawing.Color.White;
@@ -1781,8 +1548,6 @@ namespace BeldeNia
             // 
             // DefaultGrid
             // 
-            this.DefaultGrid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.DefaultGrid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.DefaultGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.DefaultGrid.HelpVisible = false;
             this.DefaultGrid.LineColor = System.Drawing.Color.White;
@@ -1804,8 +1569,6 @@ namespace BeldeNia
             // 
             // ConversionGrid
             // 
-            this.ConversionGrid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.ConversionGrid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.ConversionGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ConversionGrid.HelpVisible = false;
             this.ConversionGrid.LineColor = System.Drawing.Color.White;
@@ -1827,8 +1590,6 @@ namespace BeldeNia
             // 
             // MachineGrid
             // 
-            this.MachineGrid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.MachineGrid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.MachineGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.MachineGrid.HelpVisible = false;
             this.MachineGrid.LineColor = System.Drawing.Color.White;
@@ -1868,8 +1629,6 @@ namespace BeldeNia
             // 
             // KinematicsGrid
             // 
-            this.KinematicsGrid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.KinematicsGrid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.KinematicsGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.KinematicsGrid.HelpVisible = false;
             this.KinematicsGrid.LineColor = System.Drawing.Color.White;
@@ -1891,8 +1650,6 @@ namespace BeldeNia
             // 
             // BevelGrid
             // 
-            this.SationsGrid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.SationsGrid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.SationsGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.SationsGrid.HelpVisible = false;
             this.SationsGrid.LineColor = System.Drawing.Color.White;

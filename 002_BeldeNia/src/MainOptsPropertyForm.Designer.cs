@@ -22,8 +22,6 @@ namespace BeldeNia
             // 
             // Grid
             // 
-            this.Grid.CategorySplitterColor = System.Drawing.Color.Black;
-            this.Grid.DisabledItemForeColor = System.Drawing.Color.Black;
             this.Grid.HelpVisible = false;
             this.Grid.LineColor = System.Drawing.Color.White;
             this.Grid.Location = new System.Drawing.Point(0, 0);
@@ -66,7 +64,7 @@ namespace BeldeNia
             this.ResumeLayout(false);
         }
 
-        private System.Windows.Forms.PropertyGrid Grid;
+        internal System.Windows.Forms.PropertyGrid Grid;
         internal System.Windows.Forms.Button DiscardButton;
         internal System.Windows.Forms.Button SaveButton;
     }

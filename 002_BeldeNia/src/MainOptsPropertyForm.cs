@@ -63,7 +63,7 @@ namespace BeldeNia
                     // Only the first line is read. Its first field is skipped and each later field
                     // becomes one language option. For example, "x;EN;FR" gives the options EN and
                     // FR.
-                    var str = sr.ReadLine().Trim();
+                    var str = (sr.ReadLine() ?? "").Trim();
                     var spl = str.Split(';');
                     // With one field or fewer, the built-in list holding only "EN" is kept, the
                     // same as when the file is missing.

@@ -45,7 +45,6 @@ namespace BeldeNia {
             // 
             // Grid
             // 
-            this.Grid.CategorySplitterColor = System.Drawing.Color.Black;
             this.Grid.HelpVisible = false;
             this.Grid.LineColor = System.Drawing.Color.White;
             this.Grid.Location = new System.Drawing.Point(12, 272);

@@ -5,8 +5,8 @@ using System.Drawing;
 using System.Linq;
 using CustomControls;
 using BeldeNiaLib;
-using BeldeNiaLib.FAO.Move;
-using Language;
+using static BeldeNiaLib.FAO;
+using static BeldeNia.Language;
 
 namespace BeldeNia {
     public partial class ToolOptions : Form {
@@ -104,27 +104,27 @@ namespace BeldeNia {
                     // changed.
                     if (CurrentTool.Type != ToolDbt[CurrentToolId].Type) {
                         switch (CurrentTool.Type) {
-                            case Tool.ToolType.EMPTY:
+                            case Tool.ToolType.NONE:
                             break;
-                            case Tool.ToolType.FLAT:
+                            case Tool.ToolType.FLAT_MILL:
                             CurrentTool = new FlatMill();
                             break;
-                            case Tool.ToolType.BULL:
+                            case Tool.ToolType.BULL_MILL:
                             CurrentTool = new BullMill();
                             break;
-                            case Tool.ToolType.BALL:
+                            case Tool.ToolType.BALL_MILL:
                             CurrentTool = new BallMill();
                             break;
-                            case Tool.ToolType.TAPER:
+                            case Tool.ToolType.TAPER_MILL:
                             CurrentTool = new TaperMill();
                             break;
-                            case Tool.ToolType.TAPERFLAT:
+                            case Tool.ToolType.TAPER_FLAT_MILL:
                             CurrentTool = new TaperFlatMill();
                             break;
-                            case Tool.ToolType.TAPERBALL:
+                            case Tool.ToolType.TAPER_BALL_MILL:
                             CurrentTool = new TaperBallMill();
                             break;
-                            case Tool.ToolType.SLOTMILL:
+                            case Tool.ToolType.SLOT_MILL:
                             CurrentTool = new SlotMill();
                             break;
                             case Tool.ToolType.BEAM:
@@ -153,7 +153,8 @@ namespace BeldeNia {
                         // A number change is handled on its own pass. Only the new number and the
                         // type already read are stored; other grid values are not applied here.
                         CurrentTool.ToolNb = (int)customClass[prop+4].PropertyValue;
-                        if (CurrentTool.ToolNb != ToolDbt[CurrentToolId].ToolNb) {
+                        int oldNb = ToolDbt[CurrentToolId].ToolNb;
+                        if (CurrentTool.ToolNb != oldNb) {
                             // This keeps tool numbers unique in the library. Any tool already
                             // holding the new number loses it (-1 means unassigned). The tool
                             // holding the old number, which includes the edited tool itself, also
@@ -163,7 +164,7 @@ namespace BeldeNia {
                                 if (tool.Value.ToolNb == CurrentTool.ToolNb) {
                                     tool.Value.ToolNb = -1;
                                 }
-                                if (tool.Value.ToolNb == ToolDbt[CurrentToolId].ToolNb) {
+                                if (oldNb > -1 && tool.Value.ToolNb == oldNb) {
                                     tool.Value.ToolNb = -1;
                                     if (ToolList.ContainsKey(tool.Key)) {
                                         ToolList[tool.Key].ToolName = "T" + ToolList[tool.Key].ToolNb;
@@ -246,11 +247,11 @@ namespace BeldeNia {
                             // the order of the same case in PopulateGrid.
                             prop = 9;
                             switch (CurrentTool.Type) {
-                                case Tool.ToolType.EMPTY:
+                                case Tool.ToolType.NONE:
                                 //nop
                                 break;
-                                case Tool.ToolType.FLAT:
-                                FlatMill flat = (FlatMill)CurrentTool;
+                                case Tool.ToolType.FLAT_MILL:
+                                FlatMill flat = CurrentTool as FlatMill;
                                 if (flat != null) {
                                     flat.L0 = (double)customClass[prop].PropertyValue;
                                     flat.D = (double)customClass[prop + 1].PropertyValue;
@@ -258,8 +259,8 @@ namespace BeldeNia {
                                     ToolDbt[CurrentToolId] = flat;
                                 }
                                 break;
-                                case Tool.ToolType.BULL:
-                                BullMill bull = (BullMill)CurrentTool;
+                                case Tool.ToolType.BULL_MILL:
+                                BullMill bull = CurrentTool as BullMill;
                                 if (bull != null) {
                                     bull.L0 = (double)customClass[prop].PropertyValue;
                                     bull.D = (double)customClass[prop + 1].PropertyValue;
@@ -268,8 +269,8 @@ namespace BeldeNia {
                                     ToolDbt[CurrentToolId] = bull;
                                 }
                                 break;
-                                case Tool.ToolType.BALL:
-                                BallMill ball = (BallMill)CurrentTool;
+                                case Tool.ToolType.BALL_MILL:
+                                BallMill ball = CurrentTool as BallMill;
                                 if (ball != null) {
                                     ball.L0 = (double)customClass[prop].PropertyValue;
                                     ball.D = (double)customClass[prop + 1].PropertyValue;
@@ -277,8 +278,8 @@ namespace BeldeNia {
                                     ToolDbt[CurrentToolId] = ball;
                                 }
                                 break;
-                                case Tool.ToolType.TAPER:
-                                TaperMill taper = (TaperMill)CurrentTool;
+                                case Tool.ToolType.TAPER_MILL:
+                                TaperMill taper = CurrentTool as TaperMill;
                                 if (taper != null) {
                                     taper.L0 = (double)customClass[prop].PropertyValue;
                                     taper.D = (double)customClass[prop + 1].PropertyValue;
@@ -287,8 +288,8 @@ namespace BeldeNia {
                                     ToolDbt[CurrentToolId] = taper;
                                 }
                                 break;
-                                case Tool.ToolType.TAPERFLAT:
-                                TaperFlatMill taperflat = (TaperFlatMill)CurrentTool;
+                                case Tool.ToolType.TAPER_FLAT_MILL:
+                                TaperFlatMill taperflat = CurrentTool as TaperFlatMill;
                                 if (taperflat != null) {
                                     taperflat.L0 = (double)customClass[prop].PropertyValue;
                                     taperflat.D = (double)customClass[prop + 1].PropertyValue;
@@ -298,8 +299,8 @@ namespace BeldeNia {
                                     ToolDbt[CurrentToolId] = taperflat;
                                 }
                                 break;
-                                case Tool.ToolType.TAPERBALL:
-                                TaperBallMill taperball = (TaperBallMill)CurrentTool;
+                                case Tool.ToolType.TAPER_BALL_MILL:
+                                TaperBallMill taperball = CurrentTool as TaperBallMill;
                                 if (taperball != null) {
                                     taperball.L0 = (double)customClass[prop].PropertyValue;
                                     taperball.D = (double)customClass[prop + 1].PropertyValue;
@@ -309,8 +310,8 @@ namespace BeldeNia {
                                     ToolDbt[CurrentToolId] = taperball;
                                 }
                                 break;
-                                case Tool.ToolType.SLOTMILL:
-                                SlotMill slot = (SlotMill)CurrentTool;
+                                case Tool.ToolType.SLOT_MILL:
+                                SlotMill slot = CurrentTool as SlotMill;
                                 if (slot != null) {
                                     slot.L0 = (double)customClass[prop].PropertyValue;
                                     slot.D = (double)customClass[prop + 1].PropertyValue;
@@ -320,7 +321,7 @@ namespace BeldeNia {
                                 }
                                 break;
                                 case Tool.ToolType.BEAM:
-                                Beam beam = (Beam)CurrentTool;
+                                Beam beam = CurrentTool as Beam;
                                 if (beam != null) {
                                     beam.L0 = (double)customClass[prop].PropertyValue;
                                     beam.D0 = (double)customClass[prop + 1].PropertyValue;
@@ -329,7 +330,7 @@ namespace BeldeNia {
                                 }
                                 break;
                                 case Tool.ToolType.STL:
-                                STL stl = (STL)CurrentTool;
+                                STL stl = CurrentTool as STL;
                                 if (stl != null) {
                                     stl.L0 = (double)customClass[prop].PropertyValue;
                                     stl.D = (double)customClass[prop + 1].PropertyValue;
@@ -636,12 +637,12 @@ namespace BeldeNia {
                 customClass.Add(new CustomProperty("\t" + strs[LanguageOptions.StrKey.TOOL_MOUNTING_PARAM], "\t\t\t\t\t"+strs[LanguageOptions.StrKey.TOOL_DEFAULT_SPINDLE], tool.DefaultSpindle, CustomProperty.Type.PDBL));
 
                 switch (tool.Type) {
-                    case Tool.ToolType.EMPTY:
+                    case Tool.ToolType.NONE:
                     ToolImgBox.Image = null;
                     //nop
                     break;
-                    case Tool.ToolType.FLAT:
-                    FlatMill flat = (FlatMill)tool;
+                    case Tool.ToolType.FLAT_MILL:
+                    FlatMill flat = tool as FlatMill;
                     if (flat != null) {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tL0", flat.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tD", flat.D, CustomProperty.Type.PDBL));
@@ -651,8 +652,8 @@ namespace BeldeNia {
                         ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5*ToolImgBox.Width),((char)0xE95E).ToString(),"",Color.Black,Color.Black);
                     }
                     break;
-                    case Tool.ToolType.BULL:
-                    BullMill bull = (BullMill)tool;
+                    case Tool.ToolType.BULL_MILL:
+                    BullMill bull = tool as BullMill;
                     if (bull != null) {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\t\tL0", bull.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", bull.D, CustomProperty.Type.PDBL));
@@ -661,8 +662,8 @@ namespace BeldeNia {
                         ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE95F).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
-                    case Tool.ToolType.BALL:
-                    BallMill ball = (BallMill)tool;
+                    case Tool.ToolType.BALL_MILL:
+                    BallMill ball = tool as BallMill;
                     if (ball != null) {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tL0", ball.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tD", ball.D, CustomProperty.Type.PDBL));
@@ -670,8 +671,8 @@ namespace BeldeNia {
                         ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE964).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
-                    case Tool.ToolType.TAPER:
-                    TaperMill taper = (TaperMill)tool;
+                    case Tool.ToolType.TAPER_MILL:
+                    TaperMill taper = tool as TaperMill;
                     if (taper != null) {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\t\tL0", taper.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", taper.D, CustomProperty.Type.PDBL));
@@ -680,8 +681,8 @@ namespace BeldeNia {
                         ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE963).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
-                    case Tool.ToolType.TAPERFLAT:
-                    TaperFlatMill taperflat = (TaperFlatMill)tool;
+                    case Tool.ToolType.TAPER_FLAT_MILL:
+                    TaperFlatMill taperflat = tool as TaperFlatMill;
                     if (taperflat != null) {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\t\t\tL0", taperflat.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\t\tD", taperflat.D, CustomProperty.Type.PDBL));
@@ -691,8 +692,8 @@ namespace BeldeNia {
                         ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE962).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
-                    case Tool.ToolType.TAPERBALL:
-                    TaperBallMill taperball = (TaperBallMill)tool;
+                    case Tool.ToolType.TAPER_BALL_MILL:
+                    TaperBallMill taperball = tool as TaperBallMill;
                     if (taperball != null) {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\t\t\tL0", taperball.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\t\tD", taperball.D, CustomProperty.Type.PDBL));
@@ -702,8 +703,8 @@ namespace BeldeNia {
                         ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE961).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
-                    case Tool.ToolType.SLOTMILL:
-                    SlotMill slot = (SlotMill)tool;
+                    case Tool.ToolType.SLOT_MILL:
+                    SlotMill slot = tool as SlotMill;
                     if (slot != null) {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\t\tL0", slot.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", slot.D, CustomProperty.Type.PDBL));
@@ -713,7 +714,7 @@ namespace BeldeNia {
                     }
                     break;
                     case Tool.ToolType.BEAM:
-                    Beam beam = (Beam)tool;
+                    Beam beam = tool as Beam;
                     if (beam != null) {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tL0", beam.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tD0", beam.D0, CustomProperty.Type.PDBL));
@@ -722,7 +723,7 @@ namespace BeldeNia {
                     }
                     break;
                     case Tool.ToolType.STL:
-                    STL stl = (STL)tool;
+                    STL stl = tool as STL;
                     if (stl != null) {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\t\tL0", stl.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", stl.D, CustomProperty.Type.PDBL));

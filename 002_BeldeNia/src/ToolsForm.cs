@@ -99,7 +99,7 @@ namespace BeldeNia
                 Point p = Tree.PointToClient(new Point(ea.X, ea.Y));
                 TreeNode n = Tree.GetNodeAt(p);
                 TreeNode d = (TreeNode)ea.Data.GetData(typeof(TreeNode));
-                if (n != null)
+                if (n != null && d != null)
                 {
                     if (n.Level == 1)
                     {
@@ -340,12 +340,12 @@ namespace BeldeNia
             // empty by adding a generic tool.
             if (!ToolDbt.Any())
             {
-                AddTool(Tool.ToolType.Generic);
+                AddTool(Tool.ToolType.NONE);
             }
         }
 
 
-        public void AddTool(Tool.ToolType type = Tool.ToolType.Generic)
+        public void AddTool(Tool.ToolType type = Tool.ToolType.NONE)
         {
 
             string guid = Guid.NewGuid().ToString();
@@ -361,35 +361,35 @@ namespace BeldeNia
 
             if (NB < 999)
             {
-                // The base Tool covers Generic and any type not listed. New tools start with no
+                // The base Tool covers NONE and any type not listed. New tools start with no
                 // number.
                 Tool newt = new Tool(toolname, -1, Color.Yellow);
                 switch (type)
                 {
-                    case Tool.ToolType.Generic:
+                    case Tool.ToolType.NONE:
                         break;
-                    case Tool.ToolType.FlatMill:
+                    case Tool.ToolType.FLAT_MILL:
                         newt = new FlatMill(toolname, -1, Color.Yellow);
                         break;
-                    case Tool.ToolType.BullMill:
+                    case Tool.ToolType.BULL_MILL:
                         newt = new BullMill(toolname, -1, Color.Yellow);
                         break;
-                    case Tool.ToolType.BallMill:
+                    case Tool.ToolType.BALL_MILL:
                         newt = new BallMill(toolname, -1, Color.Yellow);
                         break;
-                    case Tool.ToolType.TaperMill:
+                    case Tool.ToolType.TAPER_MILL:
                         newt = new TaperMill(toolname, -1, Color.Yellow);
                         break;
-                    case Tool.ToolType.TaperFlatMill:
+                    case Tool.ToolType.TAPER_FLAT_MILL:
                         newt = new TaperFlatMill(toolname, -1, Color.Yellow);
                         break;
-                    case Tool.ToolType.TaperBallMill:
+                    case Tool.ToolType.TAPER_BALL_MILL:
                         newt = new TaperBallMill(toolname, -1, Color.Yellow);
                         break;
-                    case Tool.ToolType.SlotMill:
+                    case Tool.ToolType.SLOT_MILL:
                         newt = new SlotMill(toolname, -1, Color.Yellow);
                         break;
-                    case Tool.ToolType.Beam:
+                    case Tool.ToolType.BEAM:
                         newt = new Beam(toolname, -1, Color.Yellow);
                         break;
                     case Tool.ToolType.STL:

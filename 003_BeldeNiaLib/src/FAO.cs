@@ -12,7 +12,7 @@ namespace BeldeNiaLib
     public static partial class FAO
     {
         public enum MoveType { Rapid, Linear, CircularCW, CircularCCW, Smooth }
-        public enum MachiningMode { Standard, FourAxis, FourAxisH, FiveAxis, FiveAxisH, FiveAxisHH, ThreeDBevel, ThreePlusTwoTool, ThreePlusTwoWP }
+        public enum MachiningMode { Standard, FourAxis, FourAxisH, FiveAxis, FiveAxisH, FiveAxisHH, ThreeDBevel, ThreePlusTwoTool, ThreePlusTwoWP, TurnMill }
         public enum CoordDefinition { Normal, BFrame, XYAC, XYBC, TableTCP, DirVector }
         public enum WorkingPlane { XY, XZ, YZ }
         /// <summary>IJK arc centres given as absolute positions or relative to the start point.</summary>
