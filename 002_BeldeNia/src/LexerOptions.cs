@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Language;
+using static BeldeNia.Language;
 using ScintillaNET;
-using BeldeNiaLib.Parser;
+using static BeldeNiaLib.Parser;
 using System.Text.RegularExpressions;
 using WeifenLuo.WinFormsUI.Docking;
 using CustomControls;
@@ -81,9 +81,9 @@ namespace BeldeNia
                     // Preview marks are removed so they do not stay in the editor after the dialog
                     // goes away.
                     this.Scintilla.IndicatorCurrent = this.StyleIndicator;
-                    this.Scintilla.IndicatorClearRange(0, this.Scintilla.TextLength - 1);
+                    this.Scintilla.IndicatorClearRange(0, this.Scintilla.TextLength);
                     this.Scintilla.IndicatorCurrent = this.MatchIndicator;
-                    this.Scintilla.IndicatorClearRange(0, this.Scintilla.TextLength - 1);
+                    this.Scintilla.IndicatorClearRange(0, this.Scintilla.TextLength);
                     ea.Cancel = true;
                     this.Hide();
                 }
@@ -223,8 +223,8 @@ namespace BeldeNia
                     // The new option goes directly after the selected one, at the same index in
                     // the tree and in MatchOptions.
                     var selectedindex = this.SelectedMatchOptionId + 1;
-                    this.LexerDefinition.LexerStyles[this.SelectedLexerStyleId].MatchOptions.Insert(selectedindex, new MatchOption("", CommandLink.NONE));
-                    this.Tree.Nodes[this.SelectedLexerStyleId].Nodes.Insert(selectedindex, new TreeNode(CommandLink.NONE.ToString()));
+                    this.LexerDefinition.LexerStyles[this.SelectedLexerStyleId].MatchOptions.Insert(selectedindex, new MatchOption("", CommandLink.None));
+                    this.Tree.Nodes[this.SelectedLexerStyleId].Nodes.Insert(selectedindex, new TreeNode(CommandLink.None.ToString()));
                     this.Tree.SelectedNode = this.Tree.Nodes[this.SelectedLexerStyleId].Nodes[selectedindex];
                     this.IniColors();
                 }
@@ -242,11 +242,11 @@ namespace BeldeNia
                         }
                     }
 
-                    this.LexerDefinition.LexerStyles.Insert(selectedindex, new LexerStyle(Color.Black, "New", "", "", CommandLink.NONE));
+                    this.LexerDefinition.LexerStyles.Insert(selectedindex, new LexerStyle(Color.Black, "New", "", "", CommandLink.None));
                     TreeNode node = new TreeNode("New");
                     // One child node is added. The tree stays aligned with MatchOptions only if
                     // this constructor creates exactly one match option.
-                    node.Nodes.Add(new TreeNode(CommandLink.NONE.ToString()));
+                    node.Nodes.Add(new TreeNode(CommandLink.None.ToString()));
                     this.Tree.Nodes.Insert(selectedindex, node);
                     this.Tree.SelectedNode = this.Tree.Nodes[selectedindex];
                     this.IniColors();
@@ -267,7 +267,8 @@ namespace BeldeNia
                 }
                 else
                 {
-                    if (this.LexerDefinition.LexerStyles.Any())
+                    // With nothing selected (as after a load) nothing is removed.
+                    if (this.SelectedLexerStyle != null && this.LexerDefinition.LexerStyles.Any())
                     {
                         this.LexerDefinition.LexerStyles.RemoveAt(this.SelectedLexerStyleId);
                         this.Tree.Nodes.RemoveAt(this.SelectedLexerStyleId);
@@ -442,7 +443,7 @@ namespace BeldeNia
                 TreeNode node = this.Tree.GetNodeAt(pt);
                 TreeNode dragnode = (TreeNode)ea.Data.GetData(typeof(TreeNode));
                 var placeholderY = PlaceHolderPosY;
-                if (node != null && node != dragnode)
+                if (node != null && dragnode != null && node != dragnode)
                 {
                     // The marker is shown only between siblings: two styles, or options of the
                     // same style.
@@ -481,10 +482,9 @@ namespace BeldeNia
                     Point pt = this.Tree.PointToClient(new Point(ea.X, ea.Y));
                     TreeNode node = this.Tree.GetNodeAt(pt);
                     TreeNode dragnode = (TreeNode)ea.Data.GetData(typeof(TreeNode));
-                    if (dragnode.Index == node.Index) return;               
                     if (dragnode != null)
                     {
-                        if(node != null)
+                        if(node != null && node != dragnode)
                         {
                             var newindex = 0;
                             if ((pt.Y * 2) < node.Bounds.Top + node.Bounds.Bottom)
@@ -689,9 +689,9 @@ namespace BeldeNia
             var pos = 0;
             var lexstyleid = 0;
             this.Scintilla.IndicatorCurrent = this.StyleIndicator;
-            this.Scintilla.IndicatorClearRange(0, this.Scintilla.TextLength - 1);
+            this.Scintilla.IndicatorClearRange(0, this.Scintilla.TextLength);
             this.Scintilla.IndicatorCurrent = this.MatchIndicator;
-            this.Scintilla.IndicatorClearRange(0, this.Scintilla.TextLength - 1);
+            this.Scintilla.IndicatorClearRange(0, this.Scintilla.TextLength);
             while (firstpos <= lastpos)
             {
                 var iniline = Scintilla.Lines[Scintilla.LineFromPosition(firstpos)].Text;

@@ -1,0 +1,86 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using ScintillaNET;
+using WeifenLuo.WinFormsUI.Docking;
+using static BeldeNiaLib.Parser;
+
+namespace BeldeNia
+{
+    /// <summary>
+    /// The editor tab of one job. Name is the job's full path (jobs are found by it), Text the
+    /// file name. The text is coloured by the machine's lexer styles: each token takes the colour
+    /// of the first style whose keys match it, as the lexer reads it.
+    /// </summary>
+    public class TextForm : DockContent
+    {
+        public Scintilla Editor;
+        /// <summary>Marker of the caret line and the line before it.</summary>
+        public const int CaretLineMarker = 5;
+        private LexerDefinition Definition;
+
+        /// <summary>The file's full path, free of any caption decoration.</summary>
+        public string CleanFileName => Name;
+
+        public TextForm(string fullName)
+        {
+            Name = fullName;
+            Text = Path.GetFileName(fullName);
+            ToolTipText = fullName;
+            Icon = new Icon(AppDomain.CurrentDomain.BaseDirectory + "RSC/icon.ico");
+            DockAreas = DockAreas.Document | DockAreas.Float;
+            Editor = new Scintilla { Dock = DockStyle.Fill };
+            Editor.Margins[0].Width = 40;
+            Editor.StyleNeeded += (s, ea) => Colour(Editor.Lines[Editor.LineFromPosition(Editor.GetEndStyled())].Position, ea.Position);
+            Controls.Add(Editor);
+        }
+
+        /// <summary>Style number of lexer style k: 1 up, leaving out Scintilla's own 32 to 39.</summary>
+        private static int StyleOf(int k) => k + 1 < 32 ? k + 1 : k + 9;
+
+        /// <summary>Colours the whole text with the definition's styles and sets up the caret-line marker.</summary>
+        public void IniStyles(LexerDefinition definition)
+        {
+            Definition = definition;
+            Editor.StyleResetDefault();
+            Editor.Styles[Style.Default].Font = "Consolas";
+            Editor.Styles[Style.Default].Size = 10;
+            Editor.StyleClearAll();
+            for (int k = 0; k < definition.LexerStyles.Count && StyleOf(k) < 256; k++)
+            {
+                Editor.Styles[StyleOf(k)].ForeColor = definition.LexerStyles[k].Color;
+            }
+            Editor.Lexer = Lexer.Container;
+            Editor.Markers[CaretLineMarker].Symbol = MarkerSymbol.Background;
+            Editor.Markers[CaretLineMarker].SetBackColor(Color.FromArgb(232, 242, 254));
+            Colour(0, Editor.TextLength);
+        }
+
+        /// <summary>Styles the lines from the one holding start to the one holding end.</summary>
+        private void Colour(int start, int end)
+        {
+            if (Definition == null) return;
+            for (int i = Editor.LineFromPosition(start); i <= Editor.LineFromPosition(end) && i < Editor.Lines.Count; i++)
+            {
+                Line line = Editor.Lines[i];
+                string text = line.Text;
+                int[] styles = new int[text.Length];
+                for (int k = 0; k < Definition.LexerStyles.Count && StyleOf(k) < 256; k++)
+                {
+                    foreach (System.Text.RegularExpressions.Match m in Definition.LexerStyles[k].RegexKeys.Matches(text))
+                    {
+                        if (m.Length == 0 || Array.FindIndex(styles, m.Index, m.Length, x => x != 0) >= 0) continue;
+                        for (int c = m.Index; c < m.Index + m.Length; c++) styles[c] = StyleOf(k);
+                    }
+                }
+                Editor.StartStyling(line.Position);
+                for (int c = 0, run; c < text.Length; c += run)
+                {
+                    for (run = 1; c + run < text.Length && styles[c + run] == styles[c]; run++) { }
+                    Editor.SetStyling(run, styles[c]);
+                }
+            }
+        }
+    }
+}
