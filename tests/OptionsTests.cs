@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -68,8 +69,15 @@ namespace BeldeNia.Tests
         private static void Choose(MachWizard w, MachWizard.WizardProperty row, object value)
         {
             CustomClass c = (CustomClass)w.Grid.SelectedObject;
-            if (value is int id) ((StrList)c[(int)row].PropertyValue).ID = id;
-            else c[(int)row].PropertyValue = value;
+            CustomProperty p = c[(int)row];
+            if (value is int id) ((StrList)p.PropertyValue).ID = id;
+            else if (value is string text)
+            {
+                // Through the row's drop-down converter, as a choice in the grid.
+                var pd = System.ComponentModel.TypeDescriptor.GetProperties(c).Cast<System.ComponentModel.PropertyDescriptor>().Single(d => d.DisplayName == p.Name && d.Category == p.Category);
+                pd.SetValue(c, pd.Converter.ConvertFromInvariantString(text));
+            }
+            else p.PropertyValue = value;
             typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(w.Grid, new object[] { new PropertyValueChangedEventArgs(null, null) });
         }
@@ -85,7 +93,7 @@ namespace BeldeNia.Tests
                 Choose(w, MachWizard.WizardProperty.AXIS_TYPE, 2);
                 Choose(w, MachWizard.WizardProperty.KIN_TYPE, 2);
                 Choose(w, MachWizard.WizardProperty.AXIS_CONFIG, 3);
-                Choose(w, MachWizard.WizardProperty.ISO_TYPE, 2);
+                Choose(w, MachWizard.WizardProperty.ISO_TYPE, "GCODE BMACROS");
                 Choose(w, MachWizard.WizardProperty.INCLUDE_KIN, true);
                 Assert.Equal(Machine.WizardMachType.w5AHH_BC, w.wParams.MachType);
                 Assert.Equal(Machine.WizardIsoType.GCODE_BMACROS, w.wParams.IsoType);

@@ -48,6 +48,12 @@ namespace BeldeNia.Tests
                 Assert.Equal(0.5, m.MachParams.Rot[1].Z);
                 Assert.Equal(45, m.MachParams.HomePosABC.Y);
 
+                // Labels repeat across categories (X of each point); the grid keeps each row in its own.
+                GridItem root = f.Grid.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                GridItem home = root.GridItems.Cast<GridItem>().Single(g => g.Label.Trim() == K(StrKey.MACH_HOME));
+                Assert.Equal(new[] { "A", "B", "C", "X", "Y", "Z" }, home.GridItems.Cast<GridItem>().Select(g => g.Label).OrderBy(l => l));
+
                 f.PopulateGrid(m.Name, m.MachParams, true);
                 Assert.True(Row(f, K(StrKey.MACH_MAIN), K(StrKey.MACH_TOL)).IsReadOnly);
             }

@@ -42,11 +42,23 @@ namespace CustomControls
             for (int i = 0; i < count; i++) Properties.Add(placeholder);
         }
 
+        /// <summary>
+        /// Descriptor names are made unique (category, label and, on a clash, the index): grids
+        /// look rows up by descriptor name. Callers match rows by DisplayName (the label).
+        /// </summary>
         public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
         {
-            return new PropertyDescriptorCollection(Properties
-                .Where(p => p.Name != null && p.PropertyType != CustomProperty.Type.HIDE)
-                .Select(p => (PropertyDescriptor)new CustomPropertyDescriptor(p, ReadOnly)).ToArray());
+            HashSet<string> names = new HashSet<string>();
+            List<PropertyDescriptor> shown = new List<PropertyDescriptor>();
+            for (int i = 0; i < Properties.Count; i++)
+            {
+                CustomProperty p = Properties[i];
+                if (p.Name == null || p.PropertyType == CustomProperty.Type.HIDE) continue;
+                string name = p.Category + "/" + p.Name;
+                if (!names.Add(name)) name += "#" + i;
+                shown.Add(new CustomPropertyDescriptor(p, name, ReadOnly));
+            }
+            return new PropertyDescriptorCollection(shown.ToArray());
         }
 
         public PropertyDescriptorCollection GetProperties() => GetProperties(null);
@@ -110,7 +122,7 @@ namespace CustomControls
         private readonly CustomProperty Property;
         private readonly bool ClassReadOnly;
 
-        public CustomPropertyDescriptor(CustomProperty p, bool readOnly) : base(p.Name, null)
+        public CustomPropertyDescriptor(CustomProperty p, string name, bool readOnly) : base(name, null)
         {
             Property = p;
             ClassReadOnly = readOnly;

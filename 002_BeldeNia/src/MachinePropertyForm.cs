@@ -1284,7 +1284,7 @@ namespace BeldeNia
             OffsetsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
                 // The name row is the one labelled "\t\t" and the localized MACH_OFFSET_NAME.
-                if (ea.ChangedItem.PropertyDescriptor.Name == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_OFFSET_NAME])
+                if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_OFFSET_NAME])
                 {
                     OffsetTable op = MachineParams.OffSetTables.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
@@ -1339,7 +1339,7 @@ namespace BeldeNia
             SpeVarsGrid.ContextMenu = SpeVarsCM;
             SpeVarsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
-                if (ea.ChangedItem.PropertyDescriptor.Name == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_SPEVAR_NAME])
+                if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_SPEVAR_NAME])
                 {
                     Var op = MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
