@@ -218,7 +218,7 @@ namespace BeldeNia
                 GC.Collect();
 
                 //Estimate move duration according to machine param
-                GetProgressEstimation(ref MoveList);
+                GetProgressEstimation(ref MoveList, mach.MachParams.DefaultRapidFeed);
 
                 MainParams = new SubParams();
                 MainParams.GetSubParams(MoveList, false, false, null);

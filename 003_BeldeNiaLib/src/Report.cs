@@ -12,8 +12,9 @@ namespace BeldeNiaLib
     public class Report
     {
         /// <summary>
-        /// The caller's move objects are modified in place: their P and P0 X/Y are overwritten by
-        /// the projection below, so the list no longer holds machine coordinates afterwards.
+        /// The caller's move objects are modified in place: their P, P0 and C X/Y are overwritten by
+        /// the projection below (and a flip swaps CW and CCW arcs), so the list no longer holds
+        /// machine coordinates afterwards.
         /// Nothing happens when the list is empty, and the report is only written if the user
         /// confirms the save dialog.
         /// </summary>
@@ -115,8 +116,9 @@ namespace BeldeNiaLib
                         }
                     }
 
-                    // Projects each move into the chosen view. The drawing code only reads X and
-                    // Y, so the chosen plane's axes are copied into X/Y. Z is left untouched.
+                    // Projects each move (end, start and arc centre) into the chosen view. The
+                    // drawing code only reads X and Y, so the chosen plane's axes are copied into
+                    // X/Y. Z is left untouched.
                     foreach (Move m in moves)
                     {
                         //original camera is looking at XY
@@ -126,6 +128,7 @@ namespace BeldeNiaLib
                             // axis.
                             m.P.Y = m.P.Z;
                             m.P0.Y = m.P0.Z;
+                            m.C.Y = m.C.Z;
                         }
                         else if (plane == CameraPlane.YZ)
                         {
@@ -134,8 +137,10 @@ namespace BeldeNiaLib
                             // source.
                             m.P.X = m.P.Y;
                             m.P0.X = m.P0.Y;
+                            m.C.X = m.C.Y;
                             m.P.Y = m.P.Z;
                             m.P0.Y = m.P0.Z;
+                            m.C.Y = m.C.Z;
                         }
 
                         //then rotate Z axis by the desired camera pitch
@@ -151,6 +156,10 @@ namespace BeldeNiaLib
                             s = -m.P0.Y;
                             m.P0.Y = m.P0.X;
                             m.P0.X = s;
+
+                            s = -m.C.Y;
+                            m.C.Y = m.C.X;
+                            m.C.X = s;
                         }
                         else if (pitch == CameraPitch.p180)
                         {
@@ -158,6 +167,8 @@ namespace BeldeNiaLib
                             m.P.Y = -m.P.Y;
                             m.P0.X = -m.P0.X;
                             m.P0.Y = -m.P0.Y;
+                            m.C.X = -m.C.X;
+                            m.C.Y = -m.C.Y;
                         }
                         else if (pitch == CameraPitch.p270)
                         {
@@ -171,13 +182,20 @@ namespace BeldeNiaLib
                             s = m.P0.Y;
                             m.P0.Y = -m.P0.X;
                             m.P0.X = s;
+
+                            s = m.C.Y;
+                            m.C.Y = -m.C.X;
+                            m.C.X = s;
                         }
 
-                        //If desired, flip the drawing left/right
+                        //If desired, flip the drawing left/right; a mirrored arc turns the other way
                         if (flipped)
                         {
                             m.P.Y = -m.P.Y;
                             m.P0.Y = -m.P0.Y;
+                            m.C.Y = -m.C.Y;
+                            if (m.Type == MoveType.CircularCW || m.Type == MoveType.CircularCCW)
+                                m.Type = m.Type == MoveType.CircularCW ? MoveType.CircularCCW : MoveType.CircularCW;
                         }
                     }
 
@@ -252,7 +270,8 @@ namespace BeldeNiaLib
         private static void WriteSVG(StreamWriter sw, List<Move> moves)
         {
             // The bounding box covers only non-rapid moves, so rapid travel does not enlarge the
-            // drawing. NaN marks that no cutting move has been seen yet.
+            // drawing. NaN marks that no cutting move has been seen yet; with none at all the
+            // drawing is an empty unit box.
             double minX = double.NaN;
             double maxX = double.NaN;
             double minY = double.NaN;
@@ -280,6 +299,7 @@ namespace BeldeNiaLib
                 }
             }
 
+            if (double.IsNaN(minX)) { minX = minY = 0; maxX = maxY = 1; }
             double w = maxX - minX;
             double h = maxY - minY;
             // Pads every side by 2.5% of the larger extent. For example, a 200 x 80 path gets 5
@@ -371,19 +391,26 @@ namespace BeldeNiaLib
                 }
                 else if (pm.Type == MoveType.CircularCW) //always in plane XY;
                 {
-                    // The radius comes from the end point's distance to the centre C. Only the
-                    // sweep flag differs between the two arc directions: 1 for CW, 0 for CCW.
+                    // The radius comes from the end point's distance to the centre C. The sweep
+                    // flag is 1 for CW, 0 for CCW; the large-arc flag is 1 past half a turn.
                     double r = Math.Sqrt(Math.Pow(pm.P.X - pm.C.X, 2) + Math.Pow(pm.P.Y - pm.C.Y, 2));
-                    sw.WriteLine("A " + r.ToString(CultureInfo.InvariantCulture) + " "+ r.ToString(CultureInfo.InvariantCulture) + " 0 0 1" + (pm.P.X - minX).ToString(CultureInfo.InvariantCulture) + "," + (maxY - pm.P.Y).ToString(CultureInfo.InvariantCulture));
+                    sw.WriteLine("A " + r.ToString(CultureInfo.InvariantCulture) + " "+ r.ToString(CultureInfo.InvariantCulture) + " 0 " + LargeArc(pm, -1) + " 1 " + (pm.P.X - minX).ToString(CultureInfo.InvariantCulture) + "," + (maxY - pm.P.Y).ToString(CultureInfo.InvariantCulture));
                 }
                 else if (pm.Type == MoveType.CircularCCW) //always in plane XY;
                 {
                     double r = Math.Sqrt(Math.Pow(pm.P.X - pm.C.X, 2) + Math.Pow(pm.P.Y - pm.C.Y, 2));
-                    sw.WriteLine("A " + r.ToString(CultureInfo.InvariantCulture) + " " + r.ToString(CultureInfo.InvariantCulture) + " 0 0 0" + (pm.P.X - minX).ToString(CultureInfo.InvariantCulture) + "," + (maxY - pm.P.Y).ToString(CultureInfo.InvariantCulture));
+                    sw.WriteLine("A " + r.ToString(CultureInfo.InvariantCulture) + " " + r.ToString(CultureInfo.InvariantCulture) + " 0 " + LargeArc(pm, 1) + " 0 " + (pm.P.X - minX).ToString(CultureInfo.InvariantCulture) + "," + (maxY - pm.P.Y).ToString(CultureInfo.InvariantCulture));
                 }
             }
             sw.WriteLine("\"");
             sw.WriteLine("/>");
+        }
+
+        /// <summary>SVG large-arc flag: "1" when the arc (dir 1 CCW, -1 CW) turns more than half a turn.</summary>
+        private static string LargeArc(Move pm, double dir)
+        {
+            double a = dir * (Math.Atan2(pm.P.Y - pm.C.Y, pm.P.X - pm.C.X) - Math.Atan2(pm.P0.Y - pm.C.Y, pm.P0.X - pm.C.X));
+            return (a % (2 * Math.PI) + 2 * Math.PI) % (2 * Math.PI) > Math.PI ? "1" : "0";
         }
 
         /// <summary>
