@@ -132,9 +132,9 @@ namespace BeldeNiaLib
                 {
                     if (wparams.MachType == WizardMachType.wLth_ZX)
                     {
-                        // With diameter programming the X value is used as written; otherwise it
-                        // is halved. For a radius-defined lathe, X40 gives 20 on screen.
-                        if (wparams.LatheDiameterDef == true)
+                        // With diameter programming the X value is halved; otherwise it is used
+                        // as written. For a diameter-defined lathe, X40 gives 20 on screen.
+                        if (wparams.LatheDiameterDef == false)
                         {
 
                             list.Add(new LexerStyle(black, "PX", GetChar("X", ref list), true));
@@ -199,7 +199,7 @@ namespace BeldeNiaLib
                 {
                     if (wparams.MachType == WizardMachType.wLth_ZY)
                     {
-                        if (wparams.LatheDiameterDef == true)
+                        if (wparams.LatheDiameterDef == false)
                         {
 
                             list.Add(new LexerStyle(black, "PY", GetChar("Y", ref list), true));
@@ -640,10 +640,10 @@ namespace BeldeNiaLib
                         list.Add(new LexerStyle(black, "Drill Cycle", GetGExpr("G", @"8[1-9]+ " + "\t# DRILL CYCLES 81->89", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                          new MatchOption("", CommandLink.DrillCycle, true, 0)};
-                        list.Add(new LexerStyle(black, "Drill Cycle Retraction Ini", GetGExpr("G", @"99 " + "\t# DRILL CYCLE RETRACTION TO Z INI", ref list), false));
+                        list.Add(new LexerStyle(black, "Drill Cycle Retraction Ini", GetGExpr("G", @"98 " + "\t# DRILL CYCLE RETRACTION TO Z INI", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                          new MatchOption("", CommandLink.DrillCycleRetractionIni, true, 0)};
-                        list.Add(new LexerStyle(black, "Drill Cycle Retraction R", GetGExpr("G", @"98 " + "\t# DRILL CYCLE RETRACTION TO R", ref list), false));
+                        list.Add(new LexerStyle(black, "Drill Cycle Retraction R", GetGExpr("G", @"99 " + "\t# DRILL CYCLE RETRACTION TO R", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                          new MatchOption("", CommandLink.DrillCycleRetractionR, true, 0)};
                         list.Add(new LexerStyle(black, "Reset Drill Cycle", GetGExpr("G", @"80 " + "\t# RESET DRILL CYCLE", ref list), false));
@@ -714,7 +714,7 @@ namespace BeldeNiaLib
 
                     if (wparams.MachType == WizardMachType.w4AH_A || wparams.MachType == WizardMachType.w4A_A ||
                     wparams.MachType == WizardMachType.w5AHH_AB || wparams.MachType == WizardMachType.w5AH_AB ||
-                    wparams.MachType == WizardMachType.w5A_AB)
+                    wparams.MachType == WizardMachType.w5A_AB || wparams.MachType == WizardMachType.w5AHH_AC)
                     {
                         list.Add(new LexerStyle(black, "A#", GetCharVar("A", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
@@ -723,10 +723,8 @@ namespace BeldeNiaLib
                         };
                     }
 
-                    // The A# lists differ from the plain A lists: w5AHH_AC appears here, and
-                    // w5AHH_AB is only in the Rot1 list; together they decide how an A expression
-                    // is read on each machine.
-                    if (wparams.MachType == WizardMachType.w5AHH_BA || wparams.MachType == WizardMachType.w5AHH_AC ||
+                    // The A# lists are the plain A lists, so an A expression turns the same axis.
+                    if (wparams.MachType == WizardMachType.w5AHH_BA ||
                     wparams.MachType == WizardMachType.w5AH_BA || wparams.MachType == WizardMachType.w5AH_CA ||
                     wparams.MachType == WizardMachType.w5A_BA || wparams.MachType == WizardMachType.w5A_CA)
                     {
@@ -746,7 +744,7 @@ namespace BeldeNiaLib
 
                     if (wparams.MachType == WizardMachType.w4AH_B || wparams.MachType == WizardMachType.w4A_B ||
                     wparams.MachType == WizardMachType.w5AHH_BA || wparams.MachType == WizardMachType.w5AH_BA ||
-                    wparams.MachType == WizardMachType.w5A_BA)
+                    wparams.MachType == WizardMachType.w5A_BA || wparams.MachType == WizardMachType.w5AHH_BC)
                     {
                         list.Add(new LexerStyle(black, "B#", GetCharVar("B", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
@@ -755,9 +753,8 @@ namespace BeldeNiaLib
                         };
                     }
 
-                    // In the same way w5AHH_BC is in this B# list, so it maps B expressions to
-                    // Rot2.
-                    if (wparams.MachType == WizardMachType.w5AHH_AB || wparams.MachType == WizardMachType.w5AHH_BC ||
+                    // In the same way the B# lists are the plain B lists.
+                    if (wparams.MachType == WizardMachType.w5AHH_AB ||
                     wparams.MachType == WizardMachType.w5AH_AB || wparams.MachType == WizardMachType.w5AH_CB ||
                     wparams.MachType == WizardMachType.w5A_AB || wparams.MachType == WizardMachType.w5A_CB)
                     {
@@ -786,7 +783,7 @@ namespace BeldeNiaLib
                         list.Add(new LexerStyle(black, "C#", GetCharVar("C", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption("", CommandLink.NextIsExpression, true, 0),
-                            new MatchOption(GetCharVarValue("C", ref list), CommandLink.Rot1, true, 0)
+                            new MatchOption(GetCharVarValue("C", ref list), wparams.MachType == WizardMachType.w5AHH_AC || wparams.MachType == WizardMachType.w5AHH_BC ? CommandLink.Rot2 : CommandLink.Rot1, true, 0)
                         };
                     }
 

@@ -346,12 +346,12 @@ G" + AllowWhiteSpacesRegex + @"
                 //.......................................
                 LexerStyles.Add(new Parser.LexerStyle(color, "Drill Cycle Retraction Ini", ModifiersRegEx + @"
 G" + AllowWhiteSpacesRegex + @"
-99 	# DRILL CYCLE RETRACTION TO Z INI"));
+98 	# DRILL CYCLE RETRACTION TO Z INI"));
                 LexerStyles.Last().MatchOptions = new List<Parser.MatchOption>() { new Parser.MatchOption("", Parser.CommandLink.DrillCycleRetractionIni, true, 0) };
                 //.......................................
                 LexerStyles.Add(new Parser.LexerStyle(color, "Drill Cycle Retraction R", ModifiersRegEx + @"
 G" + AllowWhiteSpacesRegex + @"
-98 	# DRILL CYCLE RETRACTION TO R"));
+99 	# DRILL CYCLE RETRACTION TO R"));
                 LexerStyles.Last().MatchOptions = new List<Parser.MatchOption>() { new Parser.MatchOption("", Parser.CommandLink.DrillCycleRetractionR, true, 0) };
                 //.......................................
                 LexerStyles.Add(new Parser.LexerStyle(color, "Reset Drill Cycle", ModifiersRegEx + @"

@@ -141,7 +141,7 @@ namespace BeldeNiaLib
         {
             // Priorities: AND/OR 1, comparisons 2, + - 3, * / 4, ** 5. With equal priorities a
             // left-associative operator pops, so "8-3-2" gives 3.
-            if (tk2.RightAssociative == false && tk1.Priority > tk2.Priority)
+            if (tk1.Priority > tk2.Priority || (tk1.RightAssociative && tk1.Priority == tk2.Priority))
             {
                 return false;
             }
@@ -174,7 +174,7 @@ namespace BeldeNiaLib
                             {
                                 StrToken.Append(ch);
                             }
-                            else if (ch == '-' && StrToken.Length == 0 && (LastToken.Family == TokenFamily.Operator || LastToken.Type == TokenType.GroupOpen))
+                            else if (ch == '-' && StrToken.Length == 0 && (LastToken.Family == TokenFamily.Operator || LastToken.Family == TokenFamily.Function || LastToken.Type == TokenType.GroupOpen))
                             {
                                 StrToken.Append(ch);
                             }
@@ -184,13 +184,13 @@ namespace BeldeNiaLib
                                 {
                                     a = StrToken.ToString();
                                     // A lone "-" means the sign was followed by something other
-                                    // than a digit. After an opening bracket it becomes "-1 *", so
-                                    // "[-[2]]" evaluates to -2; elsewhere it is emitted as the
+                                    // than a digit. After an opening bracket or a function it
+                                    // becomes "-1 *", so "[-[2]]" gives -2; elsewhere it is emitted as the
                                     // binary subtraction operator and Solve treats it as negation
                                     // when fewer than two values are on the stack.
                                     if (a == "-")
                                     {
-                                        if (LastToken.Type == TokenType.GroupOpen)
+                                        if (LastToken.Type == TokenType.GroupOpen || LastToken.Family == TokenFamily.Function)
                                         {
                                             yield return new Token("-1", TokenFamily.Num, TokenType.Num);
                                             LastToken = new Token("*", TokenFamily.Operator, TokenType.Multiply);
@@ -229,7 +229,7 @@ namespace BeldeNiaLib
                                 // being accumulated until it can no longer grow into any
                                 // dictionary key; "SQR[" and "SQRT[" share a prefix and are told
                                 // apart only by the next character.
-                                if (entry.Key.StartsWith(StrToken.ToString()+a))
+                                if (entry.Key.StartsWith(StrToken.ToString()+a, StringComparison.Ordinal))
                                 {
                                     Found = true;
                                 }
@@ -546,16 +546,15 @@ namespace BeldeNiaLib
                                     result = Math.Tan(AngleConversion * ValueStack.Pop());
                                     break;
                                 case TokenType.Acos:
-                                    // The inverse functions scale their input, not their output,
-                                    // so the result is always in radians regardless of
-                                    // AngleConversion.
-                                    result = Math.Acos(AngleConversion * ValueStack.Pop());
+                                    // The inverse functions give their angle in the same unit,
+                                    // so ACOS[0.5] gives 60 for degrees.
+                                    result = Math.Acos(ValueStack.Pop()) / AngleConversion;
                                     break;
                                 case TokenType.Asin:
-                                    result = Math.Asin(AngleConversion * ValueStack.Pop());
+                                    result = Math.Asin(ValueStack.Pop()) / AngleConversion;
                                     break;
                                 case TokenType.Atan:
-                                    result = Math.Atan(AngleConversion * ValueStack.Pop());
+                                    result = Math.Atan(ValueStack.Pop()) / AngleConversion;
                                     break;
                             }
                             ValueStack.Push(result);
