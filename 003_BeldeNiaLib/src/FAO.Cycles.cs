@@ -73,8 +73,8 @@ namespace BeldeNiaLib
                     {
                         Exec(j);
                     }
-                    Line(MoveType.Rapid, start, rot);
                     line = b.Line;
+                    Line(MoveType.Rapid, start, rot);
                     return i + 1;
                 }
 

@@ -14,7 +14,7 @@ namespace BeldeNiaLib
         /// of a control (Fanuc/ISO meaning), through subprograms, macro variables, loops and jumps.
         /// Machine variables in mp.Vars take the values the program gives them and CL data CUTTER
         /// tools go into mp.ToolDataBase. The material box is mp.DefaultMatMin/Max, or, on the axes
-        /// where those are equal, the box of the cutting moves.
+        /// where those are equal, the box of the cutting moves (arcs with their bulge).
         /// </summary>
         public static List<Move> GetMoveList(SubCollection raw, ref Machine.MachineParams mp, ref Material mat)
         {
@@ -23,7 +23,7 @@ namespace BeldeNiaLib
 
             double[] lo = { double.MaxValue, double.MaxValue, double.MaxValue };
             double[] hi = { double.MinValue, double.MinValue, double.MinValue };
-            foreach (Move m in ip.Moves.Where(x => x.Type != MoveType.Rapid))
+            foreach (Move m in ip.Moves.Where(x => x.Type != MoveType.Rapid).SelectMany(x => PolygonizeArc(x, 360, false)))
             {
                 foreach (double[] p in new[] { Arr(m.P0), Arr(m.P) })
                 {
