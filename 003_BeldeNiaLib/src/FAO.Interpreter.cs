@@ -397,7 +397,7 @@ namespace BeldeNiaLib
                 {
                     for (int k = 0; k < 3; k++)
                     {
-                        aptC[k] = (Get(num, CommandLink.ArcCenterX, k) ?? aptC[k]) * Arr(mp.XYZConversionFactor)[k];
+                        aptC[k] = Get(num, CommandLink.ArcCenterX, k) * Arr(mp.XYZConversionFactor)[k] ?? aptC[k];
                         aptV[k] = Get(num, CommandLink.ArcVecX, k) ?? 0;
                     }
                 }
@@ -745,7 +745,6 @@ namespace BeldeNiaLib
                 int reps = (int)(Get(num, CommandLink.SubRepetitions) ?? 1);
                 if (!val.TryGetValue(CommandLink.SubName, out name) || !subs.TryGetValue(name, out start) || reps < 1)
                 {
-                    sets.ForEach(Assign);
                     return i + 1;
                 }
                 Frame f = new Frame { Return = i + 1, Start = start + 1, Reps = reps, Name = name };
