@@ -268,7 +268,7 @@ namespace BeldeNia
         private System.Windows.Forms.Button UpButton;
         private System.Windows.Forms.TextBox RegExTextBox;
         private System.Windows.Forms.Button AddButton;
-        private CustomControls.CustomTreeView Tree;
+        internal CustomControls.CustomTreeView Tree;
         internal System.Windows.Forms.Button PreviewButton;
         internal System.Windows.Forms.Label RegexLabel;
         internal System.Windows.Forms.Label NameLabel;

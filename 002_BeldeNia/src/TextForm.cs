@@ -19,6 +19,8 @@ namespace BeldeNia
         /// <summary>Marker of the caret line and the line before it.</summary>
         public const int CaretLineMarker = 5;
         private LexerDefinition Definition;
+        /// <summary>Where the last insertion started: the lines from there to the caret are coloured again.</summary>
+        private int EditStart;
 
         /// <summary>The file's full path, free of any caption decoration.</summary>
         public string CleanFileName => Name;
@@ -30,29 +32,23 @@ namespace BeldeNia
             ToolTipText = fullName;
             Icon = new Icon(AppDomain.CurrentDomain.BaseDirectory + "RSC/icon.ico");
             DockAreas = DockAreas.Document | DockAreas.Float;
-            Editor = new Scintilla { Dock = DockStyle.Fill };
-            Editor.Margins[0].Width = 40;
-            Editor.StyleNeeded += (s, ea) => Colour(Editor.Lines[Editor.LineFromPosition(Editor.GetEndStyled())].Position, ea.Position);
+            Editor = new Scintilla { Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 10F) };
+            Editor.InsertCheck += (s, ea) => EditStart = Editor.SelectionStart;
+            Editor.TextChanged += (s, ea) => Colour(Math.Min(EditStart, Editor.CurrentPosition), Editor.CurrentPosition);
             Controls.Add(Editor);
         }
 
-        /// <summary>Style number of lexer style k: 1 up, leaving out Scintilla's own 32 to 39.</summary>
+        /// <summary>Style number of lexer style k: 1 up (0 is plain text), leaving out Scintilla's own 32 to 39.</summary>
         private static int StyleOf(int k) => k + 1 < 32 ? k + 1 : k + 9;
 
         /// <summary>Colours the whole text with the definition's styles and sets up the caret-line marker.</summary>
         public void IniStyles(LexerDefinition definition)
         {
             Definition = definition;
-            Editor.StyleResetDefault();
-            Editor.Styles[Style.Default].Font = "Consolas";
-            Editor.Styles[Style.Default].Size = 10;
-            Editor.StyleClearAll();
             for (int k = 0; k < definition.LexerStyles.Count && StyleOf(k) < 256; k++)
             {
                 Editor.Styles[StyleOf(k)].ForeColor = definition.LexerStyles[k].Color;
             }
-            Editor.Lexer = Lexer.Container;
-            Editor.Markers[CaretLineMarker].Symbol = MarkerSymbol.Background;
             Editor.Markers[CaretLineMarker].SetBackColor(Color.FromArgb(232, 242, 254));
             Colour(0, Editor.TextLength);
         }
@@ -61,7 +57,7 @@ namespace BeldeNia
         private void Colour(int start, int end)
         {
             if (Definition == null) return;
-            for (int i = Editor.LineFromPosition(start); i <= Editor.LineFromPosition(end) && i < Editor.Lines.Count; i++)
+            for (int i = Editor.LineFromPosition(start); i <= Editor.LineFromPosition(end); i++)
             {
                 Line line = Editor.Lines[i];
                 string text = line.Text;
