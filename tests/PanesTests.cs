@@ -54,5 +54,42 @@ namespace BeldeNia.Tests
                 Assert.Equal(keep, m.LexerDefinition.LexerStyles[1].KeepIfFound);
             }
         }
+
+        [Fact]
+        public void TreeLayoutOfTwoProcessedJobsUnderEachFilter()
+        {
+            Machine m = MachineTests.Wizard(Machine.WizardMachType.w4A_A, Machine.WizardIsoType.GCODE_BMACROS, kin: true);
+            var opts = new Misc.MainOptions();
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "beldenia-tree");
+            System.IO.Directory.CreateDirectory(dir);
+            string a = System.IO.Path.Combine(dir, "a.nc"), b = System.IO.Path.Combine(dir, "b.nc");
+            System.IO.File.WriteAllText(a, "O1000\nT1 M6\nG0 X0 Y0 Z5\nM98 P0100\nT2 M6\nG1 X10 F100\nM30\nO0100\nG1 X5 F100\nM99\n");
+            System.IO.File.WriteAllText(b, "G0 X0 Y0\nG1 X1 F100\n");
+            using (var container = new TextFormContainer())
+            using (var tree = new TreeForm())
+            {
+                var jobs = new List<Job> { new Job(a, container), new Job(b, container) };
+                foreach (Job j in jobs) j.Process(m, opts.GraphicOpts);
+                jobs[0].SolidList.Add(new Job.JobSolid("/parts/p.stl", 0, 0, 0, 0, 0, 0));
+                jobs[1].Hide = true;
+                Assert.Equal(new[] { "1000", "100" }, jobs[0].SubParams.Select(x => x.JobSubName));
+                Assert.Equal(2, jobs[0].ToolParams.Count);
+
+                foreach (var filter in new[] { Misc.MainOptions.FilterType.NONE, Misc.MainOptions.FilterType.SUB, Misc.MainOptions.FilterType.TOOL })
+                {
+                    opts.Filter = filter;
+                    tree.PopulateTree(jobs, m.Name, m.Kin, 1, opts);
+                    TreeNodeCollection roots = tree.Tree.Nodes;
+                    Assert.Equal(new[] { a, b, m.Name }, roots.Cast<TreeNode>().Select(n => n.Name));
+                    Assert.Equal(new[] { true, false }, new[] { roots[0].Checked, roots[1].Checked });
+                    Assert.Equal(m.Kin.Elements.Count, roots[2].Nodes.Count);
+                    var before = filter == Misc.MainOptions.FilterType.SUB ? jobs[0].SubParams.Select(x => x.JobSubName)
+                        : filter == Misc.MainOptions.FilterType.TOOL ? jobs[0].ToolParams.Select(x => x.JobToolName) : new string[0];
+                    Assert.Equal(before, roots[0].Nodes.Cast<TreeNode>().Take(before.Count()).Select(n => n.Text));
+                    Assert.Equal("/parts/p.stl", roots[0].Nodes[before.Count()].Name);
+                    Assert.Equal(before.Count() + 1, roots[0].Nodes.Count);
+                }
+            }
+        }
     }
 }

@@ -60,7 +60,7 @@ namespace BeldeNia.Tests
         }
 
         [Fact]
-        public void VarsOffsetsKinematicsAndToolRowsAreSaved()
+        public void VarsOffsetsKinematicsToolAndPartRowsAreSaved()
         {
             Machine m = MachineTests.Wizard(Machine.WizardMachType.w4A_A, kin: true);
             using (var f = new PropertyForm(Gui.English))
@@ -97,6 +97,12 @@ namespace BeldeNia.Tests
                 f.SaveProperties(ref tool);
                 Assert.Equal(2, ((BullMill)tool).R);
                 Assert.Equal(5, tool.ToolNb);
+
+                var part = new Job.JobSolid("/parts/p.stl", 0, 0, 0, 0, 0, 0);
+                f.PopulateGrid(part, false);
+                Edit(f, K(StrKey.PART_PANEL), "DZ", "-5");
+                f.SaveProperties(ref part);
+                Assert.Equal(-5, part.DZ);
             }
         }
 
