@@ -14,8 +14,8 @@ namespace CAO
 {
     /// <summary>
     /// The view's orthographic camera: the machine's plane (XY from +Z, XZ from -Y, YZ from +X),
-    /// turned a quarter turn per Pitch step about the line of sight and seen from behind when
-    /// flipped, then the user's orbit. Target is the part point at the centre of the view, Zoom
+    /// turned a quarter turn counter-clockwise per Pitch step and, when flipped, turned upside
+    /// down from behind (as the report draws it), then the user's orbit. Target is the part point at the centre of the view, Zoom
     /// half the view's height in mm. All in C#, so points go to the screen without a GL context.
     /// </summary>
     public class Camera
@@ -38,9 +38,8 @@ namespace CAO
             {
                 Matrix4d b = Plane == CameraPlane.XZ ? new Matrix4d(1, 0, 0, 0, 0, 0, -1, 0, 0, 1, 0, 0, 0, 0, 0, 1)
                     : Plane == CameraPlane.YZ ? new Matrix4d(0, 0, 1, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 1) : Matrix4d.Identity;
-                if (IsFlipped)
-                    b = b * Matrix4d.CreateRotationY(Math.PI);
-                return b * Matrix4d.CreateRotationZ((int)Pitch * Math.PI / 2) * Orbit;
+                b = b * Matrix4d.CreateRotationZ((int)Pitch * Math.PI / 2);
+                return (IsFlipped ? b * Matrix4d.CreateRotationX(Math.PI) : b) * Orbit;
             }
         }
 
@@ -271,7 +270,7 @@ namespace CAO
         }
     }
 
-    /// <summary>A label of X, Y, Z or O (a ring) in strokes, facing the eye, Size pixels high.</summary>
+    /// <summary>A label of X, Y, Z in strokes from At, or O (a ring about At), facing the eye, Size pixels high.</summary>
     public class TextObject : ViewPortObject
     {
         public string Text;
@@ -282,7 +281,7 @@ namespace CAO
             { 'X', new double[] { 0, 0, 1, 1, 0, 1, 1, 0 } },
             { 'Y', new double[] { 0, 1, .5, .5, 1, 1, .5, .5, .5, .5, .5, 0 } },
             { 'Z', new double[] { 0, 1, 1, 1, 1, 1, 0, 0, 0, 0, 1, 0 } },
-            { 'O', Enumerable.Range(0, 16).SelectMany(i => new[] { i, i + 1 }).SelectMany(i => new[] { .5 + .5 * Math.Cos(i * Math.PI / 8), .5 + .5 * Math.Sin(i * Math.PI / 8) }).ToArray() },
+            { 'O', Enumerable.Range(0, 16).SelectMany(i => new[] { i, i + 1 }).SelectMany(i => new[] { .7 * Math.Cos(i * Math.PI / 8), .5 * Math.Sin(i * Math.PI / 8) }).ToArray() },
         };
 
         public TextObject(string text, Vector3d at, Color color)
