@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using BeldeNiaLib;
 using CAO;
 using OpenTK;
@@ -47,22 +48,34 @@ namespace BeldeNia.Tests
         }
 
         [Fact]
-        public void PickSelectsTheMoveUnderTheCursor()
+        public void MouseDownSelectsTheMoveUnderTheCursor()
         {
             Machine m = MachineTests.Wizard(Machine.WizardMachType.w3A);
             List<Move> ms = InterpreterTests.Run(m, "G0 X0 Y0 Z5\nG1 Z0 F100\nX40\nY1\nX0\nG3 X0 Y41 R20\nG0 Z5");
-            ViewForm.ObjectsCollection oc = Fill(m, ms);
-            var cam = new Camera { Size = new Size(400, 300), Pitch = Machine.MachineParams.CameraPitch.p90, IsFlipped = true };
-            cam.Fit(oc.Points());
-            cam.Rotate(30, -20);
-            Point At(double x, double y) => Point.Round(cam.ToScreen(new Vector3d(x, y, 0)));
+            using (var vf = new ViewForm(new Misc.GraphicOptions()) { ClientSize = new Size(400, 300) })
+            {
+                vf.ObjCollection = Fill(m, ms);
+                vf.MainCam.Pitch = Machine.MachineParams.CameraPitch.p90;
+                vf.MainCam.IsFlipped = true;
+                vf.ViewReCenter();
+                vf.ViewPort_MouseDown(vf.ViewPort, new MouseEventArgs(MouseButtons.Right, 1, 100, 100, 0), null, false);
+                vf.ViewPort_Input_Rotate(vf.ViewPort, new MouseEventArgs(MouseButtons.Right, 0, 130, 80, 0));
+                string Click(MouseButtons button, double x, double y)
+                {
+                    Point p = Point.Round(vf.MainCam.ToScreen(new Vector3d(x, y, 0)));
+                    vf.ViewPort_MouseDown(vf.ViewPort, new MouseEventArgs(button, 1, p.X, p.Y, 0), m.Kin, false);
+                    return vf.ObjCollection.SelectedMoveGuid;
+                }
 
-            Assert.Same(oc.MoveObjList[2], oc.Pick(cam, At(20, 0.3)));
-            Assert.Same(oc.MoveObjList[4], oc.Pick(cam, At(20, 0.7)));
-            Assert.Same(oc.MoveObjList[5], oc.Pick(cam, At(20, 21)));
-            Assert.Null(oc.Pick(cam, At(20, 10)));
-            oc.MoveObjList[2].Hide = true;
-            Assert.Same(oc.MoveObjList[4], oc.Pick(cam, At(20, 0.3)));
+                // Two moves 1 mm (about 6 pixels) apart: the nearer one wins.
+                Assert.Equal(ms[2].MoveGuid, Click(MouseButtons.Left, 20, 0.3));
+                Assert.Equal(ms[4].MoveGuid, Click(MouseButtons.Left, 20, 0.7));
+                Assert.Equal(ms[4].MoveGuid, Click(MouseButtons.Right, 20, 21));
+                Assert.Equal(ms[5].MoveGuid, Click(MouseButtons.Left, 20, 21));
+                Assert.Equal(string.Empty, Click(MouseButtons.Left, 20, 10));
+                vf.ObjCollection.MoveObjList[2].Hide = true;
+                Assert.Equal(ms[4].MoveGuid, Click(MouseButtons.Left, 20, 0.3));
+            }
         }
 
         [Fact]
