@@ -414,8 +414,8 @@ namespace CAO
                 {
                     double c = Math.Cos(i * Math.PI / 12), s = Math.Sin(i * Math.PI / 12);
                     GL.Normal3(n.X * c, n.X * s, n.Y);
-                    GL.Vertex3(a.X * c, a.X * s, a.Y);
                     GL.Vertex3(b.X * c, b.X * s, b.Y);
+                    GL.Vertex3(a.X * c, a.X * s, a.Y);
                 }
                 GL.End();
             }
