@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
+using System.Globalization;
 using System.Linq;
 using static BeldeNia.Language;
 using BeldeNiaLib;
@@ -22,9 +23,12 @@ namespace BeldeNia
         private CustomControls.CustomClass DefaultCClass;
         private CustomControls.CustomClass MultiAxisCClass;
         private CustomControls.CustomClass OffsetTablesCClass;
+        private CustomControls.CustomClass VarsCClass;
         private CustomControls.CustomClass SpeVarsCClass;
         private CustomControls.CustomClass KinematicsCClass;
+        private CustomControls.CustomClass StationsCClass;
         private ContextMenu OffsetTablesCM;
+        private ContextMenu VarsCM;
         private ContextMenu SpeVarsCM;
         private ContextMenu KinematicsCM;
         internal Button DiscardButton;
@@ -153,6 +157,7 @@ namespace BeldeNia
             // The context menus and rename handlers are attached once here. The populate methods
             // only replace SelectedObject, so the handlers survive each rebuild.
             IniEventsOffsetGrid();
+            IniEventsVarsGrid();
             IniEventsSpeVarsGrid();
             IniEventsKinematicsGrid();
             // The grid stores an edited type only in the CustomClass, so it is copied to
@@ -174,11 +179,9 @@ namespace BeldeNia
         /// </summary>
         public void PopulateGrid()
         {
-            // The machine parameters hold no stations and no macro variables with links (the
-            // machine's variables are named text values, edited in the specific variables tab),
-            // so those two tabs are not shown.
+            // StationsTab is removed on every rebuild, and nothing shown adds it back, so the
+            // stations grid is filled but never shown.
             TabControl.TabPages.Remove(StationsTab);
-            TabControl.TabPages.Remove(VarsTab);
             Dictionary<LanguageOptions.StrKey, string> TmpStr = LanguageOptions.StrKeys;
             MachineTab.Text = TmpStr[LanguageOptions.StrKey.MACH_MACH_TAB];
             ConversionTab.Text = TmpStr[LanguageOptions.StrKey.MACH_CONVERSION_TAB];
@@ -625,6 +628,45 @@ namespace BeldeNia
             );
             MultiAxisGrid.SelectedObject = MultiAxisCClass;
             
+            StationsCClass = new CustomControls.CustomClass();
+            StationsCClass.AddRange(Enum.GetNames(typeof(BevelMultiProperty)).Length, new CustomControls.CustomProperty());
+            Tab = "\t";
+            StationsCClass[(int)BevelMultiProperty.STATION_NB] = new CustomControls.CustomProperty
+            (
+                Tab + "STATION",
+                "NB",
+                MachineParams.DefaultStationsParams.Nb ,
+                CustomControls.CustomProperty.Type.PINT
+            );
+            StationsCClass[(int)BevelMultiProperty.STATION_MASTER] = new CustomControls.CustomProperty
+            (
+                Tab + "STATION",
+                "MASTER",
+                MachineParams.DefaultStationsParams.Master,
+                CustomControls.CustomProperty.Type.PINT
+            );
+            StationsCClass[(int)BevelMultiProperty.STATION_ID_SHIFT] = new CustomControls.CustomProperty
+            (
+                Tab + "STATION",
+                "ID_SHIFT",
+                MachineParams.StationIdShift,
+                CustomControls.CustomProperty.Type.INT
+            );
+            StationsCClass[(int)BevelMultiProperty.STATION_AXIS] = new CustomControls.CustomProperty
+            (
+                Tab + "STATION",
+                "AXIS",
+                MachineParams.DefaultStationsParams.Axis,
+                CustomControls.CustomProperty.Type.NONE
+            );
+            StationsCClass[(int)BevelMultiProperty.STATION_OFFSET_CONV] = new CustomControls.CustomProperty
+            (
+                Tab + "STATION",
+                "OFFSET_CONVERSION_FACTOR",
+                MachineParams.StationOffsetConversionFactor,
+                CustomControls.CustomProperty.Type.DBL
+            );
+            SationsGrid.SelectedObject = StationsCClass;
 
 
             DefaultCClass = new CustomControls.CustomClass();
@@ -744,6 +786,7 @@ namespace BeldeNia
             DefaultGrid.SelectedObject = DefaultCClass;
 
             PopulateOffsetsGrid(MachineParams.OffSetTables);
+            PopulateVarsGrid(MachineParams.Vars);
             PopulateSpeVarsGrid(MachineParams.Vars);
             // Without a Kinematics object the tab is removed, and SaveProperty skips the kinematic
             // read-back.
@@ -863,6 +906,65 @@ namespace BeldeNia
                 CustomControls.CustomProperty.Type.STRLLIST
             ));
             OffsetsGrid.SelectedObject = OffsetTablesCClass;
+        }
+        private void PopulateVarsGrid(List<Var> Vars)
+        {
+            Dictionary<LanguageOptions.StrKey, string> TmpStr = LanguageOptions.StrKeys;
+            VarsCClass = new CustomControls.CustomClass();
+            for (int i = 0; i < Vars.Count(); i++)
+            {
+                // Hidden variables keep their 3 slots so that index i * 3 stays aligned.
+                if (!(Vars[i].Hide))
+                {
+                    VarsCClass.Add(new CustomControls.CustomProperty
+                    (
+                        Vars[i].Name,
+                        "\t\t" + TmpStr[LanguageOptions.StrKey.MACH_VAR_NAME],
+                        Vars[i].Name,
+                        CustomControls.CustomProperty.Type.NONE
+                    ));
+                    VarsCClass.Add(new CustomControls.CustomProperty
+                    (
+                        Vars[i].Name,
+                        TmpStr[LanguageOptions.StrKey.MACH_VAR_LINK],
+                        Vars[i].Link,
+                        CustomControls.CustomProperty.Type.NONE
+                    ));
+                    VarsCClass.Add(new CustomControls.CustomProperty
+                    (
+                        Vars[i].Name,
+                        TmpStr[LanguageOptions.StrKey.MACH_VAR_DEF],
+                        // A value that is not a number (e.g. "OFF") is shown and saved as text.
+                        double.TryParse(Vars[i].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? (object)v : Vars[i].Value,
+                        CustomControls.CustomProperty.Type.DBL
+                    ));
+                }
+                else
+                {
+                    VarsCClass.Add(new CustomControls.CustomProperty
+                    (
+                        Vars[i].Name,
+                        "\t\t" + TmpStr[LanguageOptions.StrKey.MACH_VAR_NAME],
+                        Vars[i].Name,
+                        CustomControls.CustomProperty.Type.HIDE
+                    ));
+                    VarsCClass.Add(new CustomControls.CustomProperty
+                    (
+                        Vars[i].Name,
+                        TmpStr[LanguageOptions.StrKey.MACH_VAR_LINK],
+                        Vars[i].Link,
+                        CustomControls.CustomProperty.Type.HIDE
+                    ));
+                    VarsCClass.Add(new CustomControls.CustomProperty
+                    (
+                        Vars[i].Name,
+                        TmpStr[LanguageOptions.StrKey.MACH_VAR_DEF],
+                        Vars[i].Value,
+                        CustomControls.CustomProperty.Type.HIDE
+                    ));
+                }
+            }
+            VarsGrid.SelectedObject = VarsCClass;
         }
         private void PopulateSpeVarsGrid(List<Var> SpeVars)
         {
@@ -1006,8 +1108,10 @@ namespace BeldeNia
                     CustomControls.CustomProperty.Type.DBL
                 ));
             }
-            // The trailing block is always 6 entries long. SaveProperty's "Count - 12" bound and
+            // In STATIONS mode the main kinematic properties are still added, but hidden, so the
+            // trailing block is always 6 entries long. SaveProperty's "Count - 12" bound and
             // j-based reads depend on that count.
+            if (MachineParams.Mode != MachiningMode.Stations)
             {
                 KinematicsCClass.Add(new CustomControls.CustomProperty
                 (
@@ -1046,7 +1150,45 @@ namespace BeldeNia
                     CustomControls.CustomProperty.Type.STRLLIST
                 ));
             }
-            // Reverse Kinematics must remain the last property, at j +
+            else
+            {
+                KinematicsCClass.Add(new CustomControls.CustomProperty
+                (
+                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
+                    TmpStr[LanguageOptions.StrKey.MACH_KIN_TABLE_X],
+                    Kin.TableX,
+                    CustomControls.CustomProperty.Type.HIDE
+                ));
+                KinematicsCClass.Add(new CustomControls.CustomProperty
+                (
+                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
+                    TmpStr[LanguageOptions.StrKey.MACH_KIN_TABLE_Y],
+                    Kin.TableY,
+                    CustomControls.CustomProperty.Type.HIDE
+                ));
+                KinematicsCClass.Add(new CustomControls.CustomProperty
+                (
+                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
+                    TmpStr[LanguageOptions.StrKey.MACH_KIN_TABLE_Z],
+                    Kin.TableZ,
+                    CustomControls.CustomProperty.Type.HIDE
+                ));
+                KinematicsCClass.Add(new CustomControls.CustomProperty
+                (
+                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
+                    TmpStr[LanguageOptions.StrKey.MACH_IS_RCP],
+                    MachineParams.IsRCP,
+                    CustomControls.CustomProperty.Type.HIDE
+                ));
+                KinematicsCClass.Add(new CustomControls.CustomProperty
+                (
+                    "\t\t\t" + TmpStr[LanguageOptions.StrKey.MACH_KIN_MAIN],
+                    TmpStr[LanguageOptions.StrKey.MACH_ROT_TYPE],
+                    MachineParams.Mode,
+                    CustomControls.CustomProperty.Type.HIDE
+                ));
+            }
+            // Reverse Kinematics is added in both modes and must remain the last property, at j +
             // 5 in SaveProperty.
             KinematicsCClass.Add(new CustomControls.CustomProperty
             (
@@ -1131,6 +1273,17 @@ namespace BeldeNia
             MachineParams.Ori[2].Y = (double)MultiAxisCClass[(int)MultiAxisProperty.ORICY].PropertyValue;
             MachineParams.Ori[2].Z = (double)MultiAxisCClass[(int)MultiAxisProperty.ORICZ].PropertyValue;
 
+            // The stations grid is read back only in STATIONS mode. In any other mode, edits on
+            // that tab are discarded.
+            if (MachineParams.Mode == MachiningMode.Stations)
+            {
+                MachineParams.DefaultStationsParams.Nb = (int)StationsCClass[(int)BevelMultiProperty.STATION_NB].PropertyValue;
+                MachineParams.DefaultStationsParams.Master = (int)StationsCClass[(int)BevelMultiProperty.STATION_MASTER].PropertyValue;
+                MachineParams.StationIdShift = (int)StationsCClass[(int)BevelMultiProperty.STATION_ID_SHIFT].PropertyValue;
+                MachineParams.DefaultStationsParams.Axis = (StationsParams.StationAxis)StationsCClass[(int)BevelMultiProperty.STATION_AXIS].PropertyValue;
+                MachineParams.StationOffsetConversionFactor = (double)StationsCClass[(int)BevelMultiProperty.STATION_OFFSET_CONV].PropertyValue;
+            }
+
             for (int i = 0; i < MachineParams.OffSetTables.Count; i++)
             {
                 // Offset tables take 5 properties each (name, id, X, Y, Z), and hidden tables are
@@ -1158,6 +1311,15 @@ namespace BeldeNia
                         offtab.Active = false;
                     }
                 }
+            }
+
+            for (int i = 0; i < MachineParams.Vars.Count; i++)
+            {
+                // Each variable takes 3 properties (name, link, value), hidden or not, so index i
+                // * 3 addresses variable i.
+                MachineParams.Vars[i].Name = (string)VarsCClass[i * 3].PropertyValue;
+                MachineParams.Vars[i].Link = (Var.VarLink)VarsCClass[i * 3 + 1].PropertyValue;
+                MachineParams.Vars[i].Value = Convert.ToString(VarsCClass[i * 3 + 2].PropertyValue, CultureInfo.InvariantCulture);
             }
 
             for (int i = 0; i < MachineParams.Vars.Count; i++)
@@ -1204,6 +1366,9 @@ namespace BeldeNia
                 Kin.TableY = (bool)KinematicsCClass[j + 1].PropertyValue;
                 Kin.TableZ = (bool)KinematicsCClass[j + 2].PropertyValue;
                 MachineParams.IsRCP = (bool)KinematicsCClass[j + 3].PropertyValue;
+                // The rotation type is a StrList only when the mode is not STATIONS. In STATIONS
+                // mode the hidden property holds the raw mode instead, so the "as" cast yields
+                // null and Mode is left unchanged.
                 CustomControls.StrList tmp2 = KinematicsCClass[j + 4].PropertyValue as CustomControls.StrList;
                 if (tmp2 != null)
                 {
@@ -1297,6 +1462,59 @@ namespace BeldeNia
                         }
                     }
                     PopulateOffsetsGrid(MachineParams.OffSetTables);
+                }
+            };
+        }
+        private void IniEventsVarsGrid()
+        {
+            Dictionary<LanguageOptions.StrKey, string> TmpStr = LanguageOptions.StrKeys;
+            VarsCM = new ContextMenu();
+            VarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_ADD], new EventHandler((object s, EventArgs ea) =>
+            {
+
+                // Variable names start at "#1" and use the first free number.
+                int i = 1;
+                string name = "#" + i.ToString();
+                while (MachineParams.Vars.Find(x => x.Name == name) != null)
+                {
+                    i++;
+                    name = "#" + i.ToString();
+                }
+                MachineParams.Vars.Add(new Var(name, 0, Var.VarLink.NONE, false));
+                PopulateVarsGrid(MachineParams.Vars);
+            }));
+            VarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_REMOVE], new EventHandler((object s, EventArgs ea) =>
+            {
+                if (VarsGrid.SelectedGridItem?.PropertyDescriptor != null)
+                {
+                    Var op = MachineParams.Vars.Find(x => x.Name == VarsGrid.SelectedGridItem.PropertyDescriptor.Category);
+                    if (op != null)
+                    {
+                        MachineParams.Vars.RemoveAt(MachineParams.Vars.FindIndex(x => x.Name == VarsGrid.SelectedGridItem.PropertyDescriptor.Category));
+                        PopulateVarsGrid(MachineParams.Vars);
+                    }
+                }
+            }));
+            VarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_REMOVE_ALL], new EventHandler((object s, EventArgs ea) =>
+            {
+                // Unlike offsets, variables may be cleared to an empty list.
+                MachineParams.Vars = new List<Var>();
+                PopulateVarsGrid(MachineParams.Vars);
+            }));
+            VarsGrid.ContextMenu = VarsCM;
+            VarsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
+            {
+                if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_VAR_NAME])
+                {
+                    Var op = MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
+                    if (op != null)
+                    {
+                        if (MachineParams.Vars.Find(x => x.Name == (string)ea.ChangedItem.Value) == null)
+                        {
+                            MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category).Name = (string)ea.ChangedItem.Value;
+                        }
+                    }
+                    PopulateVarsGrid(MachineParams.Vars);
                 }
             };
         }

@@ -12,7 +12,7 @@ namespace BeldeNiaLib
     public static partial class FAO
     {
         public enum MoveType { Rapid, Linear, CircularCW, CircularCCW, Smooth }
-        public enum MachiningMode { Standard, FourAxis, FourAxisH, FiveAxis, FiveAxisH, FiveAxisHH, ThreeDBevel, ThreePlusTwoTool, ThreePlusTwoWP, TurnMill }
+        public enum MachiningMode { Standard, FourAxis, FourAxisH, FiveAxis, FiveAxisH, FiveAxisHH, ThreeDBevel, ThreePlusTwoTool, ThreePlusTwoWP, TurnMill, Stations }
         public enum CoordDefinition { Normal, BFrame, XYAC, XYBC, TableTCP, DirVector }
         public enum WorkingPlane { XY, XZ, YZ }
         /// <summary>IJK arc centres given as absolute positions or relative to the start point.</summary>
@@ -103,6 +103,9 @@ namespace BeldeNiaLib
             public string Name = "";
             public string Value = "";
             public bool Hide;
+            public VarLink Link;
+
+            public enum VarLink { NONE }
 
             public Var() { }
 
@@ -110,6 +113,15 @@ namespace BeldeNiaLib
             {
                 Name = name;
                 Value = value;
+            }
+
+            /// <summary>A numeric variable; the value is kept as invariant text.</summary>
+            public Var(string name, double value, VarLink link, bool hide)
+            {
+                Name = name;
+                Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                Link = link;
+                Hide = hide;
             }
 
             public Var Clone()

@@ -28,6 +28,7 @@ namespace BeldeNiaLib
                 q.ABCConversionFactor = this.ABCConversionFactor.Clone();
                 q.XYZReference = this.XYZReference.Clone();
                 q.ABCReference = this.ABCReference.Clone();
+                q.DefaultStationsParams = this.DefaultStationsParams.Clone();
                 // Arrays are rebuilt element by element because cloning the array alone would
                 // still share the Coord objects inside.
                 q.Rot = new Coord[this.Rot.Length];

@@ -55,8 +55,26 @@ namespace BeldeNiaLib
             public bool ConvertToRapidAtRapidFeed;
             public bool IsRCP;
             public bool ReverseKin;
+            public StationsParams DefaultStationsParams = new StationsParams();
+            public int StationIdShift;
+            public double StationOffsetConversionFactor = 1;
 
             public MachineParams() { }
+        }
+
+        /// <summary>Stations of a multi-station machine: how many, the master one and the axis they lie along.</summary>
+        public class StationsParams
+        {
+            public enum StationAxis { X, Y, Z }
+
+            public int Nb;
+            public int Master;
+            public StationAxis Axis;
+
+            public StationsParams Clone()
+            {
+                return (StationsParams)MemberwiseClone();
+            }
         }
 
         /// <summary>The choices of the new machine wizard.</summary>
