@@ -787,7 +787,7 @@ namespace BeldeNia
 
             PopulateOffsetsGrid(MachineParams.OffSetTables);
             PopulateVarsGrid(MachineParams.Vars);
-            PopulateSpeVarsGrid(MachineParams.Vars);
+            PopulateSpeVarsGrid(MachineParams.SpecificVars);
             // Without a Kinematics object the tab is removed, and SaveProperty skips the kinematic
             // read-back.
             if (Kin != null)
@@ -1322,12 +1322,12 @@ namespace BeldeNia
                 MachineParams.Vars[i].Value = Convert.ToString(VarsCClass[i * 3 + 2].PropertyValue, CultureInfo.InvariantCulture);
             }
 
-            for (int i = 0; i < MachineParams.Vars.Count; i++)
+            for (int i = 0; i < MachineParams.SpecificVars.Count; i++)
             {
                 // Each specific variable takes 2 properties (name, value), so index i * 2
                 // addresses entry i.
-                MachineParams.Vars[i].Name = (string)SpeVarsCClass[i * 2].PropertyValue;
-                MachineParams.Vars[i].Value = (string)SpeVarsCClass[i * 2 + 1].PropertyValue;
+                MachineParams.SpecificVars[i].Name = (string)SpeVarsCClass[i * 2].PropertyValue;
+                MachineParams.SpecificVars[i].Value = (string)SpeVarsCClass[i * 2 + 1].PropertyValue;
             }
 
             if (Kin != null)
@@ -1529,45 +1529,45 @@ namespace BeldeNia
                 // with an empty value.
                 int i = 1;
                 string name = "SPEVAR_" + i.ToString();
-                while (MachineParams.Vars.Find(x => x.Name == name) != null)
+                while (MachineParams.SpecificVars.Find(x => x.Name == name) != null)
                 {
                     i++;
                     name = "SPEVAR_" + i.ToString();
                 }
-                MachineParams.Vars.Add(new Var(name, ""));
-                PopulateSpeVarsGrid(MachineParams.Vars);
+                MachineParams.SpecificVars.Add(new Var(name, ""));
+                PopulateSpeVarsGrid(MachineParams.SpecificVars);
             }));
             SpeVarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_REMOVE], new EventHandler((object s, EventArgs ea) =>
             {
                 if (SpeVarsGrid.SelectedGridItem?.PropertyDescriptor != null)
                 {
-                    Var op = MachineParams.Vars.Find(x => x.Name == SpeVarsGrid.SelectedGridItem.PropertyDescriptor.Category);
+                    Var op = MachineParams.SpecificVars.Find(x => x.Name == SpeVarsGrid.SelectedGridItem.PropertyDescriptor.Category);
                     if (op != null)
                     {
-                        MachineParams.Vars.RemoveAt(MachineParams.Vars.FindIndex(x => x.Name == SpeVarsGrid.SelectedGridItem.PropertyDescriptor.Category));
-                        PopulateSpeVarsGrid(MachineParams.Vars);
+                        MachineParams.SpecificVars.RemoveAt(MachineParams.SpecificVars.FindIndex(x => x.Name == SpeVarsGrid.SelectedGridItem.PropertyDescriptor.Category));
+                        PopulateSpeVarsGrid(MachineParams.SpecificVars);
                     }
                 }
             }));
             SpeVarsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_REMOVE_ALL], new EventHandler((object s, EventArgs ea) =>
             {
-                MachineParams.Vars = new List<Var>();
-                PopulateSpeVarsGrid(MachineParams.Vars);
+                MachineParams.SpecificVars = new List<Var>();
+                PopulateSpeVarsGrid(MachineParams.SpecificVars);
             }));
             SpeVarsGrid.ContextMenu = SpeVarsCM;
             SpeVarsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
                 if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_SPEVAR_NAME])
                 {
-                    Var op = MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
+                    Var op = MachineParams.SpecificVars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
                     {
-                        if (MachineParams.Vars.Find(x => x.Name == (string)ea.ChangedItem.Value) == null)
+                        if (MachineParams.SpecificVars.Find(x => x.Name == (string)ea.ChangedItem.Value) == null)
                         {
-                            MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category).Name = (string)ea.ChangedItem.Value;
+                            MachineParams.SpecificVars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category).Name = (string)ea.ChangedItem.Value;
                         }
                     }
-                    PopulateSpeVarsGrid(MachineParams.Vars);
+                    PopulateSpeVarsGrid(MachineParams.SpecificVars);
                 }
             };
         }

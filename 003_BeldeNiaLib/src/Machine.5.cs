@@ -48,6 +48,7 @@ namespace BeldeNiaLib
                 {
                     q.Vars.Add(v.Clone());
                 }
+                q.SpecificVars = SpecificVars.ConvertAll(v => v.Clone());
                 q.OffSetTables = new List<OffsetTable>();
                 foreach (OffsetTable o in OffSetTables)
                 {

@@ -25,6 +25,8 @@ namespace BeldeNiaLib
             public Coord[] Rot = { new Coord(1, 0, 0), new Coord(0, 1, 0), new Coord(0, 0, 1) };
             public Coord[] Ori = { new Coord(), new Coord(), new Coord() };
             public List<Var> Vars = new List<Var>();
+            /// <summary>Named text values of the machine, kept apart from the macro variables.</summary>
+            public List<Var> SpecificVars = new List<Var>();
             public List<OffsetTable> OffSetTables = new List<OffsetTable>();
             public List<Tool> ToolDataBase = new List<Tool>();
             public CoordDefinition CoordDef = CoordDefinition.Normal;
