@@ -56,6 +56,7 @@ namespace BeldeNia.Tests
         {
             Machine lathe = Wizard(Machine.WizardMachType.wLth_ZX);
             Assert.Equal(WorkingPlane.XZ, lathe.MachParams.WorkPlane);
+            Assert.Equal(Machine.MachineType.Lathe, lathe.MachParams.Type);
             Assert.Equal(Machine.MachineParams.CameraPitch.p90, lathe.MachParams.CamPitch);
             Assert.Empty(lathe.MachParams.ToolDataBase);
             Assert.Contains(CommandLink.LatheCycleDepth, Links(lathe, "U"));

@@ -557,6 +557,7 @@ namespace BeldeNiaLib
                     MachParams.CamPlane = MachineParams.CameraPlane.XZ;
                     MachParams.CamPitch = MachineParams.CameraPitch.p90;
                     MachParams.Mode = MachiningMode.Standard;
+                    MachParams.Type = MachineType.Lathe;
                     break;
 
                 case Machine.WizardMachType.wLth_ZY:
@@ -564,6 +565,7 @@ namespace BeldeNiaLib
                     MachParams.CamPlane = MachineParams.CameraPlane.YZ;
                     MachParams.CamPitch = MachineParams.CameraPitch.p90;
                     MachParams.Mode = MachiningMode.Standard;
+                    MachParams.Type = MachineType.Lathe;
                     break;
 
 
