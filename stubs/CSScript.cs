@@ -3,7 +3,8 @@
 // framework's Microsoft.CSharp.CSharpCodeProvider (Mono has it too), referencing System,
 // System.Core, System.Drawing and BeldeNiaLib (found at run time: the loaded assembly, else
 // BeldeNiaLib.dll in the application folder), and returns the compiled Assembly. The extension
-// Assembly.CreateObject("*") makes an instance of the first public class; a name picks a class.
+// Assembly.CreateObject("*") makes an instance of the first public class; a name picks a class. It is
+// in the global namespace, as callers use it without `using CSScriptLibrary;`.
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
@@ -43,17 +44,17 @@ namespace CSScriptLibrary
             return File.Exists(file) ? file : null;
         }
     }
+}
 
-    public static class CSScriptExtensions
+public static class CSScriptExtensions
+{
+    /// <summary>"*" makes the first public, non-abstract class of the assembly; otherwise the class of that (full) name.</summary>
+    public static object CreateObject(this Assembly assembly, string typeName)
     {
-        /// <summary>"*" makes the first public, non-abstract class of the assembly; otherwise the class of that (full) name.</summary>
-        public static object CreateObject(this Assembly assembly, string typeName)
-        {
-            var types = assembly.GetExportedTypes().Where(t => t.IsClass && !t.IsAbstract);
-            var type = typeName == "*" ? types.FirstOrDefault()
-                                       : types.FirstOrDefault(t => t.FullName == typeName || t.Name == typeName);
-            if (type == null) throw new TypeLoadException("No class '" + typeName + "' in the script.");
-            return Activator.CreateInstance(type);
-        }
+        var types = assembly.GetExportedTypes().Where(t => t.IsClass && !t.IsAbstract);
+        var type = typeName == "*" ? types.FirstOrDefault()
+                                   : types.FirstOrDefault(t => t.FullName == typeName || t.Name == typeName);
+        if (type == null) throw new TypeLoadException("No class '" + typeName + "' in the script.");
+        return Activator.CreateInstance(type);
     }
 }

@@ -5,10 +5,10 @@ using System.IO;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using BeldeNiaLib;
-using BeldeNiaLib.FAO;
+using static BeldeNiaLib.FAO;
 using CAO;
-using Job;
-using Misc;
+using static BeldeNia.Job;
+using static BeldeNia.Misc;
 namespace BeldeNia
 {
     public partial class JobManager : Form
@@ -133,7 +133,7 @@ namespace BeldeNia
                 // The wizard is created fresh on every click, so its Apply and Discard handlers
                 // belong to this one dialog instance and are not stacked on earlier ones.
                 MachWizard wizard = new MachWizard(this.MainOpts.LanguageOptions);
-                wizard.Text = this.MainOpts.LanguageOptions.StrKeys[BeldeNiaLib.Language.LanguageOptions.StrKey.MACH_ADD];
+                wizard.Text = this.MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.MACH_ADD];
                 wizard.ApplyButton.Click += (ss, sea) =>
                 {
                     Machine.WizardParams wParams = wizard.wParams;
@@ -182,7 +182,7 @@ namespace BeldeNia
                 // nothing and no prompt is shown.
                 if (MachineList.Count() > 1)
                 {
-                    DialogResult aux = MessageBox.Show(this.CurrentMachine.Name + this.MainOpts.LanguageOptions.StrKeys[BeldeNiaLib.Language.LanguageOptions.StrKey.MACH_ASK_REMOVE_MACH]
+                    DialogResult aux = MessageBox.Show(this.CurrentMachine.Name + this.MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.MACH_ASK_REMOVE_MACH]
                                                         , "",
                                                         MessageBoxButtons.YesNo);
                     if (aux == DialogResult.Yes)
@@ -226,7 +226,7 @@ namespace BeldeNia
             MachineImportButton.Click += (s, ea) =>
             {
                 OpenFileDialog openFileDialog = new OpenFileDialog();
-                openFileDialog.Title = this.MainOpts.LanguageOptions.StrKeys[BeldeNiaLib.Language.LanguageOptions.StrKey.MACH_IMPORT];
+                openFileDialog.Title = this.MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.MACH_IMPORT];
                 openFileDialog.Multiselect = false;
 
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
@@ -243,7 +243,7 @@ namespace BeldeNia
             {
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
 
-                saveFileDialog.Title = this.MainOpts.LanguageOptions.StrKeys[BeldeNiaLib.Language.LanguageOptions.StrKey.MACH_EXPORT];
+                saveFileDialog.Title = this.MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.MACH_EXPORT];
                 // Suggest a default file name built from the machine name with the .mach
                 // extension.
                 saveFileDialog.FileName = this.CurrentMachine.Name + ".mach";
@@ -260,8 +260,8 @@ namespace BeldeNia
             {
                 AboutForm aboutForm = new AboutForm();
                 aboutForm.Text = "BeldeNia";
-                aboutForm.ContactLabel.Text = this.MainOpts.LanguageOptions.StrKeys[BeldeNiaLib.Language.LanguageOptions.StrKey.ABOUT_CONTACT];
-                aboutForm.NoticeLabel.Text = this.MainOpts.LanguageOptions.StrKeys[BeldeNiaLib.Language.LanguageOptions.StrKey.ABOUT_NOTICES];
+                aboutForm.ContactLabel.Text = this.MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.ABOUT_CONTACT];
+                aboutForm.NoticeLabel.Text = this.MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.ABOUT_NOTICES];
                 aboutForm.ShowDialog(this);
             };
 
@@ -324,13 +324,13 @@ namespace BeldeNia
 
             CameraYZButton.Click += (s, ea) => { SetCamera(Machine.MachineParams.CameraPlane.YZ); };
 
-            Pitch0Button.Click += (s, ea) => { SetCameraPitch(Machine.MachineParams.CameraPitch.PITCH_0); };
+            Pitch0Button.Click += (s, ea) => { SetCameraPitch(Machine.MachineParams.CameraPitch.p0); };
 
-            Pitch90Button.Click += (s, ea) => { SetCameraPitch(Machine.MachineParams.CameraPitch.PITCH_90); };
+            Pitch90Button.Click += (s, ea) => { SetCameraPitch(Machine.MachineParams.CameraPitch.p90); };
 
-            Pitch180Button.Click += (s, ea) => { SetCameraPitch(Machine.MachineParams.CameraPitch.PITCH_180); };
+            Pitch180Button.Click += (s, ea) => { SetCameraPitch(Machine.MachineParams.CameraPitch.p180); };
 
-            Pitch270Button.Click += (s, ea) => { SetCameraPitch(Machine.MachineParams.CameraPitch.PITCH_270); };
+            Pitch270Button.Click += (s, ea) => { SetCameraPitch(Machine.MachineParams.CameraPitch.p270); };
 
             CameraFlippedButton.Click += (s, ea) => {
                 // Flip the camera state stored on the current machine and keep the button's check
@@ -577,7 +577,7 @@ namespace BeldeNia
             AddPartButton.Click += (s, ea) =>
             {
                 OpenFileDialog openFileDialog = new OpenFileDialog();
-                openFileDialog.Title = this.MainOpts.LanguageOptions.StrKeys[BeldeNiaLib.Language.LanguageOptions.StrKey.PART_LOAD];
+                openFileDialog.Title = this.MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.PART_LOAD];
                 openFileDialog.Multiselect = false;
                 openFileDialog.DefaultExt = ".stl";
                 openFileDialog.Filter = "stl |*.stl";
@@ -700,7 +700,7 @@ namespace BeldeNia
                 foreach (Move move in CurrentJob.MoveList)
                 {
                     List<Move> auxList = new List<Move>() { move.Clone() };
-                    if (move.Type == MoveType.ARC_CW || move.Type == MoveType.ARC_CCW)
+                    if (move.Type == MoveType.CircularCW || move.Type == MoveType.CircularCCW)
                     {
                         // Arcs are first split into straight segments using the configured number
                         // of sectors.
@@ -709,7 +709,7 @@ namespace BeldeNia
                     // Moves in either 3+2 mode are left as they are. All others go through
                     // five-axis polygonizing, using the machine's rotation and orientation
                     // parameters.
-                    if (move.Mode != MachiningMode.THREE_PLUS_TWO_TOOL && move.Mode != MachiningMode.THREE_PLUS_TWO_WP)
+                    if (move.Mode != MachiningMode.ThreePlusTwoTool && move.Mode != MachiningMode.ThreePlusTwoWP)
                     {
                         auxList = FAO.PolygonizeFiveAxis(auxList, CurrentMachine.MachParams.Rot, CurrentMachine.MachParams.Ori);
                     }
@@ -746,25 +746,25 @@ namespace BeldeNia
                 RibbonButton aux = new RibbonButton();
                 aux.Text = machine.Name;
                 // Each machine type gets its own glyph icon. A type not listed here gets no icon.
-                if (machine.MachParams.Type == Machine.MachineType.MILL)
+                if (machine.MachParams.Type == Machine.MachineType.Mill)
                 {
-                    aux.SmallImage = BmpFromVectorFromFont(Misc.MainOptions.FormIconsSize, '\uE942'.ToString(), Color.Black);
+                    aux.SmallImage = BmpFromVectorFromFont(Misc.FormIconsSize, '\uE942'.ToString(), Color.Black);
                 }
-                else if (machine.MachParams.Type == Machine.MachineType.LATHE_ON_SPINDLE)
+                else if (machine.MachParams.Type == Machine.MachineType.LatheOnSpindle)
                 {
-                    aux.SmallImage = BmpFromVectorFromFont(Misc.MainOptions.FormIconsSize, '\uE941'.ToString(), Color.Black);
+                    aux.SmallImage = BmpFromVectorFromFont(Misc.FormIconsSize, '\uE941'.ToString(), Color.Black);
                 }
-                else if (machine.MachParams.Type == Machine.MachineType.ROBOT)
+                else if (machine.MachParams.Type == Machine.MachineType.Robot)
                 {
-                    aux.SmallImage = BmpFromVectorFromFont(Misc.MainOptions.FormIconsSize, '\uE943'.ToString(), Color.Black);
+                    aux.SmallImage = BmpFromVectorFromFont(Misc.FormIconsSize, '\uE943'.ToString(), Color.Black);
                 }
-                else if (machine.MachParams.Type == Machine.MachineType.PRINTER)
+                else if (machine.MachParams.Type == Machine.MachineType.Printer)
                 {
-                    aux.SmallImage = BmpFromVectorFromFont(Misc.MainOptions.FormIconsSize, '\uE940'.ToString(), Color.Black);
+                    aux.SmallImage = BmpFromVectorFromFont(Misc.FormIconsSize, '\uE940'.ToString(), Color.Black);
                 }
-                else if (machine.MachParams.Type == Machine.MachineType.LATHE)
+                else if (machine.MachParams.Type == Machine.MachineType.Lathe)
                 {
-                    aux.SmallImage = BmpFromVectorFromFont(Misc.MainOptions.FormIconsSize, '\uE95C'.ToString(), Color.Black);
+                    aux.SmallImage = BmpFromVectorFromFont(Misc.FormIconsSize, '\uE95C'.ToString(), Color.Black);
                 }
                 
                 aux.Click += (s, ea) =>

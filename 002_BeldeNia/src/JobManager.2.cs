@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 
 using BeldeNiaLib;
-using BeldeNiaLib.FAO;
+using static BeldeNiaLib.FAO;
 
 using ScintillaNET;
 using ScintillaNET_FindReplaceDialog;
@@ -94,12 +94,13 @@ namespace BeldeNia
 
                 // A Cancel in the save prompt sets ea.Cancel, which leaves the form open and skips
                 // all list cleanup below.
-                if (CurrentJob.IsModified)
+                TextForm jtf = s as TextForm;
+                if (JobList.Find(x => x.Name == jtf.Name)?.IsModified == true)
                 {
-                    DialogResult result = System.Windows.Forms.MessageBox.Show(CurrentJob.Name + MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.FILE_ASK_SAVE_CHANGE], "", MessageBoxButtons.YesNoCancel);
+                    DialogResult result = System.Windows.Forms.MessageBox.Show(jtf.Name + MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.FILE_ASK_SAVE_CHANGE], "", MessageBoxButtons.YesNoCancel);
                     if (result == DialogResult.Yes)
                     {
-                        SaveFile();
+                        SaveFile(jtf.Name);
                     }
                     else if (result == DialogResult.Cancel)
                     {
@@ -107,7 +108,6 @@ namespace BeldeNia
                     }
                 }
 
-                TextForm jtf = s as TextForm;
                 if (ea.Cancel == false)
                 {
                     if (JobList.Find(x => x.Name == jtf.Name) != null)
@@ -116,7 +116,7 @@ namespace BeldeNia
                         // slot i is still checked.
                         for (int i = 0; i < ViewForm.ObjCollection.PartObjList.Count(); i++)
                         {
-                            if (ViewForm.ObjCollection.PartObjList[i].ObjId == CurrentJob.Name)
+                            if (ViewForm.ObjCollection.PartObjList[i].ObjId == jtf.Name)
                             {
                                 ViewForm.ObjCollection.PartObjList.RemoveAt(i);
                                 i--;
@@ -154,7 +154,6 @@ namespace BeldeNia
 
                                     FindReplace.Scintilla = CurrentJob.TextForm.Editor;
 
-                                    ViewForm.ViewReCenter();
                                     if (!TreeForm.IsHidden)
                                     {
                                         TreeForm.PopulateTree(JobList, CurrentMachine.Name, CurrentMachine.Kin, CurrentJobId, MainOpts);
@@ -163,6 +162,7 @@ namespace BeldeNia
 
                                     InitializeRibbonControls(false, true);
                                     UpdateViewForm(false, false);
+                                    ViewForm.ViewReCenter();
                                 }
                             }
                         }
@@ -283,10 +283,12 @@ namespace BeldeNia
                     {
                         if (CurJobName == CurrentJob.Name)
                         {
+                            ClosingAll = false;
                             return;
                         }
                     }
                 }
+                ClosingAll = false;
             }
 
             AddFile(GetNewFileFullName());
@@ -457,10 +459,11 @@ namespace BeldeNia
             {
                 ScrollerStop();
             }
-            CurrentJob.LoadFile();
-            CurrentJob.Text = CurrentJob.TextForm.Editor.Text;
-              CurrentJob.Process(CurrentMachine, MainOpts.GraphicOpts);
-            CurrentJob.IsModified = false;
+            Job job = JobList.Find(x => x.Name == fullname) ?? CurrentJob;
+            job.LoadFile();
+            job.Text = job.TextForm.Editor.Text;
+              job.Process(MachineList[job.MachineId], MainOpts.GraphicOpts);
+            job.IsModified = false;
 
             if (!TreeForm.IsHidden)
             {
@@ -540,12 +543,11 @@ namespace BeldeNia
             {
                 try
                 {
-                    // FileMode.Create truncates the file before writing. WriteLine adds a trailing
-                    // newline to every save.
+                    // FileMode.Create truncates the file before writing.
                     using (FileStream fs = new FileStream(JobList[ind].Name, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
-                        sw.WriteLine(JobList[ind].TextForm.Editor.Text);
+                        sw.Write(JobList[ind].TextForm.Editor.Text);
                         // IsModified is cleared only after a write completes without an exception.
                         JobList[ind].IsModified = false;
                     }
@@ -602,7 +604,7 @@ namespace BeldeNia
                     using (FileStream fs = new FileStream(saveOpenFile.FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
-                        sw.WriteLine(JobList[ind].TextForm.Editor.Text);
+                        sw.Write(JobList[ind].TextForm.Editor.Text);
                         JobList[ind].IsModified = false;
                     }
 
@@ -627,8 +629,7 @@ namespace BeldeNia
         }
         /// <summary>
         /// Saves every job. Untitled jobs go through Save As, with CurrentJobId set to that job for
-        /// the duration and restored at the end. IsModified is not cleared for files written
-        /// directly here.
+        /// the duration and restored at the end.
         /// </summary>
         private void SaveAll()
         {
@@ -647,7 +648,8 @@ namespace BeldeNia
                         using (FileStream fs = new FileStream(JobList[i].Name, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
                         using (StreamWriter sw = new StreamWriter(fs))
                         {
-                            sw.WriteLine(JobList[i].TextForm.Editor.Text); ;
+                            sw.Write(JobList[i].TextForm.Editor.Text);
+                            JobList[i].IsModified = false;
                         }
                     }
                     else

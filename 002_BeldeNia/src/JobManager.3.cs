@@ -1,8 +1,8 @@
 using CAO;
-using BeldeNia.Language;
+using static BeldeNia.Language;
 using BeldeNiaLib;
-using BeldeNiaLib.FAO;
-using BeldeNiaLib.Kinematics;
+using static BeldeNiaLib.FAO;
+using static BeldeNiaLib.Kinematics;
 using System;
 using System.Drawing;
 using System.IO;
@@ -29,7 +29,7 @@ namespace BeldeNia
             bool readOnly = false;
             
             // Machine options are read-only whenever a machining mode other than None is set.
-            if (CurrentMachine.MachParams.Mode != MachiningMode.None)
+            if (CurrentMachine.MachParams.Mode != MachiningMode.Standard)
             {
                 readOnly = true;
             }
@@ -542,7 +542,7 @@ namespace BeldeNia
 
             // Offsets are locked while machining, except under the BFrame and Normal coordinate
             // definitions, which stay editable.
-            if (CurrentMachine.MachParams.Mode != MachiningMode.None && CurrentMachine.MachParams.CoordDef != CoordDefinition.BFrame && CurrentMachine.MachParams.CoordDef != CoordDefinition.Normal)
+            if (CurrentMachine.MachParams.Mode != MachiningMode.Standard && CurrentMachine.MachParams.CoordDef != CoordDefinition.BFrame && CurrentMachine.MachParams.CoordDef != CoordDefinition.Normal)
             {
                 readOnly = true;
             }

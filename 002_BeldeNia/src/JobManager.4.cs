@@ -1,5 +1,5 @@
 using BeldeNiaLib;
-using BeldeNiaLib.Kinematics;
+using static BeldeNiaLib.Kinematics;
 using System;
 using System.Linq;
 using System.Windows.Forms;
@@ -25,6 +25,7 @@ namespace BeldeNia
             if (updateopts)
             {
                 ViewForm.RefreshTimer.Interval = MainOpts.GraphicOpts.RefreshTime;  //Refresh time
+                Scroller.ScrollTimer.Interval = MainOpts.GraphicOpts.RefreshTime;
                 // Rebuilding the collection keeps only the part objects; moves and tools are
                 // filled again below, and the kinematic list starts from whatever the new
                 // collection holds.
@@ -104,7 +105,7 @@ namespace BeldeNia
                             }
 
                             //Hiding moves by status
-                            if (MainOpts.Filter == Misc.MainOptions.FilterType.JOB && JobList[job].Hide)
+                            if (JobList[job].Hide)
                             {
                                 movhide = true;
                             }
@@ -150,7 +151,7 @@ namespace BeldeNia
                             }
 
                             //Hide rapids
-                            if (mov.Type == BeldeNiaLib.FAO.MoveType.RAPID && MainOpts.GraphicOpts.HideRapid)
+                            if (mov.Type == BeldeNiaLib.FAO.MoveType.Rapid && MainOpts.GraphicOpts.HideRapid)
                             {
                                 movhide = true;
                             }
@@ -159,7 +160,7 @@ namespace BeldeNia
                             bool is5ax = false;
                             // Every mode except NONE and THREEDBEVEL is drawn as five-axis, so its
                             // moves are split using the machine rotation and origin.
-                            if (mov.Mode != BeldeNiaLib.FAO.MachiningMode.NONE && mov.Mode != BeldeNiaLib.FAO.MachiningMode.THREEDBEVEL)
+                            if (mov.Mode != BeldeNiaLib.FAO.MachiningMode.Standard && mov.Mode != BeldeNiaLib.FAO.MachiningMode.ThreeDBevel)
                             {
                                 is5ax = true;
                             }
@@ -170,7 +171,7 @@ namespace BeldeNia
                                 // One MoveObject is added for each source move, so MoveObjList
                                 // keeps the same order and count as the shown moves; the scroller
                                 // indexes it by move position.
-                                case BeldeNiaLib.FAO.MoveType.RAPID:
+                                case BeldeNiaLib.FAO.MoveType.Rapid:
                                     var rapidmove = new System.Collections.Generic.List<BeldeNiaLib.FAO.Move> { mov.Clone() };
                                     if (is5ax)
                                     {
@@ -180,7 +181,7 @@ namespace BeldeNia
                                     }
                                     ViewForm.ObjCollection.MoveObjList.Add(new CAO.MoveObject(rapidmove, MainOpts.GraphicOpts.RapidColor, movhide));
                                     break;
-                                case BeldeNiaLib.FAO.MoveType.LINE:
+                                case BeldeNiaLib.FAO.MoveType.Linear:
                                     var linemove = new System.Collections.Generic.List<BeldeNiaLib.FAO.Move> { mov.Clone() };
                                     if (is5ax)
                                     {
@@ -188,9 +189,9 @@ namespace BeldeNia
                                     }
                                     ViewForm.ObjCollection.MoveObjList.Add(new CAO.MoveObject(linemove, movcolor, movhide));
                                     break;
-                                case BeldeNiaLib.FAO.MoveType.CW:
-                                case BeldeNiaLib.FAO.MoveType.CCW:
-                                case BeldeNiaLib.FAO.MoveType.SMOOTH:
+                                case BeldeNiaLib.FAO.MoveType.CircularCW:
+                                case BeldeNiaLib.FAO.MoveType.CircularCCW:
+                                case BeldeNiaLib.FAO.MoveType.Smooth:
                                     //Transform into linear moves
                                     var arcmoves = BeldeNiaLib.FAO.PolygonizeArc(mov.Clone(), MainOpts.GraphicOpts.ArcsSectors, false);
                                     if (is5ax)
@@ -573,8 +574,8 @@ namespace BeldeNia
 
                     mov = BeldeNiaLib.FAO.Move.GetMove(CurrentMachine.MachParams);
                     // When the machine's start tool is not in the job, the job's first tool is
-                    // used. First() throws if the job has no tools.
-                    if (CurrentJob.ToolList.Find(x => x.ToolName == mov.Tool) == null)
+                    // used; a job with no tools keeps the machine's.
+                    if (CurrentJob.ToolList.Any() && CurrentJob.ToolList.Find(x => x.ToolName == mov.Tool) == null)
                     {
                         mov.Tool = CurrentJob.ToolList.First().ToolName;
                         mov.ToolNb = CurrentJob.ToolList.First().ToolNb;
@@ -594,7 +595,7 @@ namespace BeldeNia
                     mov = CurrentMove.Clone();
 
                     movs = new System.Collections.Generic.List<BeldeNiaLib.FAO.Move> { mov.Clone() };
-                    if (mov.Type == BeldeNiaLib.FAO.MoveType.CW || mov.Type == BeldeNiaLib.FAO.MoveType.CCW || mov.Type == BeldeNiaLib.FAO.MoveType.SMOOTH)
+                    if (mov.Type == BeldeNiaLib.FAO.MoveType.CircularCW || mov.Type == BeldeNiaLib.FAO.MoveType.CircularCCW || mov.Type == BeldeNiaLib.FAO.MoveType.Smooth)
                     {
                         movs = BeldeNiaLib.FAO.PolygonizeArc(mov.Clone(), MainOpts.GraphicOpts.ArcsSectors, false);
                     }
@@ -618,7 +619,7 @@ namespace BeldeNia
             BeldeNiaLib.FAO.GetPosFromProgress(movs, Scroller.CurrentMoveProgress, ref wsp, ref osp, CurrentMachine.MachParams.Rot, CurrentMachine.MachParams.Ori);
 
             //if bevel kin
-            if (movs.First().Mode == BeldeNiaLib.FAO.MachiningMode.THREEDBEVEL)
+            if (movs.First().Mode == BeldeNiaLib.FAO.MachiningMode.ThreeDBevel)
             {
                 // Bevel moves need the position sent back through the bevel kinematics before the
                 // tool is placed.

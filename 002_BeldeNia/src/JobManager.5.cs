@@ -24,7 +24,7 @@ using ThinkSharp.Licensing;
 
 using BeldeNiaLib;
 using CustomControls;
-using BeldeNia.Language;
+using static BeldeNia.Language;
 
 namespace BeldeNia
 {
@@ -32,10 +32,11 @@ namespace BeldeNia
     {
         private enum OperatingMode
         {
-            File
+            File, Manual
         }
+        private OperatingMode OpMode = OperatingMode.File;
 
-        private void InitializeRibbonControls(bool maincontrols, bool machcontrols)
+        private void InitializeRibbonControls(bool maincontrols = true, bool machcontrols = true)
         {
             if (machcontrols)
             {
@@ -47,10 +48,10 @@ namespace BeldeNia
                 else if (CurrentMachine.MachParams.CamPlane == Machine.MachineParams.CameraPlane.YZ) { CameraYZButton.Checked = true; }
 
                 Pitch0Button.Checked = false; Pitch90Button.Checked = false; Pitch180Button.Checked = false; Pitch270Button.Checked = false;
-                if (CurrentMachine.MachParams.CamPitch == Machine.MachineParams.CameraPitch.deg0) { Pitch0Button.Checked = true; }
-                else if (CurrentMachine.MachParams.CamPitch == Machine.MachineParams.CameraPitch.deg90) { Pitch90Button.Checked = true; }
-                else if (CurrentMachine.MachParams.CamPitch == Machine.MachineParams.CameraPitch.deg180) { Pitch180Button.Checked = true; }
-                else if (CurrentMachine.MachParams.CamPitch == Machine.MachineParams.CameraPitch.deg270) { Pitch270Button.Checked = true; }
+                if (CurrentMachine.MachParams.CamPitch == Machine.MachineParams.CameraPitch.p0) { Pitch0Button.Checked = true; }
+                else if (CurrentMachine.MachParams.CamPitch == Machine.MachineParams.CameraPitch.p90) { Pitch90Button.Checked = true; }
+                else if (CurrentMachine.MachParams.CamPitch == Machine.MachineParams.CameraPitch.p180) { Pitch180Button.Checked = true; }
+                else if (CurrentMachine.MachParams.CamPitch == Machine.MachineParams.CameraPitch.p270) { Pitch270Button.Checked = true; }
 
                 CameraFlippedButton.Checked = false;
                 if (CurrentMachine.MachParams.CamIsFlipped) { CameraFlippedButton.Checked = true; }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using BeldeNiaLib;
-using BeldeNia.Language;
+using static BeldeNia.Language;
 using static BeldeNiaLib.FAO;
 using static BeldeNia.Misc.KeyBindingsOptions;
 
@@ -29,7 +29,7 @@ namespace BeldeNia
                     // Clockwise and counter-clockwise arcs are replaced by the moves PolygonizeArc
                     // returns. An exporting script therefore only sees the pieces and never the
                     // arc itself. All other move types pass through one to one.
-                    if (move.Type == MoveType.ARC_CCW || move.Type == MoveType.ARC_CW)
+                    if (move.Type == MoveType.CircularCCW || move.Type == MoveType.CircularCW)
                     {
                         // The arc is cloned before it is split, and every piece is cloned again as
                         // it is added. The list the script gets is built only from Clone() results

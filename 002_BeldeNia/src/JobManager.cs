@@ -7,12 +7,12 @@ using System.Windows.Forms;
 using System.Timers;
 using System.Xml.Serialization;
 using BeldeNiaLib;
-using BeldeNiaLib.FAO;
+using static BeldeNiaLib.FAO;
 using ThinkSharp;
 using ScintillaNET;
 using CustomControls;
-using Misc;
-using Language;
+using static BeldeNia.Misc;
+using static BeldeNia.Language;
 using WeifenLuo.WinFormsUI.Docking;
 using ScintillaNET_FindReplaceDialog;
 using CSScriptLibrary;
@@ -398,8 +398,8 @@ namespace BeldeNia
                 //default wizard machine
                 BeldeNiaLib.Machine.WizardParams wParams = new BeldeNiaLib.Machine.WizardParams();
                 wParams.Name = "GCODE";
-                wParams.MachType = BeldeNiaLib.Machine.WizardMachType.MOVE;
-                wParams.IsoType = BeldeNiaLib.Machine.WizardIsoType.PARALLEL;
+                wParams.MachType = BeldeNiaLib.Machine.WizardMachType.w3A;
+                wParams.IsoType = BeldeNiaLib.Machine.WizardIsoType.GCODE_EXTENDED;
                 wParams.IncludeKin = false;
 
                 MachineList.Add(new BeldeNiaLib.Machine(wParams));

@@ -19,8 +19,9 @@ namespace BeldeNia
         /// <summary>Marker of the caret line and the line before it.</summary>
         public const int CaretLineMarker = 5;
         private LexerDefinition Definition;
-        /// <summary>Where the last insertion started: the lines from there to the caret are coloured again.</summary>
-        private int EditStart;
+        /// <summary>Where the last insertion started and its length: the lines from there to its end
+        /// or the caret are coloured again (all of them when the whole text is set).</summary>
+        private int EditStart, EditLength;
 
         /// <summary>The file's full path, free of any caption decoration.</summary>
         public string CleanFileName => Name;
@@ -33,8 +34,8 @@ namespace BeldeNia
             Icon = new Icon(AppDomain.CurrentDomain.BaseDirectory + "RSC/icon.ico");
             DockAreas = DockAreas.Document | DockAreas.Float;
             Editor = new Scintilla { Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 10F) };
-            Editor.InsertCheck += (s, ea) => EditStart = Editor.SelectionStart;
-            Editor.TextChanged += (s, ea) => Colour(Math.Min(EditStart, Editor.CurrentPosition), Editor.CurrentPosition);
+            Editor.InsertCheck += (s, ea) => { EditStart = Editor.SelectionStart; EditLength = ea.Text.Length; };
+            Editor.TextChanged += (s, ea) => { Colour(Math.Min(EditStart, Editor.CurrentPosition), Math.Max(EditStart + EditLength, Editor.CurrentPosition)); EditLength = 0; };
             Controls.Add(Editor);
         }
 
