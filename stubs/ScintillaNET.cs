@@ -273,13 +273,16 @@ namespace ScintillaNET
             var a = new InsertCheckEventArgs(text);
             InsertCheck?.Invoke(this, a);
             if (string.IsNullOrEmpty(a.Text) && SelectionLength == 0) return;
-            SelectedText = a.Text ?? "";
+            base.SelectedText = a.Text ?? "";
         }
+
+        /// <summary>Replacing the selection raises InsertCheck, as any insertion does.</summary>
+        public new string SelectedText { get => base.SelectedText; set => InsertText(value ?? ""); }
 
         private void Replay(int pos, int length, string text)
         {
             replaying = true;
-            try { Select(pos, length); SelectedText = text; }
+            try { Select(pos, length); base.SelectedText = text; }
             finally { replaying = false; }
             Select(pos + text.Length, 0);
             ScrollToCaret();

@@ -74,7 +74,7 @@ namespace BeldeNia.Tests
             else if (value is string text)
             {
                 // Through the row's drop-down converter, as a choice in the grid.
-                var pd = System.ComponentModel.TypeDescriptor.GetProperties(c).Cast<System.ComponentModel.PropertyDescriptor>().Single(d => d.DisplayName == p.Name && d.Category == p.Category);
+                var pd = System.ComponentModel.TypeDescriptor.GetProperties(c).Cast<System.ComponentModel.PropertyDescriptor>().Single(d => d.DisplayName.Replace('\u200B', '\t') == p.Name && d.Category.Replace('\u200B', '\t') == p.Category);
                 pd.SetValue(c, pd.Converter.ConvertFromInvariantString(text));
             }
             else p.PropertyValue = value;

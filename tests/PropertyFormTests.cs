@@ -19,7 +19,7 @@ namespace BeldeNia.Tests
         private static PropertyDescriptor Row(PropertyForm f, string category, string name)
         {
             return TypeDescriptor.GetProperties(f.Grid.SelectedObject).Cast<PropertyDescriptor>()
-                .Single(p => p.Category.Trim() == category && p.DisplayName.TrimStart('\t') == name);
+                .Single(p => p.Category.Trim('\t', '\u200B', ' ') == category && p.DisplayName.TrimStart('\t', '\u200B') == name);
         }
 
         /// <summary>Types a text into a row, as the grid does: through the row's converter.</summary>
@@ -51,7 +51,7 @@ namespace BeldeNia.Tests
                 // Labels repeat across categories (X of each point); the grid keeps each row in its own.
                 GridItem root = f.Grid.SelectedGridItem;
                 while (root.Parent != null) root = root.Parent;
-                GridItem home = root.GridItems.Cast<GridItem>().Single(g => g.Label.Trim() == K(StrKey.MACH_HOME));
+                GridItem home = root.GridItems.Cast<GridItem>().Single(g => g.Label.Trim('\t', '\u200B', ' ') == K(StrKey.MACH_HOME));
                 Assert.Equal(new[] { "A", "B", "C", "X", "Y", "Z" }, home.GridItems.Cast<GridItem>().Select(g => g.Label).OrderBy(l => l));
 
                 f.PopulateGrid(m.Name, m.MachParams, true);

@@ -128,8 +128,12 @@ namespace CustomControls
             ClassReadOnly = readOnly;
         }
 
-        public override string Category => Property.Category;
-        public override string DisplayName => Property.Name;
+        public override string Category => Shown(Property.Category);
+        public override string DisplayName => Shown(Property.Name);
+
+        /// <summary>Mono's grid draws the leading tabs that order the rows; there a zero-width
+        /// space orders the same and does not show.</summary>
+        private static string Shown(string s) => s == null || Type.GetType("Mono.Runtime") == null ? s : s.Replace('\t', '\u200B');
         public override Type ComponentType => typeof(CustomClass);
         public override bool IsReadOnly => ClassReadOnly || Property.PropertyType == CustomProperty.Type.READONLY;
         public override Type PropertyType => Property.PropertyValue?.GetType() ?? typeof(string);

@@ -699,11 +699,19 @@ namespace BeldeNia
                 }
             }
             ClosingAll = false;
-            CurrentJobId = 0;
 
             if (!JobList.Any())
             {
                 NewFile();
+            }
+            else
+            {
+                // A refused close leaves its job current; the refreshes skipped while closing run
+                // once here.
+                CurrentMachineId = CurrentJob.MachineId;
+                if (!TreeForm.IsHidden) TreeForm.PopulateTree(JobList, CurrentMachine.Name, CurrentMachine.Kin, CurrentJobId, MainOpts);
+                PopulateFilePropertyGrid();
+                UpdateViewForm(false, false);
             }
         }
         

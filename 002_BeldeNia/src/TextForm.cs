@@ -37,6 +37,9 @@ namespace BeldeNia
             Editor.InsertCheck += (s, ea) => { EditStart = Editor.SelectionStart; EditLength = ea.Text.Length; };
             Editor.TextChanged += (s, ea) => { Colour(Math.Min(EditStart, Editor.CurrentPosition), Math.Max(EditStart + EditLength, Editor.CurrentPosition)); EditLength = 0; };
             Controls.Add(Editor);
+            // Mono raises no Enter for a form docked in a panel when its editor takes the focus
+            // (clicking its tab or text); the job manager makes the entered job current.
+            Editor.GotFocus += (s, ea) => OnEnter(ea);
         }
 
         /// <summary>Style number of lexer style k: 1 up (0 is plain text), leaving out Scintilla's own 32 to 39.</summary>
