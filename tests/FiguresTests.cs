@@ -181,6 +181,8 @@ namespace BeldeNia.Tests
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".html");
             // GenerateReport asks a SaveFileDialog: a timer ticking in its modal loop answers it.
+            // Mono's dialog opens in the Desktop folder and refuses to save while that is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
