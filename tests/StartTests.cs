@@ -34,14 +34,14 @@ namespace BeldeNia.Tests
             Directory.Delete(dir, true);
         }
 
-        private string NcFile(string name, string text = Program)
+        internal string NcFile(string name, string text = Program)
         {
             string path = Path.Combine(dir, name);
             File.WriteAllText(path, text);
             return path;
         }
 
-        private JobManager Start(params string[] files)
+        internal JobManager Start(params string[] files)
         {
             JobManager jm = new JobManager(files);
             started.Add(jm);
@@ -49,11 +49,11 @@ namespace BeldeNia.Tests
             return jm;
         }
 
-        private static T Get<T>(JobManager jm, string name) => (T)typeof(JobManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(jm);
-        private static List<Job> Jobs(JobManager jm) => Get<List<Job>>(jm, "JobList");
-        private static Job Current(JobManager jm) => Jobs(jm)[Get<int>(jm, "CurrentJobId")];
+        internal static T Get<T>(JobManager jm, string name) => (T)typeof(JobManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(jm);
+        internal static List<Job> Jobs(JobManager jm) => Get<List<Job>>(jm, "JobList");
+        internal static Job Current(JobManager jm) => Jobs(jm)[Get<int>(jm, "CurrentJobId")];
 
-        private static void Click(JobManager jm, string button)
+        internal static void Click(JobManager jm, string button)
         {
             RibbonItem item = Get<RibbonItem>(jm, button);
             typeof(RibbonItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { null });
@@ -67,8 +67,8 @@ namespace BeldeNia.Tests
             job.TextForm.Editor.SelectedText = to;
         }
 
-        /// <summary>Answers the next message box with the button of that text; tells whether one was shown.</summary>
-        private static Func<bool> Answer(string button)
+        /// <summary>Answers the next modal form with the button of that text, after filling it in; tells whether one was shown.</summary>
+        internal static Func<bool> Answer(string button, Action<Form> fill = null)
         {
             bool asked = false;
             Timer timer = new Timer { Interval = 50 };
@@ -78,6 +78,7 @@ namespace BeldeNia.Tests
                 if (box == null) return;
                 timer.Dispose();
                 asked = true;
+                fill?.Invoke(box);
                 box.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
             };
             timer.Start();

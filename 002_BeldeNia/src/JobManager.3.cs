@@ -555,6 +555,7 @@ namespace BeldeNia
             {
                 // Offset tables and both references are saved together in one call.
                 this.PropertyForm.SaveProperties(ref CurrentMachine.MachParams.OffSetTables, ref CurrentMachine.MachParams.XYZReference, ref CurrentMachine.MachParams.ABCReference);
+                ReprocessFile("", -1);
 
                 this.PopulateOffsetPropertyGrid();
             };
