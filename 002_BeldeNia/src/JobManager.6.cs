@@ -67,11 +67,11 @@ namespace BeldeNia
         /// <summary>
         /// Scroller tick: the tool moves on by minutes of machine time over the program's time,
         /// goes to the next shown move past the end of each move and stops at the last one.
-        /// Nothing moves while paused.
+        /// Nothing moves while paused, nor on a tick that was already queued when the timer stopped.
         /// </summary>
         private void MainCollectScroll(double minutes)
         {
-            if (Scroller.Paused || !CurrentJob.MoveList.Any()) return;
+            if (Scroller.Paused || !Scroller.ScrollTimer.Enabled || !CurrentJob.MoveList.Any()) return;
             double total = CurrentJob.MoveList.Sum(m => m.Time);
             Scroller.CurrentMoveProgress += total > 0 ? minutes / total : 1;
             while (Scroller.CurrentMoveProgress > CurrentMove.c1 || ViewForm.ObjCollection.MoveObjList[Scroller.CurrentMoveStart + Scroller.CurrentMoveId].Hide)
