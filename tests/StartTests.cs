@@ -18,7 +18,7 @@ namespace BeldeNia.Tests
     public class StartTests : IDisposable
     {
         private const string Program = "G90 G17\r\nT21 M6\r\nG0 X0 Y0 Z5\r\nG1 Z-1 F200\r\nX40\r\nY30\r\nG0 Z5\r\nM30";
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "BeldeNiaStart" + Guid.NewGuid().ToString("N"));
+        internal readonly string dir = Path.Combine(Path.GetTempPath(), "BeldeNiaStart" + Guid.NewGuid().ToString("N"));
         private readonly List<JobManager> started = new List<JobManager>();
 
         public StartTests()
@@ -34,14 +34,14 @@ namespace BeldeNia.Tests
             Directory.Delete(dir, true);
         }
 
-        private string NcFile(string name, string text = Program)
+        internal string NcFile(string name, string text = Program)
         {
             string path = Path.Combine(dir, name);
             File.WriteAllText(path, text);
             return path;
         }
 
-        private JobManager Start(params string[] files)
+        internal JobManager Start(params string[] files)
         {
             JobManager jm = new JobManager(files);
             started.Add(jm);
@@ -49,11 +49,11 @@ namespace BeldeNia.Tests
             return jm;
         }
 
-        private static T Get<T>(JobManager jm, string name) => (T)typeof(JobManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(jm);
-        private static List<Job> Jobs(JobManager jm) => Get<List<Job>>(jm, "JobList");
-        private static Job Current(JobManager jm) => Jobs(jm)[Get<int>(jm, "CurrentJobId")];
+        internal static T Get<T>(JobManager jm, string name) => (T)typeof(JobManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(jm);
+        internal static List<Job> Jobs(JobManager jm) => Get<List<Job>>(jm, "JobList");
+        internal static Job Current(JobManager jm) => Jobs(jm)[Get<int>(jm, "CurrentJobId")];
 
-        private static void Click(JobManager jm, string button)
+        internal static void Click(JobManager jm, string button)
         {
             RibbonItem item = Get<RibbonItem>(jm, button);
             typeof(RibbonItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { null });
@@ -68,7 +68,7 @@ namespace BeldeNia.Tests
         }
 
         /// <summary>Answers the next message box with the button of that text; tells whether one was shown.</summary>
-        private static Func<bool> Answer(string button)
+        internal static Func<bool> Answer(string button)
         {
             bool asked = false;
             Timer timer = new Timer { Interval = 50 };
@@ -84,7 +84,7 @@ namespace BeldeNia.Tests
             return () => asked;
         }
 
-        private static void Waits(Func<bool> done)
+        internal static void Waits(Func<bool> done)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < 10000)

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BeldeNiaLib;
+using Xunit;
+using static BeldeNia.Tests.StartTests;
+
+namespace BeldeNia.Tests
+{
+    /// <summary>Machines, tools, parts, report and scripts used in the started program (StartTests' helpers).</summary>
+    public class MachinesTests : IDisposable
+    {
+        private readonly StartTests start = new StartTests();
+
+        public void Dispose() => start.Dispose();
+
+        private static List<Machine> Machines(JobManager jm) => Get<List<Machine>>(jm, "MachineList");
+
+        /// <summary>Answers the next modal form of that type, through the given action.</summary>
+        private static void Answer<T>(Action<T> act) where T : Form
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
+                if (form == null) return;
+                timer.Dispose();
+                act(form);
+            };
+            timer.Start();
+        }
+
+        /// <summary>Answers the next file dialog (Mono's is a form) with a path.</summary>
+        private static void AnswerFile(string path, string button)
+        {
+            // Mono's dialog opens in the Desktop folder and refuses while that is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+            Answer<Form>(f =>
+            {
+                f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                f.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+            });
+        }
+
+        [Fact]
+        public void TheWizardAddsAMachineThatMachinesXmlListsAtTheNextStart()
+        {
+            JobManager jm = start.Start();
+            Answer<MachWizard>(w =>
+            {
+                w.wParams = new Machine.WizardParams { Name = "WIZ", MachType = Machine.WizardMachType.w5AH_AB, IncludeKin = true };
+                w.ApplyButton.PerformClick();
+            });
+            Click(jm, "MachineAddButton");
+            Assert.Equal("WIZ", Machines(jm).Last().Name);
+            jm.Close();
+
+            JobManager next = start.Start();
+            Assert.Equal(new[] { "GCODE", "WIZ" }, Machines(next).Select(m => m.Name));
+            Assert.NotEmpty(Machines(next)[1].Kin.Elements);
+        }
+
+        [Fact]
+        public void ExportThenImportGivesTheSameMachine()
+        {
+            JobManager jm = start.Start();
+            string path = Path.Combine(start.dir, "GCODE.mach");
+            AnswerFile(path, "Save");
+            Click(jm, "MachineExportButton");
+            Assert.True(File.Exists(path));
+            AnswerFile(path, "Open");
+            Click(jm, "MachineImportButton");
+            Assert.Equal(2, Machines(jm).Count);
+            // XML reading turns the rules' line ends into \n, which their (?x) patterns ignore.
+            Assert.Equal(Serialized(Machines(jm)[0]).Replace("\r\n", "\n"), Serialized(Machines(jm)[1]));
+        }
+
+        private static string Serialized(Machine m)
+        {
+            System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(typeof(Machine));
+            using (StringWriter text = new StringWriter()) { writer.Serialize(text, m); return text.ToString(); }
+        }
+    }
+}
