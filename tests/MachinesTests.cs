@@ -77,6 +77,20 @@ namespace BeldeNia.Tests
             Assert.Equal(Serialized(Machines(jm)[0]).Replace("\r\n", "\n"), Serialized(Machines(jm)[1]));
         }
 
+        [Fact]
+        public void TheReportWritesItsHtmlWithTheJobsTotals()
+        {
+            JobManager jm = start.Start(start.NcFile("part.nc"));
+            string path = Path.Combine(start.dir, "report.html");
+            AnswerFile(path, "Save");
+            Click(jm, "ReportButton");
+            string html = File.ReadAllText(path);
+            Assert.Contains("<h1>part.nc</h1>", html);
+            // From home (Z150) down to Z5, 6 down and up, 40 along X, 30 along Y.
+            Assert.Contains("<th>227.000</th>", html);
+            Assert.Contains("<svg", html);
+        }
+
         private static string Serialized(Machine m)
         {
             System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(typeof(Machine));
