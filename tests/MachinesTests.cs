@@ -91,6 +91,26 @@ namespace BeldeNia.Tests
             Assert.Contains("<svg", html);
         }
 
+        [Fact]
+        public void ScriptButtonsRecolourTheMovesAndRewriteTheText()
+        {
+            // The program reads BaseDirectory + "SCRIPTS\\" (the test host's BaseDirectory has no end separator).
+            string scripts = AppDomain.CurrentDomain.BaseDirectory + "SCRIPTS";
+            Directory.CreateDirectory(scripts);
+            try
+            {
+                File.WriteAllText(Path.Combine(scripts, "Red.txt"), "using System.Collections.Generic; using System.Drawing; using System.Linq; using BeldeNiaLib;\n"
+                    + "public class S { public List<Color> ScriptEngine_ColorScript(List<API.Move> moves) { return moves.Select(m => Color.Red).ToList(); } }");
+                File.WriteAllText(Path.Combine(scripts, "Upper.txt"), "public class S { public string ScriptEngine_EditorScript(string text) { return text.Replace(\"X40\", \"X44\"); } }");
+                JobManager jm = start.Start(start.NcFile("part.nc"));
+                RibbonPanel panel = Get<RibbonPanel>(jm, "ScriptPanel");
+                foreach (string name in new[] { "Red", "Upper" }) Click(panel.Items.Cast<RibbonItem>().Single(b => b.Text == name));
+                Assert.All(Current(jm).MoveList, m => Assert.Equal(System.Drawing.Color.Red.ToArgb(), m.CustomColor.ToArgb()));
+                Assert.Contains("X44", Current(jm).TextForm.Editor.Text);
+            }
+            finally { Directory.Delete(scripts, true); }
+        }
+
         private static string Serialized(Machine m)
         {
             System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(typeof(Machine));

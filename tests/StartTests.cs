@@ -53,9 +53,10 @@ namespace BeldeNia.Tests
         internal static List<Job> Jobs(JobManager jm) => Get<List<Job>>(jm, "JobList");
         internal static Job Current(JobManager jm) => Jobs(jm)[Get<int>(jm, "CurrentJobId")];
 
-        internal static void Click(JobManager jm, string button)
+        internal static void Click(JobManager jm, string button) => Click(Get<RibbonItem>(jm, button));
+
+        internal static void Click(RibbonItem item)
         {
-            RibbonItem item = Get<RibbonItem>(jm, button);
             typeof(RibbonItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { null });
             Application.DoEvents();
         }
