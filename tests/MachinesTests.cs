@@ -111,6 +111,36 @@ namespace BeldeNia.Tests
             finally { Directory.Delete(scripts, true); }
         }
 
+        [Fact]
+        public void AToolAddedEditedAndDroppedOnAProgramToolIsUsedByAReprocessedJob()
+        {
+            JobManager jm = start.Start(start.NcFile("part.nc"));
+            ToolsForm tools = Get<ToolsForm>(jm, "ToolsForm");
+            PropertyForm grid = Get<PropertyForm>(jm, "PropertyForm");
+            if (tools.IsHidden) Click(jm, "ToolsFormPaneButton");
+            tools.Tree.SelectedNode = tools.Tree.Nodes[0].Nodes[0];
+            Answer<Form>(f =>
+            {
+                f.Controls.OfType<ComboBox>().Single().SelectedItem = Tool.ToolType.BALL_MILL;
+                f.Controls.OfType<Button>().Single().PerformClick();
+            });
+            grid.AddButton.PerformClick();
+            Application.DoEvents();
+            System.ComponentModel.TypeDescriptor.GetProperties(grid.Grid.SelectedObject).Cast<System.ComponentModel.PropertyDescriptor>()
+                .First(p => p.DisplayName.EndsWith("Name")).SetValue(grid.Grid.SelectedObject, "BALL_6");
+            grid.ApplyButton.PerformClick();
+            TreeNode ball = tools.Tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text.Contains("BALL_6"));
+            Assert.IsType<BallMill>(tools.ToolDbt[ball.Name]);
+
+            // Dragged onto the program's tool.
+            TreeNode target = tools.Tree.Nodes[0].Nodes[0];
+            System.Drawing.Point at = tools.Tree.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + 2));
+            typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(tools.Tree, new object[] { new DragEventArgs(new DataObject(ball), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move) });
+            Click(jm, "ReprocessButton");
+            Assert.All(Current(jm).MoveList, m => Assert.Equal("BALL_6", m.Tool));
+        }
+
         private static string Serialized(Machine m)
         {
             System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(typeof(Machine));
