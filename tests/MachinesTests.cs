@@ -141,6 +141,34 @@ namespace BeldeNia.Tests
             Assert.All(Current(jm).MoveList, m => Assert.Equal("BALL_6", m.Tool));
         }
 
+        [Fact]
+        public void AVariableAddedAndSetInTheGridIsInTheMachineAndRemovedAgain()
+        {
+            JobManager jm = start.Start();
+            PropertyForm grid = Get<PropertyForm>(jm, "PropertyForm");
+            List<FAO.Var> vars() => Machines(jm)[0].MachParams.Vars;
+            int count = vars().Count;
+            Click(jm, "VarsOptions");
+            Answer<Form>(f =>
+            {
+                f.Controls.OfType<TextBox>().Single().Text = "DEPTH";
+                f.Controls.OfType<Button>().Single().PerformClick();
+            });
+            grid.AddButton.PerformClick();
+            System.ComponentModel.TypeDescriptor.GetProperties(grid.Grid.SelectedObject).Cast<System.ComponentModel.PropertyDescriptor>()
+                .Last(p => p.Category.StartsWith("DEPTH")).SetValue(grid.Grid.SelectedObject, "5");
+            grid.ApplyButton.PerformClick();
+            Assert.Equal("5", vars().Single(v => v.Name == "DEPTH").Value);
+
+            Answer<Form>(f =>
+            {
+                f.Controls.OfType<ComboBox>().Single().SelectedItem = "DEPTH [" + count + "]";
+                f.Controls.OfType<Button>().Single().PerformClick();
+            });
+            grid.RemoveButton.PerformClick();
+            Assert.DoesNotContain(vars(), v => v.Name == "DEPTH");
+        }
+
         private static string Serialized(Machine m)
         {
             System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(typeof(Machine));
