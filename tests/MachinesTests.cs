@@ -169,6 +169,41 @@ namespace BeldeNia.Tests
             Assert.DoesNotContain(vars(), v => v.Name == "DEPTH");
         }
 
+        [Fact]
+        public void AnStlPartAddedAtTheOffsetsShowsInTreeAndViewTakesItsPoseHidesAndGoes()
+        {
+            string stl = Path.Combine(start.dir, "block.stl");
+            File.WriteAllText(stl, "solid b\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 10 0 0\nvertex 0 10 0\nendloop\nendfacet\nendsolid b\n");
+            JobManager jm = start.Start(start.NcFile("part.nc"));
+            Machines(jm)[0].MachParams.OffSetTables[0].Active = true;
+            Machines(jm)[0].MachParams.OffSetTables[0].XYZOffset.X = 100;
+            PropertyForm grid = Get<PropertyForm>(jm, "PropertyForm");
+            TreeView tree = Get<TreeForm>(jm, "TreeForm").Tree;
+            List<CAO.SolidObject> view = Get<ViewForm>(jm, "ViewForm").ObjCollection.PartObjList;
+            AnswerFile(stl, "Open");
+            Click(jm, "AddPartButton");
+            Assert.Equal(100, Current(jm).SolidList.Single().DX);
+            Assert.Equal(stl, tree.Nodes[0].Nodes.Cast<TreeNode>().Last().Name);
+            Assert.Equal(stl, view.Single().StlPath);
+
+            System.ComponentModel.TypeDescriptor.GetProperties(grid.Grid.SelectedObject).Cast<System.ComponentModel.PropertyDescriptor>()
+                .First(p => p.DisplayName.EndsWith("DZ")).SetValue(grid.Grid.SelectedObject, 7.0);
+            grid.ApplyButton.PerformClick();
+            Assert.Equal(7, Current(jm).SolidList.Single().DZ);
+            Assert.Equal(7, view.Single().Pose.M43, 6);
+
+            TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Last();
+            node.Checked = false;
+            // As a click on its box does.
+            typeof(TreeView).GetMethod("OnAfterCheck", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(tree, new object[] { new TreeViewEventArgs(node, TreeViewAction.ByMouse) });
+            Assert.True(view.Single().Hide);
+            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Last();
+            grid.RemoveButton.PerformClick();
+            Assert.Empty(Current(jm).SolidList);
+            Assert.Empty(view);
+        }
+
         private static string Serialized(Machine m)
         {
             System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(typeof(Machine));
