@@ -204,6 +204,21 @@ namespace BeldeNia.Tests
             Assert.Empty(view);
         }
 
+        [Fact]
+        public void ACopyDataMessageWithAPathOpensThatFile()
+        {
+            string path = start.NcFile("sent.nc");
+            JobManager jm = start.Start();
+            // As Program.cs sends it from a second start.
+            NativeMethods.COPYDATASTRUCT cds = new NativeMethods.COPYDATASTRUCT { lpData = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(path), cbData = path.Length };
+            IntPtr data = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(cds));
+            System.Runtime.InteropServices.Marshal.StructureToPtr(cds, data, false);
+            typeof(JobManager).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(jm, new object[] { Message.Create(jm.Handle, NativeMethods.WM_COPYDATA, IntPtr.Zero, data) });
+            Assert.Equal(path, Current(jm).Name);
+            Assert.Equal(5, Current(jm).MoveList.Count);
+        }
+
         private static string Serialized(Machine m)
         {
             System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(typeof(Machine));

@@ -30,9 +30,9 @@ namespace BeldeNia
         // Struct to send a string back and forth
         public struct COPYDATASTRUCT
         {
-            public int dwData;
+            public IntPtr dwData;
             public int cbData;
-            public int lpData;
+            public IntPtr lpData;
         }
 
         /// <summary>

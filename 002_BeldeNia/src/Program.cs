@@ -51,8 +51,8 @@ namespace BeldeNia
                     for (int n = 0; n < args.Length; n++)
                     {
                         custMsg = args[n];
-                        cds.dwData = 0;
-                        cds.lpData = (int)Marshal.StringToHGlobalAnsi(custMsg);
+                        cds.dwData = IntPtr.Zero;
+                        cds.lpData = Marshal.StringToHGlobalAnsi(custMsg);
                         // cbData is the character count, so "a.nc" sends 4 bytes and leaves out
                         // the terminating zero.
                         cds.cbData = custMsg.Length;
