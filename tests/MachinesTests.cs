@@ -63,6 +63,30 @@ namespace BeldeNia.Tests
         }
 
         [Fact]
+        public void TheComboSwitchesTheJobsMachineAndRemovingItMovesTheJobBack()
+        {
+            JobManager jm = start.Start(start.NcFile("part.nc"));
+            Answer<MachWizard>(w =>
+            {
+                w.wParams = new Machine.WizardParams { Name = "LATHE", MachType = Machine.WizardMachType.wLth_ZX };
+                w.ApplyButton.PerformClick();
+            });
+            Click(jm, "MachineAddButton");
+            RibbonComboBox combo = Get<RibbonComboBox>(jm, "MachineComboBox");
+            Click(combo.DropDownItems[1]);
+            Assert.Equal(1, Current(jm).MachineId);
+            Assert.Equal(Machines(jm)[1].LexerDefinition.LexerStyles.Count, Get<LexerOptions>(jm, "LexerOptions").LexerDefinition.LexerStyles.Count);
+            Assert.NotEqual(Machines(jm)[0].LexerDefinition.LexerStyles.Count, Machines(jm)[1].LexerDefinition.LexerStyles.Count);
+
+            Func<bool> asked = StartTests.Answer("Yes");
+            Click(jm, "MachineRemoveButton");
+            Assert.True(asked());
+            Assert.Equal("GCODE", Machines(jm).Single().Name);
+            Assert.Equal(0, Current(jm).MachineId);
+            Assert.Equal(5, Current(jm).MoveList.Count);
+        }
+
+        [Fact]
         public void ExportThenImportGivesTheSameMachine()
         {
             JobManager jm = start.Start();
