@@ -194,10 +194,40 @@ namespace BeldeNia.Tests
         }
 
         [Fact]
-        public void AnStlPartAddedAtTheOffsetsShowsInTreeAndViewTakesItsPoseHidesAndGoes()
+        public void AKinematicsElementAddedFromAnStlShowsInTheViewAndIsRemoved()
+        {
+            string stl = Stl();
+            JobManager jm = start.Start();
+            PropertyForm grid = Get<PropertyForm>(jm, "PropertyForm");
+            Click(jm, "KinOptions");
+            grid.AddButton.PerformClick();
+            System.ComponentModel.TypeDescriptor.GetProperties(grid.Grid.SelectedObject).Cast<System.ComponentModel.PropertyDescriptor>()
+                .First(p => p.Category.StartsWith("[0]")).SetValue(grid.Grid.SelectedObject, stl);
+            grid.ApplyButton.PerformClick();
+            Assert.Equal(stl, Machines(jm)[0].Kin.Elements.Single().GeoFile);
+            Assert.Equal(stl, Get<ViewForm>(jm, "ViewForm").ObjCollection.KinList.Single().StlPath);
+
+            Answer<Form>(f =>
+            {
+                f.Controls.OfType<ComboBox>().Single().SelectedIndex = 0;
+                f.Controls.OfType<Button>().Single().PerformClick();
+            });
+            grid.RemoveButton.PerformClick();
+            Assert.Empty(Machines(jm)[0].Kin.Elements);
+            Assert.Empty(Get<ViewForm>(jm, "ViewForm").ObjCollection.KinList);
+        }
+
+        private string Stl()
         {
             string stl = Path.Combine(start.dir, "block.stl");
             File.WriteAllText(stl, "solid b\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 10 0 0\nvertex 0 10 0\nendloop\nendfacet\nendsolid b\n");
+            return stl;
+        }
+
+        [Fact]
+        public void AnStlPartAddedAtTheOffsetsShowsInTreeAndViewTakesItsPoseHidesAndGoes()
+        {
+            string stl = Stl();
             JobManager jm = start.Start(start.NcFile("part.nc"));
             Machines(jm)[0].MachParams.OffSetTables[0].Active = true;
             Machines(jm)[0].MachParams.OffSetTables[0].XYZOffset.X = 100;
