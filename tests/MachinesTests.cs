@@ -273,6 +273,32 @@ namespace BeldeNia.Tests
             Assert.Equal(5, Current(jm).MoveList.Count);
         }
 
+        [Fact]
+        public void ALexerRuleEditedAndAppliedIsUsedByTheReprocessAndADiscardDropsAnEdit()
+        {
+            JobManager jm = start.Start(start.NcFile("part.nc"));
+            LexerOptions lexer = Get<LexerOptions>(jm, "LexerOptions");
+            Click(jm, "LexerOptionsButton");
+            void SetKeys(string style, string keys)
+            {
+                lexer.Tree.SelectedNode = lexer.Tree.Nodes.Cast<TreeNode>().Single(n => n.Text == style);
+                TextBox box = (TextBox)typeof(LexerOptions).GetField("RegExTextBox", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(lexer);
+                box.Text = keys;
+                typeof(Control).GetMethod("OnValidating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(box, new object[] { new System.ComponentModel.CancelEventArgs() });
+            }
+            // G1 no longer read: the feed moves stay rapid.
+            SetKeys("Linear Move", "(?!)");
+            lexer.SaveButton.PerformClick();
+            Click(jm, "ReprocessButton");
+            Assert.Equal(FAO.MoveType.Rapid, Current(jm).MoveList[2].Type);
+
+            SetKeys("Rapid Move", "(?!)");
+            lexer.DiscardButton.PerformClick();
+            Assert.NotEqual("(?!)", lexer.LexerDefinition.LexerStyles.Single(st => st.CmdName == "Rapid Move").Keys);
+            Assert.Equal("(?!)", lexer.LexerDefinition.LexerStyles.Single(st => st.CmdName == "Linear Move").Keys);
+        }
+
         private static string Serialized(Machine m)
         {
             System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(typeof(Machine));

@@ -326,7 +326,7 @@ namespace BeldeNia
             });
             LexerOptions.SaveButton.Click += ((s, ea) =>
             {
-                CurrentMachine.LexerDefinition = LexerOptions.LexerDefinition;
+                CurrentMachine.LexerDefinition = LexerOptions.LexerDefinition.Clone();
             });
 
             //tools form
