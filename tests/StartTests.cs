@@ -18,7 +18,7 @@ namespace BeldeNia.Tests
     public class StartTests : IDisposable
     {
         private const string Program = "G90 G17\r\nT21 M6\r\nG0 X0 Y0 Z5\r\nG1 Z-1 F200\r\nX40\r\nY30\r\nG0 Z5\r\nM30";
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "BeldeNiaStart" + Guid.NewGuid().ToString("N"));
+        internal readonly string dir = Path.Combine(Path.GetTempPath(), "BeldeNiaStart" + Guid.NewGuid().ToString("N"));
         private readonly List<JobManager> started = new List<JobManager>();
 
         public StartTests()
@@ -53,9 +53,10 @@ namespace BeldeNia.Tests
         internal static List<Job> Jobs(JobManager jm) => Get<List<Job>>(jm, "JobList");
         internal static Job Current(JobManager jm) => Jobs(jm)[Get<int>(jm, "CurrentJobId")];
 
-        internal static void Click(JobManager jm, string button)
+        internal static void Click(JobManager jm, string button) => Click(Get<RibbonItem>(jm, button));
+
+        internal static void Click(RibbonItem item)
         {
-            RibbonItem item = Get<RibbonItem>(jm, button);
             typeof(RibbonItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { null });
             Application.DoEvents();
         }
@@ -85,7 +86,7 @@ namespace BeldeNia.Tests
             return () => asked;
         }
 
-        private static void Waits(Func<bool> done)
+        internal static void Waits(Func<bool> done)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < 10000)
