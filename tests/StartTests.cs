@@ -192,6 +192,11 @@ namespace BeldeNia.Tests
             Assert.Equal(0, scroller.CurrentMoveId);
             Assert.Equal(0, scroller.CurrentMoveProgress);
             Assert.Equal(string.Empty, Get<ViewForm>(jm, "ViewForm").ObjCollection.SelectedMoveGuid);
+            Click(jm, "NextButton");
+            Assert.Equal(0, scroller.CurrentMoveId);
+            Assert.Equal(Current(jm).MoveList[0].MoveGuid, Get<ViewForm>(jm, "ViewForm").ObjCollection.SelectedMoveGuid);
+            Click(jm, "NextButton");
+            Assert.Equal(1, scroller.CurrentMoveId);
         }
 
         [Fact]

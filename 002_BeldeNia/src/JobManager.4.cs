@@ -710,14 +710,14 @@ namespace BeldeNia
                 firstmove = true;
             }
 
-            if (Scroller.CurrentMoveId + 1 < CurrentJob.MoveList.Count)
+            if (Scroller.CurrentMoveId + 1 < CurrentJob.MoveList.Count || firstmove && CurrentJob.MoveList.Count > 0)
             {
                 if (firstmove)  //If active move not in current job
                 {
-                    Scroller.CurrentMoveId = 0;
                     Scroller.CurrentMoveStart = 0;
 
                     GetScrollerId();
+                    Scroller.CurrentMoveId = -1;
                 }
 
                 Scroller.CurrentMoveId++;
