@@ -134,6 +134,19 @@ namespace BeldeNia.Tests
             Click(jm, "ReprocessButton");
             Assert.Equal(50, Current(jm).MoveList[2].P.X);
             Assert.Equal(50, Current(jm).MoveList[3].P.X);
+
+            // Typed into the new file of a start without a file: the reprocessed path lies inside the view.
+            JobManager typed = Start();
+            Current(typed).TextForm.Editor.SelectedText = Program;
+            Click(typed, "ReprocessButton");
+            CAO.Camera cam = Get<ViewForm>(typed, "ViewForm").MainCam;
+            Assert.Equal(5, Current(typed).MoveList.Count);
+            Assert.All(Current(typed).MoveList, m =>
+            {
+                System.Drawing.PointF p = cam.ToScreen(new OpenTK.Vector3d(m.P.X, m.P.Y, m.P.Z));
+                Assert.InRange(p.X, 0, cam.Size.Width);
+                Assert.InRange(p.Y, 0, cam.Size.Height);
+            });
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace CAO
         /// <summary>Turns the part about the view's axes, by pixels of mouse travel.</summary>
         public void Rotate(int dx, int dy) { Orbit = Orbit * Matrix4d.CreateRotationY(dx * 0.01) * Matrix4d.CreateRotationX(dy * 0.01); }
 
-        /// <summary>Back to the machine's view, with the points filling it (the origin when there are none).</summary>
+        /// <summary>Back to the machine's view, with the points filling it (the origin when there are none; 100 mm about a point when they have no extent).</summary>
         public void Fit(IEnumerable<Vector3d> points)
         {
             Orbit = Matrix4d.Identity;
@@ -75,7 +75,8 @@ namespace CAO
             }
             Vector3d min = v.Aggregate(Vector3d.ComponentMin), max = v.Aggregate(Vector3d.ComponentMax);
             Target = ToPart((min + max) / 2);
-            Zoom = Math.Max(1, 1.1 * Math.Max((max.Y - min.Y) / 2, (max.X - min.X) / 2 * Size.Height / Math.Max(Size.Width, 1)));
+            Zoom = 1.1 * Math.Max((max.Y - min.Y) / 2, (max.X - min.X) / 2 * Size.Height / Math.Max(Size.Width, 1));
+            Zoom = Zoom > 0 ? Math.Max(1, Zoom) : 100;
             Updated = false;
         }
 
