@@ -281,12 +281,18 @@ namespace BeldeNia.Tests
             Click(jm, "LexerOptionsButton");
             void SetKeys(string style, string keys)
             {
-                lexer.Tree.SelectedNode = lexer.Tree.Nodes.Cast<TreeNode>().Single(n => n.Text == style);
+                if (style != null) lexer.Tree.SelectedNode = lexer.Tree.Nodes.Cast<TreeNode>().Single(n => n.Text == style);
                 TextBox box = (TextBox)typeof(LexerOptions).GetField("RegExTextBox", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(lexer);
                 box.Text = keys;
                 typeof(Control).GetMethod("OnValidating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(box, new object[] { new System.ComponentModel.CancelEventArgs() });
             }
+            // The rule selected on opening (X) takes the edit: X no longer read.
+            SetKeys(null, "(?!)");
+            lexer.SaveButton.PerformClick();
+            Click(jm, "ReprocessButton");
+            Assert.DoesNotContain(Current(jm).MoveList, mv => mv.P.X == 40);
+
             // G1 no longer read: the feed moves stay rapid.
             SetKeys("Linear Move", "(?!)");
             lexer.SaveButton.PerformClick();

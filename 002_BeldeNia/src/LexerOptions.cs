@@ -622,14 +622,14 @@ namespace BeldeNia
                 // Edits go to this clone, not to the object passed in.
                 this.LexerDefinition = lexerdefinition.Clone();
                 this.InitializeLexerOptionsControls();
+                // Cleared before the first rule is selected, whose AfterSelect sets them again.
+                this.SelectedLexerStyle = null;
+                this.SelectedMatchOption = null;
                 if(Tree.Nodes.Count > 0)
                 {
                     this.Tree.SelectedNode = this.Tree.Nodes[0];
                 }
             }
-            // Cleared on every call, including when nothing was reloaded.
-            this.SelectedLexerStyle = null;
-            this.SelectedMatchOption = null;
         }
         /// <summary>
         /// Rebuilds the tree from LexerDefinition in list order. The fields stay hidden until a
