@@ -202,6 +202,11 @@ namespace ScintillaNET
 
         public void EmptyUndoBuffer() { undo.Clear(); redo.Clear(); ClearUndo(); }
 
+        /// <summary>Puts the selection on the clipboard as a plain string, which Mono still reads back once another program has taken the clipboard.</summary>
+        public new void Copy() { if (SelectionLength > 0) Clipboard.SetDataObject(SelectedText, true); }
+
+        public new void Cut() { if (SelectionLength > 0) { Copy(); base.SelectedText = ""; } }
+
         /// <summary>Pastes the clipboard text through InsertCheck.</summary>
         public new void Paste() { if (Clipboard.ContainsText()) InsertText(Clipboard.GetText()); }
 
