@@ -29,6 +29,16 @@ namespace BeldeNia.Tests
                 Assert.Equal(x.Color.ToArgb(), ColourAt(tf, "X10.5", 0));
                 Assert.Equal(x.Color.ToArgb(), ColourAt(tf, "X10.5", 4));
                 Assert.Equal(y.Color.ToArgb(), ColourAt(tf, "Y-2", 2));
+
+                // Coloured as the lexer reads it: LT and DO1 belong to the loop, not to a tool call or a program start.
+                Machine macro = MachineTests.Wizard(Machine.WizardMachType.w3A, Machine.WizardIsoType.GCODE_BMACROS);
+                tf.Editor.Text = "WHILE [#1 LT 4] DO1";
+                tf.IniStyles(macro.LexerDefinition);
+                Application.DoEvents();
+                int loop = macro.LexerDefinition.LexerStyles.Single(s => s.CmdName == "While").Color.ToArgb();
+                Assert.NotEqual(macro.LexerDefinition.LexerStyles.Single(s => s.CmdName == "Tool Call").Color.ToArgb(), loop);
+                Assert.Equal(loop, ColourAt(tf, "LT 4", 1));
+                Assert.Equal(loop, ColourAt(tf, "DO1", 1));
             }
         }
 

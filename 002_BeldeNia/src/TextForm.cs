@@ -11,7 +11,7 @@ namespace BeldeNia
     /// <summary>
     /// The editor tab of one job. Name is the job's full path (jobs are found by it), Text the
     /// file name. The text is coloured by the machine's lexer styles: each token takes the colour
-    /// of the first style whose keys match it, as the lexer reads it.
+    /// of its style, as the lexer reads it.
     /// </summary>
     public class TextForm : DockContent
     {
@@ -66,13 +66,10 @@ namespace BeldeNia
                 Line line = Editor.Lines[i];
                 string text = line.Text;
                 int[] styles = new int[text.Length];
-                for (int k = 0; k < Definition.LexerStyles.Count && StyleOf(k) < 256; k++)
+                foreach (var token in Tokenize(Definition.LexerStyles, text.TrimEnd('\r', '\n'), 0, int.MaxValue))
                 {
-                    foreach (System.Text.RegularExpressions.Match m in Definition.LexerStyles[k].RegexKeys.Matches(text))
-                    {
-                        if (m.Length == 0 || Array.FindIndex(styles, m.Index, m.Length, x => x != 0) >= 0) continue;
-                        for (int c = m.Index; c < m.Index + m.Length; c++) styles[c] = StyleOf(k);
-                    }
+                    if (StyleOf(token.Style) < 256)
+                        for (int c = token.Start; c < token.End; c++) styles[c] = StyleOf(token.Style);
                 }
                 Editor.StartStyling(line.Position);
                 for (int c = 0, run; c < text.Length; c += run)

@@ -58,7 +58,7 @@ namespace BeldeNiaLib
         /// claims (the value after a letter-only key such as "X") belongs to that token, up to the
         /// next token or the block's end, trailing blanks left out.
         /// </summary>
-        private static List<(int Style, int Start, int End)> Tokenize(List<LexerStyle> styles, string text, int pos, int max)
+        public static List<(int Style, int Start, int End)> Tokenize(List<LexerStyle> styles, string text, int pos, int max)
         {
             var tokens = new List<(int Style, int Start, int End)>();
             Match[] found = new Match[styles.Count];
