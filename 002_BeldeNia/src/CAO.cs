@@ -75,8 +75,8 @@ namespace CAO
             }
             Vector3d min = v.Aggregate(Vector3d.ComponentMin), max = v.Aggregate(Vector3d.ComponentMax);
             Target = ToPart((min + max) / 2);
-            Zoom = 1.1 * Math.Max((max.Y - min.Y) / 2, (max.X - min.X) / 2 * Size.Height / Math.Max(Size.Width, 1));
-            Zoom = Zoom > 0 ? Math.Max(1, Zoom) : 100;
+            double fit = 1.1 * Math.Max((max.Y - min.Y) / 2, (max.X - min.X) / 2 * Size.Height / Math.Max(Size.Width, 1));
+            Zoom = fit > 0 ? Math.Max(1, fit) : 100;
             Updated = false;
         }
 
