@@ -86,6 +86,8 @@ namespace BeldeNia.Tests
             MathParser p = new MathParser(Math.PI / 180);
             Assert.Equal(512, p.Solve("2**3**2"));
             Assert.Equal(6, p.Solve("2*ABS[-3]"));
+            Assert.Equal(-2, p.Solve("6/-[3]"));
+            Assert.Equal(-5, p.Solve("[-[2]*3+1]"));
             Assert.Equal(0.5, p.Solve("1+SIN[-30]"), 9);
             Assert.Equal(60, p.Solve("ACOS[0.5]"), 9);
             Assert.Equal(45, p.Solve("ATAN[1]"), 9);

@@ -141,7 +141,8 @@ namespace BeldeNiaLib
         /// </summary>
         private bool IsPriority(Token tk1, Token tk2)
         {
-            // Priorities: AND/OR 1, comparisons 2, + - 3, * / 4, ** 5. With equal priorities a
+            // Priorities: AND/OR 1, comparisons 2, + - 3, * / 4, ** 5, and 6 for the "-1 *" of a
+            // sign before a bracket, which binds as a number's sign does. With equal priorities a
             // left-associative operator pops, so "8-3-2" gives 3.
             if (tk1.Priority > tk2.Priority || (tk1.RightAssociative && tk1.Priority == tk2.Priority))
             {
@@ -186,16 +187,17 @@ namespace BeldeNiaLib
                                 {
                                     a = StrToken.ToString();
                                     // A lone "-" means the sign was followed by something other
-                                    // than a digit. After an opening bracket or a function it
-                                    // becomes "-1 *", so "[-[2]]" gives -2; elsewhere it is emitted as the
-                                    // binary subtraction operator and Solve treats it as negation
-                                    // when fewer than two values are on the stack.
+                                    // than a digit. After an opening bracket, a function or an
+                                    // operator it becomes "-1 *", so "[-[2]]" gives -2 and "6/-[3]"
+                                    // gives -2; at the start it is emitted as the binary
+                                    // subtraction operator and Solve treats it as negation when
+                                    // fewer than two values are on the stack.
                                     if (a == "-")
                                     {
-                                        if (LastToken.Type == TokenType.GroupOpen || LastToken.Family == TokenFamily.Function)
+                                        if (LastToken.Type == TokenType.GroupOpen || LastToken.Family == TokenFamily.Function || (LastToken.Family == TokenFamily.Operator && LastToken.Value != ""))
                                         {
                                             yield return new Token("-1", TokenFamily.Num, TokenType.Num);
-                                            LastToken = new Token("*", TokenFamily.Operator, TokenType.Multiply);
+                                            LastToken = new Token("*", TokenFamily.Operator, TokenType.Multiply, 6);
                                             yield return LastToken;
                                             StrToken.Clear();
                                         }
