@@ -237,7 +237,7 @@ namespace BeldeNiaLib
             }
             catch
             {
-                WriteLine(strs[strs.Count() - 1], Color.Black, refline);
+                WriteLine(strs.LastOrDefault() ?? "", Color.Black, refline);
             }
         }
     }
