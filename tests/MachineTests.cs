@@ -49,6 +49,13 @@ namespace BeldeNia.Tests
             Assert.Contains(m.Kin.Elements, e => e.Type == Kinematics.ElementType.ROT_1);
             Assert.Contains(m.Kin.Elements, e => e.Type == Kinematics.ElementType.ROT_2 && e.DY == -160);
             Assert.All(m.MachParams.ToolDataBase, t => Assert.Equal("MACH//Holder.stl", t.HolderStlPath));
+            // In the macro dialect an A, B or C expression turns the axis that the plain letter turns.
+            foreach (var type in new[] { Machine.WizardMachType.w5AHH_AC, Machine.WizardMachType.w5AHH_BC })
+            {
+                Machine macro = Wizard(type, Machine.WizardIsoType.GCODE_BMACROS);
+                foreach (string letter in new[] { type == Machine.WizardMachType.w5AHH_AC ? "A" : "B", "C" })
+                    Assert.Equal(Links(macro, letter).Last(), Links(macro, letter + "#").Last());
+            }
         }
 
         [Fact]
