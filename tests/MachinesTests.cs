@@ -303,6 +303,16 @@ namespace BeldeNia.Tests
             lexer.DiscardButton.PerformClick();
             Assert.NotEqual("(?!)", lexer.LexerDefinition.LexerStyles.Single(st => st.CmdName == "Rapid Move").Keys);
             Assert.Equal("(?!)", lexer.LexerDefinition.LexerStyles.Single(st => st.CmdName == "Linear Move").Keys);
+
+            // The last rule dropped below the first rule's option stays last, in the list and the tree.
+            string[] order = lexer.LexerDefinition.LexerStyles.Select(st => st.CmdName).ToArray();
+            lexer.Tree.Nodes[0].Expand();
+            TreeNode option = lexer.Tree.Nodes[0].Nodes[0];
+            System.Drawing.Point at = lexer.Tree.PointToScreen(new System.Drawing.Point(option.Bounds.X + 2, option.Bounds.Bottom - 2));
+            typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(lexer.Tree, new object[] { new DragEventArgs(new DataObject(lexer.Tree.Nodes[order.Length - 1]), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move) });
+            Assert.Equal(order, lexer.LexerDefinition.LexerStyles.Select(st => st.CmdName));
+            Assert.Equal(order, lexer.Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
         }
 
         private static string Serialized(Machine m)

@@ -495,7 +495,9 @@ namespace BeldeNia
                             {
                                 newindex = node.Index + 1;
                             }
-                            if (dragnode.Parent == null)
+                            // A style moves only when dropped on a style: an option's index is
+                            // not a style index.
+                            if (dragnode.Parent == null && node.Parent == null)
                             {
                                 // Cloned before removal, because RemoveAt drops the list's
                                 // reference.
@@ -539,7 +541,10 @@ namespace BeldeNia
                         }
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             };
         }
 
