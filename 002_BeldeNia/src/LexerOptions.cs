@@ -470,7 +470,11 @@ namespace BeldeNia
                 {
                     PlaceHolderPosY = placeholderY;
                     this.Tree.Refresh();
-                    this.Tree.CreateGraphics().DrawLine(new Pen(Color.Black, 2), new Point(0, PlaceHolderPosY), new Point(this.Tree.Bounds.Right, PlaceHolderPosY));
+                    using (Graphics g = this.Tree.CreateGraphics())
+                    using (Pen pen = new Pen(Color.Black, 2))
+                    {
+                        g.DrawLine(pen, new Point(0, PlaceHolderPosY), new Point(this.Tree.Bounds.Right, PlaceHolderPosY));
+                    }
                 }
 
             };
