@@ -103,6 +103,7 @@ namespace BeldeNia
 
                 // Picks the machine picture for the derived type. Some types share a glyph. A type
                 // with no case keeps the previous picture.
+                Image oldimage = ImgBox.Image;
                 switch (wParams.MachType)
                 {
                     case WizardMachType.w3A: 
@@ -185,6 +186,11 @@ namespace BeldeNia
                         ImgBox.Image = Misc.DrawStylingIcon((int)(1.25 * ImgBox.Width), Convert.ToChar(0xE980).ToString(), "", Color.Black, Color.Black); 
                         break;
                 }                
+                // The replaced picture is released, so a new bitmap per edit does not pile up.
+                if (ImgBox.Image != oldimage)
+                {
+                    oldimage.Dispose();
+                }
             };
         }
 
