@@ -470,7 +470,11 @@ namespace BeldeNia
                 {
                     PlaceHolderPosY = placeholderY;
                     this.Tree.Refresh();
-                    this.Tree.CreateGraphics().DrawLine(new Pen(Color.Black, 2), new Point(0, PlaceHolderPosY), new Point(this.Tree.Bounds.Right, PlaceHolderPosY));
+                    using (Graphics g = this.Tree.CreateGraphics())
+                    using (Pen pen = new Pen(Color.Black, 2))
+                    {
+                        g.DrawLine(pen, new Point(0, PlaceHolderPosY), new Point(this.Tree.Bounds.Right, PlaceHolderPosY));
+                    }
                 }
 
             };
@@ -495,7 +499,9 @@ namespace BeldeNia
                             {
                                 newindex = node.Index + 1;
                             }
-                            if (dragnode.Parent == null)
+                            // A style moves only when dropped on a style: an option's index is
+                            // not a style index.
+                            if (dragnode.Parent == null && node.Parent == null)
                             {
                                 // Cloned before removal, because RemoveAt drops the list's
                                 // reference.
@@ -539,7 +545,10 @@ namespace BeldeNia
                         }
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             };
         }
 
