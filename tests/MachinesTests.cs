@@ -60,6 +60,14 @@ namespace BeldeNia.Tests
             JobManager next = start.Start();
             Assert.Equal(new[] { "GCODE", "WIZ" }, Machines(next).Select(m => m.Name));
             Assert.NotEmpty(Machines(next)[1].Kin.Elements);
+
+            // A machine file that cannot be read is reported; the default machine takes its place.
+            next.Close();
+            File.WriteAllText(Path.Combine(start.dir, "BeldeNia", "Machines.xml"), "unreadable");
+            Func<bool> asked = StartTests.Answer("OK");
+            JobManager third = start.Start();
+            Assert.True(asked());
+            Assert.Equal("GCODE", Machines(third).Single().Name);
         }
 
         [Fact]

@@ -385,12 +385,14 @@ namespace BeldeNia
             //deserialize machines with fallback on exception
             try
             {
-                // Any failure to read the machine file is swallowed; the list then stays empty and
-                // the default machine below is added.
+                // A machine file that cannot be read leaves the list empty: that is reported below,
+                // and the default machine is added.
                 if (!Directory.Exists(MainOpts.MachPath)) DeSerializeMachineList(RscPath + "Machines.xml");
                 else DeSerializeMachineList(MainOpts.MachPath + "Machines.xml");
             }
             catch { }
+            string MachFile = (!Directory.Exists(MainOpts.MachPath) ? RscPath : MainOpts.MachPath) + "Machines.xml";
+            if (!MachineList.Any() && File.Exists(MachFile)) MessageBox.Show(MachFile + ": no machine could be read; the default machine is used, and saved in its place on exit.");
 
             //add entirely new machine
             if (!MachineList.Any())
