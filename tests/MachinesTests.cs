@@ -139,6 +139,20 @@ namespace BeldeNia.Tests
                 foreach (string name in new[] { "Red", "Upper" }) Click(panel.Items.Cast<RibbonItem>().Single(b => b.Text == name));
                 Assert.All(Current(jm).MoveList, m => Assert.Equal(System.Drawing.Color.Red.ToArgb(), m.CustomColor.ToArgb()));
                 Assert.Contains("X44", Current(jm).TextForm.Editor.Text);
+
+                // A colour script that returns too few colours, an output script that throws: each is reported.
+                File.WriteAllText(Path.Combine(scripts, "Few.txt"), "using System.Collections.Generic; using System.Drawing; using BeldeNiaLib;\n"
+                    + "public class S { public List<Color> ScriptEngine_ColorScript(List<API.Move> moves) { return new List<Color> { Color.Blue }; } }");
+                File.WriteAllText(Path.Combine(scripts, "Out.txt"), "using System.Collections.Generic; using BeldeNiaLib;\n"
+                    + "public class S { public void ScriptEngine_OutputScript(List<API.Move> moves) { throw new System.IO.IOException(\"disk full\"); } }");
+                jm = start.Start(start.NcFile("part.nc"));
+                panel = Get<RibbonPanel>(jm, "ScriptPanel");
+                foreach (string name in new[] { "Few", "Out" })
+                {
+                    Func<bool> asked = StartTests.Answer("OK");
+                    Click(panel.Items.Cast<RibbonItem>().Single(b => b.Text == name));
+                    Assert.True(asked(), name);
+                }
             }
             finally { Directory.Delete(scripts, true); }
         }

@@ -863,12 +863,13 @@ namespace BeldeNia
                 // first type it finds; the method is then called dynamically.
                 dynamic ob = CSScriptLibrary.CSScript.LoadCode(script).CreateObject("*");
                 ScintillaNET.Scintilla editor = CurrentJob.TextForm.Editor;
-                // The script gets the whole editor text and returns the text that replaces it. Any
-                // error from compiling or running is ignored, and the text stays as it was.
+                // The script gets the whole editor text and returns the text that replaces it. An
+                // error from compiling or running is shown, and the text stays as it was.
                 editor.Text = ob.ScriptEngine_EditorScript(editor.Text);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 

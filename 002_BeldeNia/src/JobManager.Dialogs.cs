@@ -14,7 +14,7 @@ namespace BeldeNia
         /// <summary>
         /// Compiles the user script and runs its ScriptEngine_OutputScript on a copy of the job's
         /// toolpath. Any failure, whether a compile error, a script with no such method or an
-        /// exception thrown inside it, is swallowed by the empty catch, so nothing is reported.
+        /// exception thrown inside it, is shown in a message box.
         /// </summary>
         private void RunOutputScript(string script)
         {
@@ -44,14 +44,15 @@ namespace BeldeNia
                 // the script returns is ignored.
                 newEngine.ScriptEngine_OutputScript(API.GetMoves(moves));
             }
-            catch
+            catch (System.Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
 
         /// <summary>
         /// Runs ScriptEngine_ColorScript from the user script and stores the returned colors on the
-        /// job's moves. As in RunOutputScript, every failure is swallowed.
+        /// job's moves. As in RunOutputScript, every failure is shown in a message box.
         /// </summary>
         private void RunColorScript(string script)
         {
@@ -67,9 +68,9 @@ namespace BeldeNia
                         moves.Add(move.Clone());
                 }
                 // The script must return at least one color per move. With 10 moves and 8 colors,
-                // moves 0 to 7 are recolored and index 8 throws. The catch then leaves those eight
-                // colors in place, and the filter reset and the redraw below are skipped. Extra
-                // colors are ignored.
+                // moves 0 to 7 are recolored and index 8 throws. The catch reports it and leaves
+                // those eight colors in place, and the filter reset and the redraw below are
+                // skipped. Extra colors are ignored.
                 List<Color> colors = newEngine.ScriptEngine_ColorScript(API.GetMoves(moves));
                 for (int i = 0; i < CurrentJob.MoveList.Count(); i++)
                     CurrentJob.MoveList[i].CustomColor = colors[i];
@@ -82,8 +83,9 @@ namespace BeldeNia
                 // Redraws only once every move has its color.
                 UpdateViewForm(false, false);
             }
-            catch
+            catch (System.Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
 
