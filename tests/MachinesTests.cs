@@ -158,6 +158,22 @@ namespace BeldeNia.Tests
         }
 
         [Fact]
+        public void ThePostWritesTheJobsOutputAndAPostFileThatCannotBeReadIsReported()
+        {
+            JobManager jm = start.Start(start.NcFile("part.nc"));
+            Machine machine = Machines(jm)[0];
+            machine.MachParams.PostFile = start.NcFile("post.cs", "using System.Collections.Generic; using BeldeNiaLib;\n"
+                + "public class P { public void Post_Process(List<API.Move> moves, API.MachineConfig config) { API.WriteLine(\"N\" + moves.Count); } }");
+            Current(jm).PostProcess(machine);
+            Assert.Equal("N5\n", Current(jm).Output);
+
+            machine.MachParams.PostFile = Path.Combine(start.dir, "missing.cs");
+            Func<bool> asked = StartTests.Answer("OK");
+            Current(jm).PostProcess(machine);
+            Assert.True(asked());
+        }
+
+        [Fact]
         public void AToolAddedEditedAndDroppedOnAProgramToolIsUsedByAReprocessedJob()
         {
             JobManager jm = start.Start(start.NcFile("part.nc"));

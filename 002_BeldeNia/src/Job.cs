@@ -249,8 +249,8 @@ namespace BeldeNia
             BeldeNiaLib.API.OutputColorList = new List<Color>() { Color.Black };
             BeldeNiaLib.API.OutputColorTable = new List<int[]> { new int[2] {0,0} };
             #region Post Process
-            // Every failure is swallowed, including a load, compile or plug-in error. When that
-            // happens Output and RefLines keep their earlier values.
+            // Every failure, including a load, compile or plug-in error, is shown in a message box.
+            // When that happens Output and RefLines keep their earlier values.
             try
             {
                 if(Path.GetExtension(mach.MachParams.PostFile) == ".dll")
@@ -276,7 +276,7 @@ namespace BeldeNia
                 Output = string.Join("\n", BeldeNiaLib.API.Output);
                 RefLines = BeldeNiaLib.API.RefLines;
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.GetBaseException().Message); }
             #endregion
 
         }
