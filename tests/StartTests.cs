@@ -147,6 +147,14 @@ namespace BeldeNia.Tests
                 Assert.InRange(p.X, 0, cam.Size.Width);
                 Assert.InRange(p.Y, 0, cam.Size.Height);
             });
+
+            // A long program (read behind the progress dialog) that the macro machine fails to read is reported.
+            Get<List<BeldeNiaLib.Machine>>(jm, "MachineList")[0] = MachineTests.Wizard(BeldeNiaLib.Machine.WizardMachType.w3A, BeldeNiaLib.Machine.WizardIsoType.GCODE_BMACROS);
+            Current(jm).TextForm.Editor.Text = "G1 X#99999999999\r\n" + string.Concat(Enumerable.Repeat("(LONG PROGRAM)\r\n", 20000));
+            Func<bool> asked = Answer("OK");
+            Click(jm, "ReprocessButton");
+            Assert.True(asked());
+            Assert.Empty(Current(jm).MoveList);
         }
 
         [Fact]

@@ -180,6 +180,8 @@ namespace BeldeNia
                 // the message loop that ShowDialog runs, so the handler is in place by then.
                 worker.RunWorkerCompleted += (sw, eaw) =>
                 {
+                    // A failed parse leaves MoveList empty; the error is shown first.
+                    if (eaw.Error != null) MessageBox.Show(eaw.Error.Message);
                     if (progressForm.InvokeRequired)
                     {
                         progressForm.BeginInvoke((MethodInvoker)(() =>
