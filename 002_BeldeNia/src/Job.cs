@@ -193,6 +193,7 @@ namespace BeldeNia
                         progressForm.Close();
                 };
                 progressForm.ShowDialog();
+                progressForm.Dispose();
             }
             else
             {
