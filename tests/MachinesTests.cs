@@ -60,6 +60,14 @@ namespace BeldeNia.Tests
             JobManager next = start.Start();
             Assert.Equal(new[] { "GCODE", "WIZ" }, Machines(next).Select(m => m.Name));
             Assert.NotEmpty(Machines(next)[1].Kin.Elements);
+
+            // A machine file that cannot be read is reported; the default machine takes its place.
+            next.Close();
+            File.WriteAllText(Path.Combine(start.dir, "BeldeNia", "Machines.xml"), "unreadable");
+            Func<bool> asked = StartTests.Answer("OK");
+            JobManager third = start.Start();
+            Assert.True(asked());
+            Assert.Equal("GCODE", Machines(third).Single().Name);
         }
 
         [Fact]
@@ -131,8 +139,38 @@ namespace BeldeNia.Tests
                 foreach (string name in new[] { "Red", "Upper" }) Click(panel.Items.Cast<RibbonItem>().Single(b => b.Text == name));
                 Assert.All(Current(jm).MoveList, m => Assert.Equal(System.Drawing.Color.Red.ToArgb(), m.CustomColor.ToArgb()));
                 Assert.Contains("X44", Current(jm).TextForm.Editor.Text);
+
+                // A colour script that returns too few colours, an output script that throws: each is reported.
+                File.WriteAllText(Path.Combine(scripts, "Few.txt"), "using System.Collections.Generic; using System.Drawing; using BeldeNiaLib;\n"
+                    + "public class S { public List<Color> ScriptEngine_ColorScript(List<API.Move> moves) { return new List<Color> { Color.Blue }; } }");
+                File.WriteAllText(Path.Combine(scripts, "Out.txt"), "using System.Collections.Generic; using BeldeNiaLib;\n"
+                    + "public class S { public void ScriptEngine_OutputScript(List<API.Move> moves) { throw new System.IO.IOException(\"disk full\"); } }");
+                jm = start.Start(start.NcFile("part.nc"));
+                panel = Get<RibbonPanel>(jm, "ScriptPanel");
+                foreach (string name in new[] { "Few", "Out" })
+                {
+                    Func<bool> asked = StartTests.Answer("OK");
+                    Click(panel.Items.Cast<RibbonItem>().Single(b => b.Text == name));
+                    Assert.True(asked(), name);
+                }
             }
             finally { Directory.Delete(scripts, true); }
+        }
+
+        [Fact]
+        public void ThePostWritesTheJobsOutputAndAPostFileThatCannotBeReadIsReported()
+        {
+            JobManager jm = start.Start(start.NcFile("part.nc"));
+            Machine machine = Machines(jm)[0];
+            machine.MachParams.PostFile = start.NcFile("post.cs", "using System.Collections.Generic; using BeldeNiaLib;\n"
+                + "public class P { public void Post_Process(List<API.Move> moves, API.MachineConfig config) { API.WriteLine(\"N\" + moves.Count); } }");
+            Current(jm).PostProcess(machine);
+            Assert.Equal("N5\n", Current(jm).Output);
+
+            machine.MachParams.PostFile = Path.Combine(start.dir, "missing.cs");
+            Func<bool> asked = StartTests.Answer("OK");
+            Current(jm).PostProcess(machine);
+            Assert.True(asked());
         }
 
         [Fact]

@@ -180,6 +180,8 @@ namespace BeldeNia
                 // the message loop that ShowDialog runs, so the handler is in place by then.
                 worker.RunWorkerCompleted += (sw, eaw) =>
                 {
+                    // A failed parse leaves MoveList empty; the error is shown first.
+                    if (eaw.Error != null) MessageBox.Show(eaw.Error.Message);
                     if (progressForm.InvokeRequired)
                     {
                         progressForm.BeginInvoke((MethodInvoker)(() =>
@@ -191,6 +193,7 @@ namespace BeldeNia
                         progressForm.Close();
                 };
                 progressForm.ShowDialog();
+                progressForm.Dispose();
             }
             else
             {
@@ -249,8 +252,8 @@ namespace BeldeNia
             BeldeNiaLib.API.OutputColorList = new List<Color>() { Color.Black };
             BeldeNiaLib.API.OutputColorTable = new List<int[]> { new int[2] {0,0} };
             #region Post Process
-            // Every failure is swallowed, including a load, compile or plug-in error. When that
-            // happens Output and RefLines keep their earlier values.
+            // Every failure, including a load, compile or plug-in error, is shown in a message box.
+            // When that happens Output and RefLines keep their earlier values.
             try
             {
                 if(Path.GetExtension(mach.MachParams.PostFile) == ".dll")
@@ -276,7 +279,7 @@ namespace BeldeNia
                 Output = string.Join("\n", BeldeNiaLib.API.Output);
                 RefLines = BeldeNiaLib.API.RefLines;
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.GetBaseException().Message); }
             #endregion
 
         }
