@@ -84,6 +84,21 @@ namespace BeldeNia.Tests
             Assert.Equal("GCODE", Machines(jm).Single().Name);
             Assert.Equal(0, Current(jm).MachineId);
             Assert.Equal(5, Current(jm).MoveList.Count);
+
+            // Machine 0 removed under two jobs: both are processed by the LATHE that follows it.
+            JobManager two = start.Start(start.NcFile("first.nc"), start.NcFile("second.nc"));
+            Answer<MachWizard>(w =>
+            {
+                w.wParams = new Machine.WizardParams { Name = "LATHE", MachType = Machine.WizardMachType.wLth_ZX };
+                w.ApplyButton.PerformClick();
+            });
+            Click(two, "MachineAddButton");
+            asked = StartTests.Answer("Yes");
+            Click(two, "MachineRemoveButton");
+            Assert.True(asked());
+            Assert.Equal("LATHE", Machines(two).Single().Name);
+            Assert.All(Jobs(two), j => Assert.Equal(0, j.MachineId));
+            Assert.Equal(Current(two).MoveList.Select(m => m.P.X + " " + m.P.Z), Jobs(two)[0].MoveList.Select(m => m.P.X + " " + m.P.Z));
         }
 
         [Fact]

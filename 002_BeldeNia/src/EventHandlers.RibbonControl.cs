@@ -187,7 +187,8 @@ namespace BeldeNia
                                                         MessageBoxButtons.YesNo);
                     if (aux == DialogResult.Yes)
                     {
-                        // Jobs on the removed machine are reprocessed against machine 0. Jobs on a
+                        // Jobs on the removed machine are reprocessed against the machine that is
+                        // 0 after the removal (index 1 when machine 0 itself goes). Jobs on a
                         // later machine have their MachineId lowered by one, because RemoveAt
                         // shifts every following entry down. For example, removing index 1 of
                         // three turns a job's id 2 into 1.
@@ -195,7 +196,7 @@ namespace BeldeNia
                         {
                             if (JobList[i].MachineId == CurrentMachineId)
                             {
-                                ReprocessFile(JobList[i].Name, 0);
+                                ReprocessFile(JobList[i].Name, CurrentMachineId == 0 ? 1 : 0);
                             }
                             if (JobList[i].MachineId > CurrentMachineId)
                             {
