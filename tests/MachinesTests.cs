@@ -271,6 +271,28 @@ namespace BeldeNia.Tests
             grid.RemoveButton.PerformClick();
             Assert.Empty(Current(jm).SolidList);
             Assert.Empty(view);
+
+            // Added again, then the ribbon's Remove Part with no node selected: the job's parts go.
+            AnswerFile(stl, "Open");
+            Click(jm, "AddPartButton");
+            tree.SelectedNode = null;
+            Click(jm, "RemovePartButton");
+            Assert.Empty(Current(jm).SolidList);
+            Assert.Empty(view);
+
+            // The part of a job that is not current, selected in the tree and removed, leaves that job.
+            JobManager two = start.Start(start.NcFile("first.nc"));
+            AnswerFile(stl, "Open");
+            Click(two, "AddPartButton");
+            AnswerFile(start.NcFile("second.nc"), "Open");
+            Click(two, "OpenButton");
+            Assert.Equal(Jobs(two)[1], Current(two));
+            tree = Get<TreeForm>(two, "TreeForm").Tree;
+            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Last();
+            Click(two, "RemovePartButton");
+            Assert.Empty(Jobs(two)[0].SolidList);
+            Assert.Empty(tree.Nodes[0].Nodes);
+            Assert.Empty(Get<ViewForm>(two, "ViewForm").ObjCollection.PartObjList);
         }
 
         [Fact]

@@ -634,7 +634,7 @@ namespace BeldeNia
                 // Removal depends on the selection. If the selected tree node names a loaded part,
                 // only that part goes. Otherwise, with active-only display, every part of the
                 // current job goes. Without it, the parts of all jobs go.
-                if (this.ViewForm.ObjCollection.PartObjList.Find(x => x.StlPath == this.TreeForm.Tree.SelectedNode.Name) != null)
+                if (this.ViewForm.ObjCollection.PartObjList.Find(x => x.StlPath == this.TreeForm.Tree.SelectedNode?.Name) != null)
                 {
                     done = true;
                     // Step back after RemoveAt so the item shifted into slot i is also checked.
@@ -647,12 +647,16 @@ namespace BeldeNia
                             i--;
                         }
                     }
-                    for (int i = 0; i < CurrentJob.SolidList.Count(); i++)
+                    // The part goes from every job's solids too, as the view lost it for every job.
+                    foreach (Job job in JobList)
                     {
-                        if (CurrentJob.SolidList[i].STL == this.TreeForm.Tree.SelectedNode.Name)
+                        for (int i = 0; i < job.SolidList.Count(); i++)
                         {
-                            CurrentJob.SolidList.RemoveAt(i);
-                            i--;
+                            if (job.SolidList[i].STL == this.TreeForm.Tree.SelectedNode.Name)
+                            {
+                                job.SolidList.RemoveAt(i);
+                                i--;
+                            }
                         }
                     }
                 }
