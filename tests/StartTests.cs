@@ -172,6 +172,16 @@ namespace BeldeNia.Tests
             Assert.Contains("X41", File.ReadAllText(path));
             // The last job closed, an empty one takes its place.
             Assert.StartsWith("NewFile", Path.GetFileName(Jobs(jm).Single().Name));
+
+            // Typed into that untitled job, Yes, then Save As cancelled: the job stays open with its text.
+            Current(jm).TextForm.Editor.SelectedText = Program;
+            Func<bool> cancelled = null;
+            asked = Answer("Yes", box => cancelled = Answer("Cancel"));
+            Click(jm, "CloseButton");
+            Assert.True(asked());
+            Assert.True(cancelled());
+            Assert.Equal(Program, Jobs(jm).Single().TextForm.Editor.Text);
+            Assert.True(Current(jm).IsModified);
         }
 
         [Fact]

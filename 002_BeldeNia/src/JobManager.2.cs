@@ -92,7 +92,8 @@ namespace BeldeNia
                     ScrollerStop();
                 }
 
-                // A Cancel in the save prompt sets ea.Cancel, which leaves the form open and skips
+                // A Cancel in the save prompt, or a Yes whose save did not happen (Save As
+                // cancelled, write failed), sets ea.Cancel, which leaves the form open and skips
                 // all list cleanup below.
                 TextForm jtf = s as TextForm;
                 if (JobList.Find(x => x.Name == jtf.Name)?.IsModified == true)
@@ -101,6 +102,7 @@ namespace BeldeNia
                     if (result == DialogResult.Yes)
                     {
                         SaveFile(jtf.Name);
+                        ea.Cancel = JobList.Find(x => x.Name == jtf.Name).IsModified;
                     }
                     else if (result == DialogResult.Cancel)
                     {
