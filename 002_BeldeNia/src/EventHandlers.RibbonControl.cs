@@ -174,6 +174,7 @@ namespace BeldeNia
                 };
 
                 wizard.ShowDialog();
+                wizard.Dispose();
             };
 
             MachineRemoveButton.Click += (s, ea) =>
