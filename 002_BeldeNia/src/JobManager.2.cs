@@ -994,8 +994,8 @@ namespace BeldeNia
 
             PropertyForm.PopulateGrid(MainOpts);
             ShowPropertyForm();
-            // Each call adds another Apply and Discard handler, and both handlers call this method
-            // again, so the handlers pile up on the buttons with every use.
+            // PopulateGrid has dropped the buttons' earlier handlers, so these two are the only
+            // ones; both call this method again, which replaces them.
             PropertyForm.ApplyButton.Click += (s, ea) =>
             {
                 PropertyForm.SaveProperties(ref MainOpts);
