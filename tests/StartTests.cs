@@ -199,6 +199,16 @@ namespace BeldeNia.Tests
             Assert.Contains("X42", File.ReadAllText(first));
             Assert.Equal(second, Jobs(jm).Single().Name);
             Assert.Equal(second, Current(jm).Name);
+
+            // After a new file in single-file mode, back in multi-file mode, a job that is not current still closes.
+            Click(jm, "MultiFileButton");
+            Click(jm, "NewButton");
+            Click(jm, "MultiFileButton");
+            Click(jm, "NewButton");
+            Assert.Equal(2, Jobs(jm).Count);
+            Jobs(jm)[0].TextForm.Close();
+            Application.DoEvents();
+            Assert.Single(Jobs(jm));
         }
 
         [Fact]
