@@ -293,6 +293,13 @@ namespace BeldeNia.Tests
             Assert.Empty(Jobs(two)[0].SolidList);
             Assert.Empty(tree.Nodes[0].Nodes);
             Assert.Empty(Get<ViewForm>(two, "ViewForm").ObjCollection.PartObjList);
+
+            // Closing the job that is not current keeps the current job's part in the view.
+            AnswerFile(stl, "Open");
+            Click(two, "AddPartButton");
+            Jobs(two)[0].TextForm.Close();
+            Application.DoEvents();
+            Assert.Equal(Current(two).Name, Get<ViewForm>(two, "ViewForm").ObjCollection.PartObjList.Single().ObjId);
         }
 
         [Fact]
