@@ -92,6 +92,21 @@ namespace BeldeNia.Tests
             Assert.Equal("GCODE", Machines(jm).Single().Name);
             Assert.Equal(0, Current(jm).MachineId);
             Assert.Equal(5, Current(jm).MoveList.Count);
+
+            // Machine 0 removed under two jobs: both are processed by the LATHE that follows it.
+            JobManager two = start.Start(start.NcFile("first.nc"), start.NcFile("second.nc"));
+            Answer<MachWizard>(w =>
+            {
+                w.wParams = new Machine.WizardParams { Name = "LATHE", MachType = Machine.WizardMachType.wLth_ZX };
+                w.ApplyButton.PerformClick();
+            });
+            Click(two, "MachineAddButton");
+            asked = StartTests.Answer("Yes");
+            Click(two, "MachineRemoveButton");
+            Assert.True(asked());
+            Assert.Equal("LATHE", Machines(two).Single().Name);
+            Assert.All(Jobs(two), j => Assert.Equal(0, j.MachineId));
+            Assert.Equal(Current(two).MoveList.Select(m => m.P.X + " " + m.P.Z), Jobs(two)[0].MoveList.Select(m => m.P.X + " " + m.P.Z));
         }
 
         [Fact]
@@ -294,6 +309,35 @@ namespace BeldeNia.Tests
             grid.RemoveButton.PerformClick();
             Assert.Empty(Current(jm).SolidList);
             Assert.Empty(view);
+
+            // Added again, then the ribbon's Remove Part with no node selected: the job's parts go.
+            AnswerFile(stl, "Open");
+            Click(jm, "AddPartButton");
+            tree.SelectedNode = null;
+            Click(jm, "RemovePartButton");
+            Assert.Empty(Current(jm).SolidList);
+            Assert.Empty(view);
+
+            // The part of a job that is not current, selected in the tree and removed, leaves that job.
+            JobManager two = start.Start(start.NcFile("first.nc"));
+            AnswerFile(stl, "Open");
+            Click(two, "AddPartButton");
+            AnswerFile(start.NcFile("second.nc"), "Open");
+            Click(two, "OpenButton");
+            Assert.Equal(Jobs(two)[1], Current(two));
+            tree = Get<TreeForm>(two, "TreeForm").Tree;
+            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Last();
+            Click(two, "RemovePartButton");
+            Assert.Empty(Jobs(two)[0].SolidList);
+            Assert.Empty(tree.Nodes[0].Nodes);
+            Assert.Empty(Get<ViewForm>(two, "ViewForm").ObjCollection.PartObjList);
+
+            // Closing the job that is not current keeps the current job's part in the view.
+            AnswerFile(stl, "Open");
+            Click(two, "AddPartButton");
+            Jobs(two)[0].TextForm.Close();
+            Application.DoEvents();
+            Assert.Equal(Current(two).Name, Get<ViewForm>(two, "ViewForm").ObjCollection.PartObjList.Single().ObjId);
         }
 
         [Fact]

@@ -180,6 +180,16 @@ namespace BeldeNia.Tests
             Assert.Contains("X41", File.ReadAllText(path));
             // The last job closed, an empty one takes its place.
             Assert.StartsWith("NewFile", Path.GetFileName(Jobs(jm).Single().Name));
+
+            // Typed into that untitled job, Yes, then Save As cancelled: the job stays open with its text.
+            Current(jm).TextForm.Editor.SelectedText = Program;
+            Func<bool> cancelled = null;
+            asked = Answer("Yes", box => cancelled = Answer("Cancel"));
+            Click(jm, "CloseButton");
+            Assert.True(asked());
+            Assert.True(cancelled());
+            Assert.Equal(Program, Jobs(jm).Single().TextForm.Editor.Text);
+            Assert.True(Current(jm).IsModified);
         }
 
         [Fact]
@@ -197,6 +207,16 @@ namespace BeldeNia.Tests
             Assert.Contains("X42", File.ReadAllText(first));
             Assert.Equal(second, Jobs(jm).Single().Name);
             Assert.Equal(second, Current(jm).Name);
+
+            // After a new file in single-file mode, back in multi-file mode, a job that is not current still closes.
+            Click(jm, "MultiFileButton");
+            Click(jm, "NewButton");
+            Click(jm, "MultiFileButton");
+            Click(jm, "NewButton");
+            Assert.Equal(2, Jobs(jm).Count);
+            Jobs(jm)[0].TextForm.Close();
+            Application.DoEvents();
+            Assert.Single(Jobs(jm));
         }
 
         [Fact]

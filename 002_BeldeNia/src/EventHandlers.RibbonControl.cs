@@ -174,6 +174,7 @@ namespace BeldeNia
                 };
 
                 wizard.ShowDialog();
+                wizard.Dispose();
             };
 
             MachineRemoveButton.Click += (s, ea) =>
@@ -187,7 +188,8 @@ namespace BeldeNia
                                                         MessageBoxButtons.YesNo);
                     if (aux == DialogResult.Yes)
                     {
-                        // Jobs on the removed machine are reprocessed against machine 0. Jobs on a
+                        // Jobs on the removed machine are reprocessed against the machine that is
+                        // 0 after the removal (index 1 when machine 0 itself goes). Jobs on a
                         // later machine have their MachineId lowered by one, because RemoveAt
                         // shifts every following entry down. For example, removing index 1 of
                         // three turns a job's id 2 into 1.
@@ -195,7 +197,7 @@ namespace BeldeNia
                         {
                             if (JobList[i].MachineId == CurrentMachineId)
                             {
-                                ReprocessFile(JobList[i].Name, 0);
+                                ReprocessFile(JobList[i].Name, CurrentMachineId == 0 ? 1 : 0);
                             }
                             if (JobList[i].MachineId > CurrentMachineId)
                             {
@@ -633,7 +635,7 @@ namespace BeldeNia
                 // Removal depends on the selection. If the selected tree node names a loaded part,
                 // only that part goes. Otherwise, with active-only display, every part of the
                 // current job goes. Without it, the parts of all jobs go.
-                if (this.ViewForm.ObjCollection.PartObjList.Find(x => x.StlPath == this.TreeForm.Tree.SelectedNode.Name) != null)
+                if (this.ViewForm.ObjCollection.PartObjList.Find(x => x.StlPath == this.TreeForm.Tree.SelectedNode?.Name) != null)
                 {
                     done = true;
                     // Step back after RemoveAt so the item shifted into slot i is also checked.
@@ -646,12 +648,16 @@ namespace BeldeNia
                             i--;
                         }
                     }
-                    for (int i = 0; i < CurrentJob.SolidList.Count(); i++)
+                    // The part goes from every job's solids too, as the view lost it for every job.
+                    foreach (Job job in JobList)
                     {
-                        if (CurrentJob.SolidList[i].STL == this.TreeForm.Tree.SelectedNode.Name)
+                        for (int i = 0; i < job.SolidList.Count(); i++)
                         {
-                            CurrentJob.SolidList.RemoveAt(i);
-                            i--;
+                            if (job.SolidList[i].STL == this.TreeForm.Tree.SelectedNode.Name)
+                            {
+                                job.SolidList.RemoveAt(i);
+                                i--;
+                            }
                         }
                     }
                 }

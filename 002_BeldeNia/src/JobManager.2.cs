@@ -92,7 +92,8 @@ namespace BeldeNia
                     ScrollerStop();
                 }
 
-                // A Cancel in the save prompt sets ea.Cancel, which leaves the form open and skips
+                // A Cancel in the save prompt, or a Yes whose save did not happen (Save As
+                // cancelled, write failed), sets ea.Cancel, which leaves the form open and skips
                 // all list cleanup below.
                 TextForm jtf = s as TextForm;
                 if (JobList.Find(x => x.Name == jtf.Name)?.IsModified == true)
@@ -101,6 +102,7 @@ namespace BeldeNia
                     if (result == DialogResult.Yes)
                     {
                         SaveFile(jtf.Name);
+                        ea.Cancel = JobList.Find(x => x.Name == jtf.Name).IsModified;
                     }
                     else if (result == DialogResult.Cancel)
                     {
@@ -992,8 +994,8 @@ namespace BeldeNia
 
             PropertyForm.PopulateGrid(MainOpts);
             ShowPropertyForm();
-            // Each call adds another Apply and Discard handler, and both handlers call this method
-            // again, so the handlers pile up on the buttons with every use.
+            // PopulateGrid has dropped the buttons' earlier handlers, so these two are the only
+            // ones; both call this method again, which replaces them.
             PropertyForm.ApplyButton.Click += (s, ea) =>
             {
                 PropertyForm.SaveProperties(ref MainOpts);
