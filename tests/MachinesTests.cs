@@ -159,8 +159,14 @@ namespace BeldeNia.Tests
             // Dragged onto the program's tool.
             TreeNode target = tools.Tree.Nodes[0].Nodes[0];
             System.Drawing.Point at = tools.Tree.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + 2));
-            typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(tools.Tree, new object[] { new DragEventArgs(new DataObject(ball), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move) });
+            void Drop(object data) => typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(tools.Tree, new object[] { new DragEventArgs(new DataObject(data), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move) });
+            Drop(ball);
+            Click(jm, "ReprocessButton");
+            Assert.All(Current(jm).MoveList, m => Assert.Equal("BALL_6", m.Tool));
+
+            // Text dragged in from another program and dropped on the same tool changes nothing.
+            Drop("T1 from another program");
             Click(jm, "ReprocessButton");
             Assert.All(Current(jm).MoveList, m => Assert.Equal("BALL_6", m.Tool));
         }
