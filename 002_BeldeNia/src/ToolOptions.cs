@@ -190,14 +190,17 @@ namespace BeldeNia {
                             if (CurrentTool.ToolName != ToolDbt[CurrentToolId].ToolName) {
 
                                 // Library names are kept unique, because PopulateTree links file
-                                // tools to library tools by name. A clash gets the first free
-                                // suffix from "_0" to "_998". If none is free, the name is
+                                // tools to library tools by name. A linked tool's file tool is
+                                // renamed with it, so its new name must not be another file tool's
+                                // either (two file tools would take one key). A clash gets the first
+                                // free suffix from "_0" to "_998". If none is free, the name is
                                 // reverted and the handler returns without storing any of this
                                 // pass's edits.
-                                if (ToolDbt.Values.ToList().Find(x => x.ToolName == CurrentTool.ToolName) != null) {
+                                Func<string, bool> taken = nm => ToolDbt.Values.ToList().Find(x => x.ToolName == nm) != null || (ToolList.ContainsKey(CurrentToolId) && ToolList.Values.ToList().Find(x => x.ToolName == nm) != null);
+                                if (taken(CurrentTool.ToolName)) {
                                     int en = 0;
                                     string name = CurrentTool.ToolName + "_" + en;
-                                    while (ToolDbt.Values.ToList().Find(x => x.ToolName == name) != null && en < 999) {
+                                    while (taken(name) && en < 999) {
                                         en++;
                                         name = CurrentTool.ToolName + "_" + en;
                                     }
