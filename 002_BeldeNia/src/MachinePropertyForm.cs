@@ -160,22 +160,19 @@ namespace BeldeNia
             IniEventsVarsGrid();
             IniEventsSpeVarsGrid();
             IniEventsKinematicsGrid();
-            // The grid stores an edited type only in the CustomClass, so it is copied to
-            // MachineParams before the rebuild. Otherwise PopulateGrid would use the old type to
-            // decide which S row to show. Note that the rebuild discards any other unsaved edits
-            // on every tab.
+            // The S row is the only one that depends on the type: an edited type, kept in the
+            // CustomClass until SaveProperty, shows or hides it in place, so the unsaved edits of
+            // every tab stay and Discard still leaves MachineParams as it was.
             MachineGrid.PropertyValueChanged += (object d, PropertyValueChangedEventArgs e) =>
             {
-                if (MachineParams.Type != (MachineType)MachineCClass[(int)MachineProperty.TYPE].PropertyValue)
-                {
-                    MachineParams.Type = (MachineType)MachineCClass[(int)MachineProperty.TYPE].PropertyValue;
-                    PopulateGrid();
-                }
+                MachineType type = (MachineType)MachineCClass[(int)MachineProperty.TYPE].PropertyValue;
+                ConversionCClass[(int)ConversionProperty.S].PropertyType = type == MachineType.Mill || type == MachineType.Lathe ? CustomControls.CustomProperty.Type.DBL : CustomControls.CustomProperty.Type.HIDE;
+                ConversionGrid.Refresh();
             };
         }
         /// <summary>
         /// Builds every grid from MachineParams and Kin, so both must be set before this is called.
-        /// It is also called again after a type change and after saving.
+        /// It is also called again after saving.
         /// </summary>
         public void PopulateGrid()
         {
