@@ -1445,8 +1445,9 @@ namespace BeldeNia
             OffsetsGrid.ContextMenu = OffsetTablesCM;
             OffsetsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
-                // The name row is the one labelled "\t\t" and the localized MACH_OFFSET_NAME.
-                if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_OFFSET_NAME])
+                // The name row is the one labelled "\t\t" and the localized MACH_OFFSET_NAME (under
+                // Mono the grid shows those tabs as zero-width spaces).
+                if (ea.ChangedItem.PropertyDescriptor.DisplayName.Replace('\u200B', '\t') == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_OFFSET_NAME])
                 {
                     OffsetTable op = MachineParams.OffSetTables.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
@@ -1501,7 +1502,7 @@ namespace BeldeNia
             VarsGrid.ContextMenu = VarsCM;
             VarsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
-                if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_VAR_NAME])
+                if (ea.ChangedItem.PropertyDescriptor.DisplayName.Replace('\u200B', '\t') == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_VAR_NAME])
                 {
                     Var op = MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
@@ -1554,7 +1555,7 @@ namespace BeldeNia
             SpeVarsGrid.ContextMenu = SpeVarsCM;
             SpeVarsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
-                if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_SPEVAR_NAME])
+                if (ea.ChangedItem.PropertyDescriptor.DisplayName.Replace('\u200B', '\t') == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_SPEVAR_NAME])
                 {
                     Var op = MachineParams.SpecificVars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
