@@ -31,6 +31,8 @@ namespace BeldeNia {
 
 
         private string CurrentToolId;
+        // The bold font of the two root nodes, made once and used by every update of the tree.
+        private Font BoldFont;
         private LanguageOptions LanguageOptions;
         public ToolOptions(LanguageOptions opts) {
             Icon = new Icon(AppDomain.CurrentDomain.BaseDirectory + "RSC/icon.ico");
@@ -573,7 +575,7 @@ namespace BeldeNia {
         /// dictionary key, and other handlers depend on this.
         /// </summary>
         public void UpDateTree() {
-            Font font = new Font(Tree.Font, FontStyle.Bold);
+            Font font = BoldFont ?? (BoldFont = new Font(Tree.Font, FontStyle.Bold));
             Tree.Nodes.Clear();
             Tree.Nodes.Add(new TreeNode());
             Tree.Nodes[0].NodeFont = font;

@@ -20,6 +20,8 @@ namespace BeldeNia
         Language.LanguageOptions LanguageOptions;
         internal TreeView Tree;
         public bool IsDrag = false;
+        // The bold font of the two root nodes, made once and used by every update of the tree.
+        private Font BoldFont;
 
 
         private IContainer components = null;
@@ -219,7 +221,7 @@ namespace BeldeNia
 
         public void UpDateTree()
         {
-            Font boldfont = new Font(Tree.Font, FontStyle.Bold);
+            Font boldfont = BoldFont ?? (BoldFont = new Font(Tree.Font, FontStyle.Bold));
 
             Tree.Nodes.Clear();
 
