@@ -1575,7 +1575,7 @@ namespace BeldeNia
             KinematicsCM = new ContextMenu();
             KinematicsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_ADD], new EventHandler((object s, EventArgs ea) =>
             {
-                OpenFileDialog OFD = new OpenFileDialog();
+                using OpenFileDialog OFD = new OpenFileDialog();
                 OFD.Multiselect = false;
                 if (OFD.ShowDialog() == DialogResult.OK)
                 {
