@@ -169,6 +169,11 @@ namespace BeldeNia.Tests
             Drop("T1 from another program");
             Click(jm, "ReprocessButton");
             Assert.All(Current(jm).MoveList, m => Assert.Equal("BALL_6", m.Tool));
+            // Nor does a rule dragged from the open lexer dialog.
+            Click(jm, "LexerOptionsButton");
+            Drop(Get<LexerOptions>(jm, "LexerOptions").Tree.Nodes[0]);
+            Click(jm, "ReprocessButton");
+            Assert.All(Current(jm).MoveList, m => Assert.Equal("BALL_6", m.Tool));
         }
 
         [Fact]

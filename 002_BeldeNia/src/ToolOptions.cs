@@ -461,7 +461,9 @@ namespace BeldeNia {
                 Point point = Tree.PointToClient(new Point(ea.X, ea.Y));
                 TreeNode nod = Tree.GetNodeAt(point);
                 TreeNode drag = (TreeNode)ea.Data.GetData(typeof(TreeNode));
-                if (nod != null && drag != null) {
+                // Only a library tool dragged from this tree is dropped: text, files or another
+                // tree's node are left alone.
+                if (nod != null && drag != null && drag.TreeView == Tree) {
                     if (nod.Level == 1) {
                         // Dropping a library tool on a file tool assigns it that file tool's
                         // number. Dropping a node on itself does nothing.

@@ -101,7 +101,9 @@ namespace BeldeNia
                 Point p = Tree.PointToClient(new Point(ea.X, ea.Y));
                 TreeNode n = Tree.GetNodeAt(p);
                 TreeNode d = (TreeNode)ea.Data.GetData(typeof(TreeNode));
-                if (n != null && d != null)
+                // Only a library tool dragged from this tree is dropped: text, files or another
+                // tree's node (a rule of the lexer dialog) are left alone.
+                if (n != null && d != null && d.TreeView == Tree)
                 {
                     if (n.Level == 1)
                     {
