@@ -160,22 +160,19 @@ namespace BeldeNia
             IniEventsVarsGrid();
             IniEventsSpeVarsGrid();
             IniEventsKinematicsGrid();
-            // The grid stores an edited type only in the CustomClass, so it is copied to
-            // MachineParams before the rebuild. Otherwise PopulateGrid would use the old type to
-            // decide which S row to show. Note that the rebuild discards any other unsaved edits
-            // on every tab.
+            // The S row is the only one that depends on the type: an edited type, kept in the
+            // CustomClass until SaveProperty, shows or hides it in place, so the unsaved edits of
+            // every tab stay and Discard still leaves MachineParams as it was.
             MachineGrid.PropertyValueChanged += (object d, PropertyValueChangedEventArgs e) =>
             {
-                if (MachineParams.Type != (MachineType)MachineCClass[(int)MachineProperty.TYPE].PropertyValue)
-                {
-                    MachineParams.Type = (MachineType)MachineCClass[(int)MachineProperty.TYPE].PropertyValue;
-                    PopulateGrid();
-                }
+                MachineType type = (MachineType)MachineCClass[(int)MachineProperty.TYPE].PropertyValue;
+                ConversionCClass[(int)ConversionProperty.S].PropertyType = type == MachineType.Mill || type == MachineType.Lathe ? CustomControls.CustomProperty.Type.DBL : CustomControls.CustomProperty.Type.HIDE;
+                ConversionGrid.Refresh();
             };
         }
         /// <summary>
         /// Builds every grid from MachineParams and Kin, so both must be set before this is called.
-        /// It is also called again after a type change and after saving.
+        /// It is also called again after saving.
         /// </summary>
         public void PopulateGrid()
         {
@@ -1448,8 +1445,9 @@ namespace BeldeNia
             OffsetsGrid.ContextMenu = OffsetTablesCM;
             OffsetsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
-                // The name row is the one labelled "\t\t" and the localized MACH_OFFSET_NAME.
-                if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_OFFSET_NAME])
+                // The name row is the one labelled "\t\t" and the localized MACH_OFFSET_NAME (under
+                // Mono the grid shows those tabs as zero-width spaces).
+                if (ea.ChangedItem.PropertyDescriptor.DisplayName.Replace('\u200B', '\t') == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_OFFSET_NAME])
                 {
                     OffsetTable op = MachineParams.OffSetTables.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
@@ -1504,7 +1502,7 @@ namespace BeldeNia
             VarsGrid.ContextMenu = VarsCM;
             VarsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
-                if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_VAR_NAME])
+                if (ea.ChangedItem.PropertyDescriptor.DisplayName.Replace('\u200B', '\t') == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_VAR_NAME])
                 {
                     Var op = MachineParams.Vars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
@@ -1557,7 +1555,7 @@ namespace BeldeNia
             SpeVarsGrid.ContextMenu = SpeVarsCM;
             SpeVarsGrid.PropertyValueChanged += (object s, PropertyValueChangedEventArgs ea) =>
             {
-                if (ea.ChangedItem.PropertyDescriptor.DisplayName == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_SPEVAR_NAME])
+                if (ea.ChangedItem.PropertyDescriptor.DisplayName.Replace('\u200B', '\t') == "\t\t" + LanguageOptions.StrKeys[LanguageOptions.StrKey.MACH_SPEVAR_NAME])
                 {
                     Var op = MachineParams.SpecificVars.Find(x => x.Name == ea.ChangedItem.PropertyDescriptor.Category);
                     if (op != null)
@@ -1577,7 +1575,7 @@ namespace BeldeNia
             KinematicsCM = new ContextMenu();
             KinematicsCM.MenuItems.Add(TmpStr[LanguageOptions.StrKey.MACH_CM_ADD], new EventHandler((object s, EventArgs ea) =>
             {
-                OpenFileDialog OFD = new OpenFileDialog();
+                using OpenFileDialog OFD = new OpenFileDialog();
                 OFD.Multiselect = false;
                 if (OFD.ShowDialog() == DialogResult.OK)
                 {

@@ -31,6 +31,8 @@ namespace BeldeNia {
 
 
         private string CurrentToolId;
+        // The bold font of the two root nodes, made once and used by every update of the tree.
+        private Font BoldFont;
         private LanguageOptions LanguageOptions;
         public ToolOptions(LanguageOptions opts) {
             Icon = new Icon(AppDomain.CurrentDomain.BaseDirectory + "RSC/icon.ico");
@@ -190,14 +192,17 @@ namespace BeldeNia {
                             if (CurrentTool.ToolName != ToolDbt[CurrentToolId].ToolName) {
 
                                 // Library names are kept unique, because PopulateTree links file
-                                // tools to library tools by name. A clash gets the first free
-                                // suffix from "_0" to "_998". If none is free, the name is
+                                // tools to library tools by name. A linked tool's file tool is
+                                // renamed with it, so its new name must not be another file tool's
+                                // either (two file tools would take one key). A clash gets the first
+                                // free suffix from "_0" to "_998". If none is free, the name is
                                 // reverted and the handler returns without storing any of this
                                 // pass's edits.
-                                if (ToolDbt.Values.ToList().Find(x => x.ToolName == CurrentTool.ToolName) != null) {
+                                Func<string, bool> taken = nm => ToolDbt.Values.ToList().Find(x => x.ToolName == nm) != null || (ToolList.ContainsKey(CurrentToolId) && ToolList.Values.ToList().Find(x => x.ToolName == nm) != null);
+                                if (taken(CurrentTool.ToolName)) {
                                     int en = 0;
                                     string name = CurrentTool.ToolName + "_" + en;
-                                    while (ToolDbt.Values.ToList().Find(x => x.ToolName == name) != null && en < 999) {
+                                    while (taken(name) && en < 999) {
                                         en++;
                                         name = CurrentTool.ToolName + "_" + en;
                                     }
@@ -456,7 +461,9 @@ namespace BeldeNia {
                 Point point = Tree.PointToClient(new Point(ea.X, ea.Y));
                 TreeNode nod = Tree.GetNodeAt(point);
                 TreeNode drag = (TreeNode)ea.Data.GetData(typeof(TreeNode));
-                if (nod != null && drag != null) {
+                // Only a library tool dragged from this tree is dropped: text, files or another
+                // tree's node are left alone.
+                if (nod != null && drag != null && drag.TreeView == Tree) {
                     if (nod.Level == 1) {
                         // Dropping a library tool on a file tool assigns it that file tool's
                         // number. Dropping a node on itself does nothing.
@@ -570,7 +577,7 @@ namespace BeldeNia {
         /// dictionary key, and other handlers depend on this.
         /// </summary>
         public void UpDateTree() {
-            Font font = new Font(Tree.Font, FontStyle.Bold);
+            Font font = BoldFont ?? (BoldFont = new Font(Tree.Font, FontStyle.Bold));
             Tree.Nodes.Clear();
             Tree.Nodes.Add(new TreeNode());
             Tree.Nodes[0].NodeFont = font;

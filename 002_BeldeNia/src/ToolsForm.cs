@@ -20,6 +20,8 @@ namespace BeldeNia
         Language.LanguageOptions LanguageOptions;
         internal TreeView Tree;
         public bool IsDrag = false;
+        // The bold font of the two root nodes, made once and used by every update of the tree.
+        private Font BoldFont;
 
 
         private IContainer components = null;
@@ -99,7 +101,9 @@ namespace BeldeNia
                 Point p = Tree.PointToClient(new Point(ea.X, ea.Y));
                 TreeNode n = Tree.GetNodeAt(p);
                 TreeNode d = (TreeNode)ea.Data.GetData(typeof(TreeNode));
-                if (n != null && d != null)
+                // Only a library tool dragged from this tree is dropped: text, files or another
+                // tree's node (a rule of the lexer dialog) are left alone.
+                if (n != null && d != null && d.TreeView == Tree)
                 {
                     if (n.Level == 1)
                     {
@@ -219,7 +223,7 @@ namespace BeldeNia
 
         public void UpDateTree()
         {
-            Font boldfont = new Font(Tree.Font, FontStyle.Bold);
+            Font boldfont = BoldFont ?? (BoldFont = new Font(Tree.Font, FontStyle.Bold));
 
             Tree.Nodes.Clear();
 
