@@ -210,6 +210,15 @@ namespace BeldeNia.Tests
             Assert.Equal(Current(jm).MoveList[0].MoveGuid, Get<ViewForm>(jm, "ViewForm").ObjCollection.SelectedMoveGuid);
             Click(jm, "NextButton");
             Assert.Equal(1, scroller.CurrentMoveId);
+
+            // With rapids hidden, Next and Previous pass over 25000 rapids to the cuts on either side.
+            JobManager many = Start(NcFile("rapids.nc", "G90 G17\r\nT21 M6\r\nG1 X0 Y0 Z0 F200\r\n" + string.Concat(Enumerable.Repeat("G0 X1\r\nX0\r\n", 12500)) + "G1 Y10\r\nM30"));
+            Click(many, "ShowRapidButton");
+            Click(many, "NextButton");
+            Click(many, "NextButton");
+            Assert.Equal(Current(many).MoveList.Last().MoveGuid, Get<ViewForm>(many, "ViewForm").ObjCollection.SelectedMoveGuid);
+            Click(many, "PreviousButton");
+            Assert.Equal(Current(many).MoveList[0].MoveGuid, Get<ViewForm>(many, "ViewForm").ObjCollection.SelectedMoveGuid);
         }
 
         [Fact]

@@ -710,7 +710,7 @@ namespace BeldeNia
                 firstmove = true;
             }
 
-            if (Scroller.CurrentMoveId + 1 < CurrentJob.MoveList.Count || firstmove && CurrentJob.MoveList.Count > 0)
+            while (Scroller.CurrentMoveId + 1 < CurrentJob.MoveList.Count || firstmove && CurrentJob.MoveList.Count > 0)
             {
                 if (firstmove)  //If active move not in current job
                 {
@@ -725,19 +725,20 @@ namespace BeldeNia
                 CAO.MoveObject mov = ViewForm.ObjCollection.MoveObjList[Scroller.CurrentMoveStart + Scroller.CurrentMoveId];
                 try
                 {
-                    // Hidden moves are skipped by calling this method again. The recursion ends at
+                    // Hidden moves are skipped by going round the loop again. The loop ends at
                     // the last move because of the count check above.
                     if (mov.Hide)  //Get around moves hidden
                     {
                         ViewForm.ObjCollection.SelectedMoveGuid = mov.MoveGuid;
-                        ScrollerNext();
+                        firstmove = false;
                     }
                     else
                     {
                         ScrollerSelect();
+                        break;
                     }
                 }
-                catch { }
+                catch { break; }
             }
         }
 
@@ -751,9 +752,9 @@ namespace BeldeNia
                 return;
             }
 
-            // Going back stops at the first move of the job; hidden moves are skipped by calling
-            // again.
-            if (Scroller.CurrentMoveId - 1 >= 0)
+            // Going back stops at the first move of the job; hidden moves are skipped by going
+            // round the loop again.
+            while (Scroller.CurrentMoveId - 1 >= 0)
             {
                 Scroller.CurrentMoveId--;
                 Scroller.CurrentMoveProgress = CurrentMove.c1;
@@ -763,14 +764,14 @@ namespace BeldeNia
                     if (mov.Hide)  //Get around moves hidden
                     {
                         ViewForm.ObjCollection.SelectedMoveGuid = mov.MoveGuid;
-                        ScrollerPrevious();
                     }
                     else
                     {
                         ScrollerSelect();
+                        break;
                     }
                 }
-                catch { }
+                catch { break; }
             }
         }
 
