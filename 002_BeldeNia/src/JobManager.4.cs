@@ -738,7 +738,7 @@ namespace BeldeNia
                         break;
                     }
                 }
-                catch { break; }
+                catch (Exception ex) { MessageBox.Show(ex.Message); break; }
             }
         }
 
@@ -771,7 +771,7 @@ namespace BeldeNia
                         break;
                     }
                 }
-                catch { break; }
+                catch (Exception ex) { MessageBox.Show(ex.Message); break; }
             }
         }
 
