@@ -78,6 +78,7 @@ namespace BeldeNia
                         taille += JobList[i].MoveList.Count;
                     }
                 }
+                int drawn = 0;
 
                 //Populate moves list
                 //Load all moves if show active is disabled
@@ -87,11 +88,11 @@ namespace BeldeNia
                     {
                         for (int move = 0; move < JobList[job].MoveList.Count; move++)
                         {
-                            // Percent of all moves counted in taille, but the numerator is the
-                            // index within the current job only, so the bar restarts for each job.
+                            // Percent of all moves counted in taille, the numerator counting the
+                            // moves of every job drawn so far.
                             // If taille is zero this loop body never runs, so the division cannot
                             // hit zero.
-                            ViewForm.ProgressBar.Value = (move * 100) / taille;
+                            ViewForm.ProgressBar.Value = (drawn++ * 100) / taille;
 
                             BeldeNiaLib.FAO.Move mov = JobList[job].MoveList[move];
                             System.Drawing.Color movcolor;
