@@ -547,9 +547,8 @@ namespace BeldeNia
                 readOnly = true;
             }
 
-            // This grid is not shown through ShowPropertyForm, so the panel is not brought forward
-            // or focused.
             this.PropertyForm.PopulateGrid(CurrentMachine.MachParams.OffSetTables, CurrentMachine.MachParams.XYZReference, CurrentMachine.MachParams.ABCReference, readOnly);
+            ShowPropertyForm();
 
             this.PropertyForm.ApplyButton.Click += (s, ea) =>
             {
