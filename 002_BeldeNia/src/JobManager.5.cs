@@ -114,10 +114,8 @@ namespace BeldeNia
             try
             {
                 XmlSerializer reader = new XmlSerializer(typeof(Misc.MainOptions));
-                StreamReader file = new StreamReader(MainOptsFile);
-                MainOpts = (Misc.MainOptions)reader.Deserialize(file);
+                using (StreamReader file = new StreamReader(MainOptsFile)) { MainOpts = (Misc.MainOptions)reader.Deserialize(file); }
                 MainOpts.LanguageOptions = new LanguageOptions(MainOpts.Language);
-                file.Close();
             }
             catch { MainOpts = new Misc.MainOptions(); }
         }
@@ -146,9 +144,8 @@ namespace BeldeNia
             try
             {
                 XmlSerializer reader = new XmlSerializer(typeof(FormLayout));
-                StreamReader file = new StreamReader(LayloutFile);
-                FormLayout layout = (FormLayout)reader.Deserialize(file);
-                file.Close();
+                FormLayout layout;
+                using (StreamReader file = new StreamReader(LayloutFile)) { layout = (FormLayout)reader.Deserialize(file); }
                 this.WindowState = layout.MainFormWindowState;
                 if (this.WindowState == FormWindowState.Minimized) { this.WindowState = FormWindowState.Normal; }
                 this.Size = layout.MainFormSize;
@@ -305,13 +302,11 @@ namespace BeldeNia
             {
                 string[] MachFileList;
                 XmlSerializer reader = new XmlSerializer(typeof(string[]));
-                StreamReader file = new StreamReader(MachineListFile);
-                MachFileList = (string[])reader.Deserialize(file);
+                using (StreamReader file = new StreamReader(MachineListFile)) { MachFileList = (string[])reader.Deserialize(file); }
                 for (int i = 0; i < MachFileList.Count(); i++)
                 {
                     DeSerializeMachine(MachFileList[i]);
                 }
-                file.Close();
             }
             catch { }
         }
