@@ -55,6 +55,7 @@ namespace BeldeNia.Tests
             });
             Click(jm, "MachineAddButton");
             Assert.Equal("WIZ", Machines(jm).Last().Name);
+            Assert.True(File.Exists(Path.Combine(start.dir, "BeldeNia", "Machines.xml")));
             jm.Close();
 
             JobManager next = start.Start();

@@ -280,6 +280,8 @@ namespace BeldeNia
         {
             try
             {
+                // On a first run the settings folder exists only once the program has closed, so it is made here.
+                Directory.CreateDirectory(Path.GetDirectoryName(MachineListFile));
                 // Machine Files
                 string MachFile;
                 string[] MachFileList = new string[MachineList.Count()];
