@@ -202,7 +202,7 @@ namespace BeldeNia
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
 
         private void DeSerializeMachine(string MachineFile)
@@ -295,7 +295,7 @@ namespace BeldeNia
                 XmlSerializer writer = new XmlSerializer(typeof(string[]));
                 using (StreamWriter file = new System.IO.StreamWriter(MachineListFile)) { writer.Serialize(file, MachFileList); }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
 
         private void DeSerializeMachineList(string MachineListFile)
