@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -34,14 +35,16 @@ namespace BeldeNia
             {
                 NativeMethods.COPYDATASTRUCT cds = new NativeMethods.COPYDATASTRUCT();
 
-                // Broadcasting sends the messages to every top-level window, because this process
-                // has no handle to the running copy.
-                IntPtr HWND_BROADCAST = (IntPtr)0xffff;
+                // The messages go to the main window of the running copy only, found among the
+                // processes of this program, not to every top-level window.
+                Process current = Process.GetCurrentProcess();
+                Process running = Array.Find(Process.GetProcessesByName(current.ProcessName), p => p.Id != current.Id && p.MainWindowHandle != IntPtr.Zero);
+                IntPtr hwnd = running?.MainWindowHandle ?? IntPtr.Zero;
                 uint WM_COPYDATA = 0x004A;
                 uint WM_NOTIFY_INSTANCE = 0x004B;
 
                 // send msg to running instance
-                NativeMethods.SendMessage(HWND_BROADCAST, WM_NOTIFY_INSTANCE, IntPtr.Zero, ref cds);
+                NativeMethods.SendMessage(hwnd, WM_NOTIFY_INSTANCE, IntPtr.Zero, ref cds);
 
                 // send command line strings
                 string custMsg = "";
@@ -56,7 +59,7 @@ namespace BeldeNia
                         // cbData is the character count, so "a.nc" sends 4 bytes and leaves out
                         // the terminating zero.
                         cds.cbData = custMsg.Length;
-                        NativeMethods.SendMessage(HWND_BROADCAST, WM_COPYDATA, IntPtr.Zero, ref cds);
+                        NativeMethods.SendMessage(hwnd, WM_COPYDATA, IntPtr.Zero, ref cds);
                     }
                 }
             }
