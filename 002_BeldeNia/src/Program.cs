@@ -60,6 +60,7 @@ namespace BeldeNia
                         // the terminating zero.
                         cds.cbData = custMsg.Length;
                         NativeMethods.SendMessage(hwnd, WM_COPYDATA, IntPtr.Zero, ref cds);
+                        Marshal.FreeHGlobal(cds.lpData);
                     }
                 }
             }
