@@ -55,6 +55,7 @@ namespace BeldeNia.Tests
             });
             Click(jm, "MachineAddButton");
             Assert.Equal("WIZ", Machines(jm).Last().Name);
+            Assert.True(File.Exists(Path.Combine(start.dir, "BeldeNia", "Machines.xml")));
             jm.Close();
 
             JobManager next = start.Start();
@@ -94,6 +95,7 @@ namespace BeldeNia.Tests
             Assert.Equal(5, Current(jm).MoveList.Count);
 
             // Machine 0 removed under two jobs: both are processed by the LATHE that follows it.
+            jm.Close();
             JobManager two = start.Start(start.NcFile("first.nc"), start.NcFile("second.nc"));
             Answer<MachWizard>(w =>
             {

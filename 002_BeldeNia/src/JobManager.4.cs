@@ -78,6 +78,7 @@ namespace BeldeNia
                         taille += JobList[i].MoveList.Count;
                     }
                 }
+                int drawn = 0;
 
                 //Populate moves list
                 //Load all moves if show active is disabled
@@ -87,11 +88,11 @@ namespace BeldeNia
                     {
                         for (int move = 0; move < JobList[job].MoveList.Count; move++)
                         {
-                            // Percent of all moves counted in taille, but the numerator is the
-                            // index within the current job only, so the bar restarts for each job.
+                            // Percent of all moves counted in taille, the numerator counting the
+                            // moves of every job drawn so far.
                             // If taille is zero this loop body never runs, so the division cannot
                             // hit zero.
-                            ViewForm.ProgressBar.Value = (move * 100) / taille;
+                            ViewForm.ProgressBar.Value = (drawn++ * 100) / taille;
 
                             BeldeNiaLib.FAO.Move mov = JobList[job].MoveList[move];
                             System.Drawing.Color movcolor;
@@ -710,7 +711,7 @@ namespace BeldeNia
                 firstmove = true;
             }
 
-            if (Scroller.CurrentMoveId + 1 < CurrentJob.MoveList.Count || firstmove && CurrentJob.MoveList.Count > 0)
+            while (Scroller.CurrentMoveId + 1 < CurrentJob.MoveList.Count || firstmove && CurrentJob.MoveList.Count > 0)
             {
                 if (firstmove)  //If active move not in current job
                 {
@@ -725,19 +726,20 @@ namespace BeldeNia
                 CAO.MoveObject mov = ViewForm.ObjCollection.MoveObjList[Scroller.CurrentMoveStart + Scroller.CurrentMoveId];
                 try
                 {
-                    // Hidden moves are skipped by calling this method again. The recursion ends at
+                    // Hidden moves are skipped by going round the loop again. The loop ends at
                     // the last move because of the count check above.
                     if (mov.Hide)  //Get around moves hidden
                     {
                         ViewForm.ObjCollection.SelectedMoveGuid = mov.MoveGuid;
-                        ScrollerNext();
+                        firstmove = false;
                     }
                     else
                     {
                         ScrollerSelect();
+                        break;
                     }
                 }
-                catch { }
+                catch (Exception ex) { MessageBox.Show(ex.Message); break; }
             }
         }
 
@@ -751,9 +753,9 @@ namespace BeldeNia
                 return;
             }
 
-            // Going back stops at the first move of the job; hidden moves are skipped by calling
-            // again.
-            if (Scroller.CurrentMoveId - 1 >= 0)
+            // Going back stops at the first move of the job; hidden moves are skipped by going
+            // round the loop again.
+            while (Scroller.CurrentMoveId - 1 >= 0)
             {
                 Scroller.CurrentMoveId--;
                 Scroller.CurrentMoveProgress = CurrentMove.c1;
@@ -763,14 +765,14 @@ namespace BeldeNia
                     if (mov.Hide)  //Get around moves hidden
                     {
                         ViewForm.ObjCollection.SelectedMoveGuid = mov.MoveGuid;
-                        ScrollerPrevious();
                     }
                     else
                     {
                         ScrollerSelect();
+                        break;
                     }
                 }
-                catch { }
+                catch (Exception ex) { MessageBox.Show(ex.Message); break; }
             }
         }
 

@@ -114,10 +114,8 @@ namespace BeldeNia
             try
             {
                 XmlSerializer reader = new XmlSerializer(typeof(Misc.MainOptions));
-                StreamReader file = new StreamReader(MainOptsFile);
-                MainOpts = (Misc.MainOptions)reader.Deserialize(file);
+                using (StreamReader file = new StreamReader(MainOptsFile)) { MainOpts = (Misc.MainOptions)reader.Deserialize(file); }
                 MainOpts.LanguageOptions = new LanguageOptions(MainOpts.Language);
-                file.Close();
             }
             catch { MainOpts = new Misc.MainOptions(); }
         }
@@ -146,9 +144,8 @@ namespace BeldeNia
             try
             {
                 XmlSerializer reader = new XmlSerializer(typeof(FormLayout));
-                StreamReader file = new StreamReader(LayloutFile);
-                FormLayout layout = (FormLayout)reader.Deserialize(file);
-                file.Close();
+                FormLayout layout;
+                using (StreamReader file = new StreamReader(LayloutFile)) { layout = (FormLayout)reader.Deserialize(file); }
                 this.WindowState = layout.MainFormWindowState;
                 if (this.WindowState == FormWindowState.Minimized) { this.WindowState = FormWindowState.Normal; }
                 this.Size = layout.MainFormSize;
@@ -205,7 +202,7 @@ namespace BeldeNia
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
 
         private void DeSerializeMachine(string MachineFile)
@@ -283,6 +280,8 @@ namespace BeldeNia
         {
             try
             {
+                // On a first run the settings folder exists only once the program has closed, so it is made here.
+                Directory.CreateDirectory(Path.GetDirectoryName(MachineListFile));
                 // Machine Files
                 string MachFile;
                 string[] MachFileList = new string[MachineList.Count()];
@@ -296,7 +295,7 @@ namespace BeldeNia
                 XmlSerializer writer = new XmlSerializer(typeof(string[]));
                 using (StreamWriter file = new System.IO.StreamWriter(MachineListFile)) { writer.Serialize(file, MachFileList); }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
 
         private void DeSerializeMachineList(string MachineListFile)
@@ -305,13 +304,11 @@ namespace BeldeNia
             {
                 string[] MachFileList;
                 XmlSerializer reader = new XmlSerializer(typeof(string[]));
-                StreamReader file = new StreamReader(MachineListFile);
-                MachFileList = (string[])reader.Deserialize(file);
+                using (StreamReader file = new StreamReader(MachineListFile)) { MachFileList = (string[])reader.Deserialize(file); }
                 for (int i = 0; i < MachFileList.Count(); i++)
                 {
                     DeSerializeMachine(MachFileList[i]);
                 }
-                file.Close();
             }
             catch { }
         }
