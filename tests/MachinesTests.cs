@@ -331,14 +331,23 @@ namespace BeldeNia.Tests
             Assert.Empty(Current(jm).SolidList);
             Assert.Empty(view);
 
-            // The part of a job that is not current, selected in the tree and removed, leaves that job.
+            // The part of a job that is not current, selected in the tree and removed, leaves that job:
+            // through the pane's Remove, then the ribbon's.
             JobManager two = start.Start(start.NcFile("first.nc"));
-            AnswerFile(stl, "Open");
-            Click(two, "AddPartButton");
+            string other = Path.Combine(start.dir, "other.stl");
+            File.Copy(stl, other);
+            foreach (string part in new[] { stl, other })
+            {
+                AnswerFile(part, "Open");
+                Click(two, "AddPartButton");
+            }
             AnswerFile(start.NcFile("second.nc"), "Open");
             Click(two, "OpenButton");
             Assert.Equal(Jobs(two)[1], Current(two));
             tree = Get<TreeForm>(two, "TreeForm").Tree;
+            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Last();
+            Get<PropertyForm>(two, "PropertyForm").RemoveButton.PerformClick();
+            Assert.Equal(stl, Jobs(two)[0].SolidList.Single().STL);
             tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Last();
             Click(two, "RemovePartButton");
             Assert.Empty(Jobs(two)[0].SolidList);

@@ -284,7 +284,7 @@ namespace BeldeNia
                     // Removal uses the tree's selected node name as the STL path, not the part
                     // passed in, so a selection change before clicking removes whichever solid is
                     // selected.
-                    if (this.ViewForm.ObjCollection.PartObjList.Find(x => x.StlPath == this.TreeForm.Tree.SelectedNode.Name) != null)
+                    if (this.ViewForm.ObjCollection.PartObjList.Find(x => x.StlPath == this.TreeForm.Tree.SelectedNode?.Name) != null)
                     {
                         // Every entry with the same path is removed; i is stepped back after
                         // RemoveAt so the element shifted into slot i is not skipped.
@@ -297,12 +297,16 @@ namespace BeldeNia
                             }
                         }
 
-                        for (int i = 0; i < CurrentJob.SolidList.Count(); i++)
+                        // The part goes from every job's solids too, as the view lost it for every job.
+                        foreach (Job job in JobList)
                         {
-                            if (CurrentJob.SolidList[i].STL == this.TreeForm.Tree.SelectedNode.Name)
+                            for (int i = 0; i < job.SolidList.Count(); i++)
                             {
-                                CurrentJob.SolidList.RemoveAt(i);
-                                i--;
+                                if (job.SolidList[i].STL == this.TreeForm.Tree.SelectedNode.Name)
+                                {
+                                    job.SolidList.RemoveAt(i);
+                                    i--;
+                                }
                             }
                         }
                         
