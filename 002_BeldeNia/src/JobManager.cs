@@ -383,20 +383,19 @@ namespace BeldeNia
             FindReplace = new FindReplace();
 
             //deserialize machines with fallback on exception
+            string MachFile = (!Directory.Exists(MainOpts.MachPath) ? RscPath : MainOpts.MachPath) + "Machines.xml";
             try
             {
                 // A machine file that cannot be read leaves the list empty: that is reported below,
                 // and the default machine is added.
-                if (!Directory.Exists(MainOpts.MachPath)) DeSerializeMachineList(RscPath + "Machines.xml");
-                else DeSerializeMachineList(MainOpts.MachPath + "Machines.xml");
+                DeSerializeMachineList(MachFile);
             }
             catch { }
-            string MachFile = (!Directory.Exists(MainOpts.MachPath) ? RscPath : MainOpts.MachPath) + "Machines.xml";
-            if (!MachineList.Any() && File.Exists(MachFile)) MessageBox.Show(MachFile + ": no machine could be read; the default machine is used, and saved in its place on exit.");
 
             //add entirely new machine
             if (!MachineList.Any())
             {
+                if (File.Exists(MachFile)) MessageBox.Show(MachFile + ": no machine could be read; the default machine is used, and saved in its place on exit.");
                 //default wizard machine
                 BeldeNiaLib.Machine.WizardParams wParams = new BeldeNiaLib.Machine.WizardParams();
                 wParams.Name = "GCODE";
