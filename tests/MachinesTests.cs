@@ -64,11 +64,16 @@ namespace BeldeNia.Tests
 
             // A machine file that cannot be read is reported; the default machine takes its place.
             next.Close();
-            File.WriteAllText(Path.Combine(start.dir, "BeldeNia", "Machines.xml"), "unreadable");
+            string data = Path.Combine(start.dir, "BeldeNia");
+            byte[] machine0 = File.ReadAllBytes(Path.Combine(data, "Machine_0.mach"));
+            File.WriteAllText(Path.Combine(data, "Machines.xml"), "unreadable");
             Func<bool> asked = StartTests.Answer("OK");
             JobManager third = start.Start();
             Assert.True(asked());
             Assert.Equal("GCODE", Machines(third).Single().Name);
+            // The machine file that exit writes over is kept as a dated copy.
+            third.Close();
+            Assert.Equal(machine0, File.ReadAllBytes(Path.Combine(data, "Machine_0_" + DateTime.Now.ToString("yyyyMMdd") + ".xml")));
         }
 
         [Fact]

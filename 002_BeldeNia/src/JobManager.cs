@@ -395,7 +395,14 @@ namespace BeldeNia
             //add entirely new machine
             if (!MachineList.Any())
             {
-                if (File.Exists(MachFile)) MessageBox.Show(MachFile + ": no machine could be read; the default machine is used, and saved in its place on exit.");
+                if (File.Exists(MachFile))
+                {
+                    // The list and the machine files beside it get dated copies, as an unread machine
+                    // file does, before exit writes the default machine over them.
+                    BackUpMachineFile(MachFile);
+                    foreach (string file in Directory.GetFiles(Path.GetDirectoryName(MachFile), "Machine_*.mach")) BackUpMachineFile(file);
+                    MessageBox.Show(MachFile + ": no machine could be read; the default machine is used, and saved in its place on exit. Copies of the machine files are kept beside them, named with today's date.");
+                }
                 //default wizard machine
                 BeldeNiaLib.Machine.WizardParams wParams = new BeldeNiaLib.Machine.WizardParams();
                 wParams.Name = "GCODE";
