@@ -14,7 +14,7 @@ namespace BeldeNia.Tests
 {
     public class ViewTests
     {
-        /// <summary>Fills a collection with the moves as UpdateViewForm does (JobManager.4.cs).</summary>
+        /// <summary>Fills a collection with the moves as UpdateViewForm does (JobManager.View.cs).</summary>
         private static ViewForm.ObjectsCollection Fill(Machine m, List<Move> moves)
         {
             var opts = new Misc.GraphicOptions();
