@@ -20,7 +20,7 @@ namespace BeldeNiaLib
             }
 
             List<LexerStyle> list = new List<LexerStyle>();
-            Color black = Color.Black;
+            Color color = Color.Black;
             // Every multi-line pattern begins with these modifiers: (?i) makes letter matching
             // case-insensitive and (?x) makes the regex engine ignore the literal whitespace and
             // treat each tab-prefixed "#" as a comment, which is what lets the patterns below be
@@ -54,8 +54,8 @@ namespace BeldeNiaLib
                 // splitting on it lets the lexer join the pieces into one logical line.
                 LexerDefinition.SplitKeys = @"\$\s*" + "\r\n";
 
-                black = Color.FromArgb(240, 60, 60);
-                list.Add(new LexerStyle(black, "CUTTER", "(CUTTER)(.+)", false));
+                color = Color.FromArgb(240, 60, 60);
+                list.Add(new LexerStyle(color, "CUTTER", "(CUTTER)(.+)", false));
                 // The index on each option picks which number on the CUTTER line is read, so for
                 // "CUTTER/10,0,0,2,0,0,25" the diameter is 10, the Z corner 2 and the cut length
                 // 25; indices 1, 2 and 5 are skipped.
@@ -66,15 +66,15 @@ namespace BeldeNiaLib
                         new MatchOption(DecimalRegex, CommandLink.SetToolAngle, true, 4),
                         new MatchOption(DecimalRegex, CommandLink.SetToolCutLength, true, 6),
                     };
-                list.Add(new LexerStyle(black, "LOAD TOOL", @"LOAD((/TOOL.+)|(TL.+))", false));
+                list.Add(new LexerStyle(color, "LOAD TOOL", @"LOAD((/TOOL.+)|(TL.+))", false));
                 list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption(@"[0-9]+", CommandLink.ToolCallByNumber, true, 0),
                     };
 
-                black = Color.FromArgb(100, 50, 100);
+                color = Color.FromArgb(100, 50, 100);
                 // CIRCLE statements carry the arc centre in the first three numbers and the axis
                 // vector in the next three, in the same order MOVARC uses here.
-                list.Add(new LexerStyle(black, "MOVARC", "((MOVARC)|(CIRCLE))(.+)", false));
+                list.Add(new LexerStyle(color, "MOVARC", "((MOVARC)|(CIRCLE))(.+)", false));
                 list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.CircularAPT, false, 0),
                         new MatchOption(PlainDoubleRegex, CommandLink.ArcCenterX, true, 0),
@@ -84,7 +84,7 @@ namespace BeldeNiaLib
                         new MatchOption(PlainDoubleRegex, CommandLink.ArcVecY, true, 4),
                         new MatchOption(PlainDoubleRegex, CommandLink.ArcVecZ, true, 5)
                     };
-                list.Add(new LexerStyle(black, "GOTO", @"(GOTO)(.+)", false));
+                list.Add(new LexerStyle(color, "GOTO", @"(GOTO)(.+)", false));
                 // The trailing Linear option comes after the coordinates so that a GOTO following
                 // a RAPID is first treated as rapid for its own move and then the mode falls back
                 // to linear for the next one.
@@ -98,17 +98,17 @@ namespace BeldeNiaLib
                         new MatchOption(PlainDoubleRegex, CommandLink.Rot3, true, 5),
                         new MatchOption("", CommandLink.Linear, false, 0),
                     };
-                list.Add(new LexerStyle(black, "RAPID", @"RAPID", false));
+                list.Add(new LexerStyle(color, "RAPID", @"RAPID", false));
                 list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.Rapid, false, 0),
                     };
 
-                black = Color.FromArgb(255, 105, 0);
-                list.Add(new LexerStyle(black, "FEED", @"(FEDRAT)(.+)", false));
+                color = Color.FromArgb(255, 105, 0);
+                list.Add(new LexerStyle(color, "FEED", @"(FEDRAT)(.+)", false));
                 list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption(PlainDoubleRegex, CommandLink.SetFeedRate, true, 0),
                     };
-                list.Add(new LexerStyle(black, "SPINDLE", @"(SPINDL)(.+)", false));
+                list.Add(new LexerStyle(color, "SPINDLE", @"(SPINDL)(.+)", false));
                 list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption(PlainDoubleRegex, CommandLink.SetSpindleSpeed, true, 0),
                     };
@@ -124,7 +124,7 @@ namespace BeldeNiaLib
             }
             else //CODIGO G
             {
-                black = Color.FromArgb(255, 0, 0);
+                color = Color.FromArgb(255, 0, 0);
                 // The order in which styles are added decides match priority, so axis letters are
                 // added first and the catch-all M and G rules last; later additions must keep that
                 // order.
@@ -137,7 +137,7 @@ namespace BeldeNiaLib
                         if (wparams.LatheDiameterDef == false)
                         {
 
-                            list.Add(new LexerStyle(black, "PX", GetChar("X", ref list), true));
+                            list.Add(new LexerStyle(color, "PX", GetChar("X", ref list), true));
                             list.Last().MatchOptions = new List<MatchOption>{
                                     new MatchOption(DoubleRegex, CommandLink.AxisX, true, 0),
                                 };
@@ -145,14 +145,14 @@ namespace BeldeNiaLib
                         else
                         {
 
-                            list.Add(new LexerStyle(black, "PX", GetChar("X", ref list), true));
+                            list.Add(new LexerStyle(color, "PX", GetChar("X", ref list), true));
                             list.Last().MatchOptions = new List<MatchOption>{
                                     new MatchOption("0.5", CommandLink.NextIsScaled, false, 0),
                                     new MatchOption(DoubleRegex, CommandLink.AxisX, true, 0),
                                 };
                         }
 
-                        list.Add(new LexerStyle(black, "U", GetChar("U", ref list), true));
+                        list.Add(new LexerStyle(color, "U", GetChar("U", ref list), true));
                         // The same U value is offered as relative X, cycle depth and finishing
                         // offset; which one takes effect depends on the active command, so all
                         // three are listed.
@@ -165,7 +165,7 @@ namespace BeldeNiaLib
                 }
                 else
                 {
-                    list.Add(new LexerStyle(black, "PX", GetChar("X", ref list), true));
+                    list.Add(new LexerStyle(color, "PX", GetChar("X", ref list), true));
                     list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption(DoubleRegex, CommandLink.AxisX, true, 0),
                         };
@@ -177,7 +177,7 @@ namespace BeldeNiaLib
                     wparams.MachType == WizardMachType.w5AHH_AB || wparams.MachType == WizardMachType.w5AHH_AC ||
                     wparams.MachType == WizardMachType.w5AH_AB || wparams.MachType == WizardMachType.w5A_AB)
                 {
-                    list.Add(new LexerStyle(black, "A", GetChar("A", ref list), true));
+                    list.Add(new LexerStyle(color, "A", GetChar("A", ref list), true));
                     list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption(DoubleRegex, CommandLink.Rot1, true, 0),
                         };
@@ -187,13 +187,13 @@ namespace BeldeNiaLib
                     wparams.MachType == WizardMachType.w5AH_BA || wparams.MachType == WizardMachType.w5A_BA ||
                     wparams.MachType == WizardMachType.w5AH_CA || wparams.MachType == WizardMachType.w5A_CA)
                 {
-                    list.Add(new LexerStyle(black, "A", GetChar("A", ref list), true));
+                    list.Add(new LexerStyle(color, "A", GetChar("A", ref list), true));
                     list.Last().MatchOptions = new List<MatchOption>{
                            new MatchOption(DoubleRegex, CommandLink.Rot2, true, 0),
                         };
                 }
 
-                black = Color.FromArgb(0, 128, 0);
+                color = Color.FromArgb(0, 128, 0);
 
                 if (wparams.MachType == WizardMachType.wLth_ZX || wparams.MachType == WizardMachType.wLth_ZY)
                 {
@@ -202,7 +202,7 @@ namespace BeldeNiaLib
                         if (wparams.LatheDiameterDef == false)
                         {
 
-                            list.Add(new LexerStyle(black, "PY", GetChar("Y", ref list), true));
+                            list.Add(new LexerStyle(color, "PY", GetChar("Y", ref list), true));
                             list.Last().MatchOptions = new List<MatchOption>{
                                     new MatchOption(DoubleRegex, CommandLink.AxisY, true, 0),
                                 };
@@ -210,14 +210,14 @@ namespace BeldeNiaLib
                         else
                         {
 
-                            list.Add(new LexerStyle(black, "PY", GetChar("Y", ref list), true));
+                            list.Add(new LexerStyle(color, "PY", GetChar("Y", ref list), true));
                             list.Last().MatchOptions = new List<MatchOption>{
                                     new MatchOption("0.5", CommandLink.NextIsScaled, false, 0),
                                     new MatchOption(DoubleRegex, CommandLink.AxisY, true, 0),
                                 };
                         }
 
-                        list.Add(new LexerStyle(black, "V", GetChar("V", ref list), true));
+                        list.Add(new LexerStyle(color, "V", GetChar("V", ref list), true));
                         list.Last().MatchOptions = new List<MatchOption>{
                                 new MatchOption(DoubleRegex, CommandLink.AxisYRel, true, 0),
                                 new MatchOption(DoubleRegex, CommandLink.LatheCycleDepth, true, 0),
@@ -227,7 +227,7 @@ namespace BeldeNiaLib
                 }
                 else
                 {
-                    list.Add(new LexerStyle(black, "PY", GetChar("Y", ref list), true));
+                    list.Add(new LexerStyle(color, "PY", GetChar("Y", ref list), true));
                     list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption(DoubleRegex, CommandLink.AxisY, true, 0),
                         };
@@ -238,7 +238,7 @@ namespace BeldeNiaLib
                     wparams.MachType == WizardMachType.w5AHH_BA || wparams.MachType == WizardMachType.w5AHH_BC ||
                     wparams.MachType == WizardMachType.w5AH_BA || wparams.MachType == WizardMachType.w5A_BA)
                 {
-                    list.Add(new LexerStyle(black, "B", GetChar("B", ref list), true));
+                    list.Add(new LexerStyle(color, "B", GetChar("B", ref list), true));
                     list.Last().MatchOptions = new List<MatchOption>{
                            new MatchOption(DoubleRegex, CommandLink.Rot1, true, 0),
                         };
@@ -247,17 +247,17 @@ namespace BeldeNiaLib
                     wparams.MachType == WizardMachType.w5AH_AB || wparams.MachType == WizardMachType.w5A_AB ||
                     wparams.MachType == WizardMachType.w5AH_CB || wparams.MachType == WizardMachType.w5A_CB)
                 {
-                    list.Add(new LexerStyle(black, "B", GetChar("B", ref list), true));
+                    list.Add(new LexerStyle(color, "B", GetChar("B", ref list), true));
                     list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption(DoubleRegex, CommandLink.Rot2, true, 0),
                         };
                 }
 
-                black = Color.FromArgb(0, 0, 255);
+                color = Color.FromArgb(0, 0, 255);
 
                 // Z is added before its options are known because its meaning depends on both the
                 // machine type and the dialect; the branches below fill in list.Last().
-                list.Add(new LexerStyle(black, "PZ", GetChar("Z", ref list), true));
+                list.Add(new LexerStyle(color, "PZ", GetChar("Z", ref list), true));
 
                 if (wparams.MachType != WizardMachType.wLth_ZX && wparams.MachType != WizardMachType.wLth_ZY)
                 {
@@ -287,7 +287,7 @@ namespace BeldeNiaLib
 
                             };
                     // W is the lathe's relative Z and also carries the finishing offset along Z.
-                    list.Add(new LexerStyle(black, "W", GetChar("W", ref list), true));
+                    list.Add(new LexerStyle(color, "W", GetChar("W", ref list), true));
                     list.Last().MatchOptions = new List<MatchOption>{
                                 (new MatchOption(DoubleRegex, CommandLink.AxisZRel, true, 0))
                                 ,new MatchOption(DoubleRegex, CommandLink.LatheCycleFinishingOffsetZ, true, 0)
@@ -300,24 +300,24 @@ namespace BeldeNiaLib
                   wparams.MachType == WizardMachType.w5AH_CA || wparams.MachType == WizardMachType.w5AH_CB ||
                   wparams.MachType == WizardMachType.w5A_CA || wparams.MachType == WizardMachType.w5A_CB)
                 {
-                    list.Add(new LexerStyle(black, "C", GetChar("C", ref list), true));
+                    list.Add(new LexerStyle(color, "C", GetChar("C", ref list), true));
                 list.Last().MatchOptions = new List<MatchOption>{
                            new MatchOption(DoubleRegex, CommandLink.Rot1, true, 0),
                         };
                 }
                 if (wparams.MachType == WizardMachType.w5AHH_AC || wparams.MachType == WizardMachType.w5AHH_BC)
                 {
-                    list.Add(new LexerStyle(black, "C", GetChar("C", ref list), true));
+                    list.Add(new LexerStyle(color, "C", GetChar("C", ref list), true));
                     list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption(DoubleRegex, CommandLink.Rot2, true, 0),
                         };
                 }
 
-                black = Color.FromArgb(255, 0, 0);
+                color = Color.FromArgb(255, 0, 0);
 
                 if (wparams.MachType != WizardMachType.wLth_ZY)
                 {
-                    list.Add(new LexerStyle(black, "CX", GetChar("I", ref list), true));
+                    list.Add(new LexerStyle(color, "CX", GetChar("I", ref list), true));
 
                     // On mills in the extended dialects I, J and K also carry the G51 scale
                     // factors; lathes and plain G-code never read them that way.
@@ -339,8 +339,8 @@ namespace BeldeNiaLib
 
                 if (wparams.MachType != WizardMachType.wLth_ZX)
                 {
-                    black = Color.FromArgb(0, 128, 0);
-                    list.Add(new LexerStyle(black, "CY", GetChar("J", ref list), true));
+                    color = Color.FromArgb(0, 128, 0);
+                    list.Add(new LexerStyle(color, "CY", GetChar("J", ref list), true));
                     if ((wparams.IsoType == WizardIsoType.GCODE_EXTENDED || wparams.IsoType == WizardIsoType.GCODE_BMACROS) &&
                         wparams.MachType != WizardMachType.wLth_ZX && wparams.MachType != WizardMachType.wLth_ZY)
                     {
@@ -358,8 +358,8 @@ namespace BeldeNiaLib
                     }
                 }
 
-                black = Color.FromArgb(0, 0, 255);
-                list.Add(new LexerStyle(black, "CZ", GetChar("K", ref list), true));
+                color = Color.FromArgb(0, 0, 255);
+                list.Add(new LexerStyle(color, "CZ", GetChar("K", ref list), true));
                 if ((wparams.IsoType == WizardIsoType.GCODE_EXTENDED || wparams.IsoType == WizardIsoType.GCODE_BMACROS)
                     && wparams.MachType != WizardMachType.wLth_ZX && wparams.MachType != WizardMachType.wLth_ZY)
                 {
@@ -376,11 +376,11 @@ namespace BeldeNiaLib
                         new MatchOption(DoubleRegex, CommandLink.ArcCenterZ, true, 0),
                     };
                 }
-                black = Color.FromArgb(255, 0, 255);
+                color = Color.FromArgb(255, 0, 255);
                 // R is added with keep-if-found off, like every non-axis letter here; its extra
                 // meanings are rotation angle and drill retraction on extended mills, and cycle
                 // retraction on lathes.
-                list.Add(new LexerStyle(black, "R", GetChar("R", ref list), false));
+                list.Add(new LexerStyle(color, "R", GetChar("R", ref list), false));
                 if (wparams.MachType != WizardMachType.wLth_ZX && wparams.MachType != WizardMachType.wLth_ZY)
                 {
                     if (wparams.IsoType == WizardIsoType.GCODE_EXTENDED || wparams.IsoType == WizardIsoType.GCODE_BMACROS)
@@ -405,7 +405,7 @@ namespace BeldeNiaLib
                             new MatchOption(DoubleRegex, CommandLink.LatheCycleRetraction, true, 0),
                         };
                 }
-                list.Add(new LexerStyle(black, "L", GetChar("L", ref list), false));
+                list.Add(new LexerStyle(color, "L", GetChar("L", ref list), false));
                 if ((wparams.IsoType == WizardIsoType.GCODE_EXTENDED || wparams.IsoType == WizardIsoType.GCODE_BMACROS) &&
                     wparams.MachType != WizardMachType.wLth_ZX && wparams.MachType != WizardMachType.wLth_ZY)
                 {
@@ -420,7 +420,7 @@ namespace BeldeNiaLib
                         new MatchOption(DecimalRegex, CommandLink.SubRepetitions, true, 0),
                     };
                 }
-                list.Add(new LexerStyle(black, "P", GetChar("P", ref list), false));
+                list.Add(new LexerStyle(color, "P", GetChar("P", ref list), false));
                 // On lathes P names a subprogram or gives the first block of a lathe cycle, and Q
                 // below gives the last block.
                 if (wparams.MachType == WizardMachType.wLth_ZX || wparams.MachType == WizardMachType.wLth_ZY)
@@ -450,19 +450,19 @@ namespace BeldeNiaLib
                         };
                     }
                 }
-                black = Color.FromArgb(128, 128, 0);
-                list.Add(new LexerStyle(black, "F", GetChar("F", ref list), false));
+                color = Color.FromArgb(128, 128, 0);
+                list.Add(new LexerStyle(color, "F", GetChar("F", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption(DecimalRegex, CommandLink.SetFeedRate, true, 0),
                     };
 
-                list.Add(new LexerStyle(black, "S", GetChar("S", ref list), false));
+                list.Add(new LexerStyle(color, "S", GetChar("S", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption(DoubleRegex, CommandLink.SetSpindleSpeed, true, 0),
                     };
 
-                black = Color.FromArgb(140, 140, 140);
-                list.Add(new LexerStyle(black, "Line number", ModifiersRegEx
+                color = Color.FromArgb(140, 140, 140);
+                list.Add(new LexerStyle(color, "Line number", ModifiersRegEx
                     + "\r\n" + "N" + "\t# LINE NUMBER CHAR" +
                     "\r\n" + AllowWhiteSpacesRegex +
                     "\r\n" + @"[0-9]+" + "\t# LINE NUMBER", false));
@@ -475,7 +475,7 @@ namespace BeldeNiaLib
                 };
                 // The body excludes both kinds of parenthesis, so a nested "(" ends the match;
                 // angle brackets are allowed as delimiters but not excluded from the body.
-                list.Add(new LexerStyle(black, "Brackets Comment", ModifiersRegEx
+                list.Add(new LexerStyle(color, "Brackets Comment", ModifiersRegEx
                     + "\r\n" + @"[(<]" + "\t# OPEN BRACKETS" +
                     "\r\n" + @"[^()]+" + "\t# MATCH ANYTHING EXCEPT BRACKETS" +
                     "\r\n" + @"[>)]" + "\t# CLOSE BRACKETS", false));
@@ -484,16 +484,16 @@ namespace BeldeNiaLib
                 };
                 // The in-line comment runs to the end of the line, so it must stay after the rules
                 // for anything that can legally precede it on the same line.
-                list.Add(new LexerStyle(black, "In-Line Comment", ModifiersRegEx
+                list.Add(new LexerStyle(color, "In-Line Comment", ModifiersRegEx
                     + "\r\n" + @"[;']" + "\t# START COMMENT CHARS" +
                     "\r\n" + @".+" + "\t# MATCH ANYTHING", false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.None, true, 0),
                 };
-                black = Color.FromArgb(236, 155, 172);
+                color = Color.FromArgb(236, 155, 172);
                 // M6 is optional on either side of T, and an H offset may follow, so "M06 T3 H3",
                 // "T3 M6" and "T3" all match as one tool call.
-                list.Add(new LexerStyle(black, "Tool Call", ModifiersRegEx
+                list.Add(new LexerStyle(color, "Tool Call", ModifiersRegEx
                     + "\r\n" + @"(M\s*0?6)?" +
                     "\r\n" + AllowWhiteSpacesRegex +
                     "\r\n" + @"T" +
@@ -507,26 +507,26 @@ namespace BeldeNiaLib
                     CommandLink.ToolCallByNumber, true, 0),
                 };
 
-                black = Color.FromArgb(255, 105, 0);
+                color = Color.FromArgb(255, 105, 0);
                 // The leading zero is optional so that G1 and G01 both match.
-                list.Add(new LexerStyle(black, "Linear Move", GetGExpr("G", "0?1" + "\t# LINEAR (WITH OR WITHOUT LEADING 0)", ref list), false));
+                list.Add(new LexerStyle(color, "Linear Move", GetGExpr("G", "0?1" + "\t# LINEAR (WITH OR WITHOUT LEADING 0)", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{ new MatchOption("", CommandLink.Linear, true, 0) };
 
-                list.Add(new LexerStyle(black, "Circular CW Move", GetGExpr("G", "0?2" + "\t# CIRCULAR CW (WITH OR WITHOUT LEADING 0)", ref list), false));
+                list.Add(new LexerStyle(color, "Circular CW Move", GetGExpr("G", "0?2" + "\t# CIRCULAR CW (WITH OR WITHOUT LEADING 0)", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{ new MatchOption("", CommandLink.CircularCW, true, 0) };
 
-                list.Add(new LexerStyle(black, "Circular CCW Move", GetGExpr("G", "0?3" + "\t# CIRCULAR CCW (WITH OR WITHOUT LEADING 0)", ref list), false));
+                list.Add(new LexerStyle(color, "Circular CCW Move", GetGExpr("G", "0?3" + "\t# CIRCULAR CCW (WITH OR WITHOUT LEADING 0)", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{ new MatchOption("", CommandLink.CircularCCW, true, 0) };
 
-                list.Add(new LexerStyle(black, "Rapid Move", GetGExpr("G", "0?0" + "\t# RAPID (WITH OR WITHOUT LEADING 0)", ref list), false));
+                list.Add(new LexerStyle(color, "Rapid Move", GetGExpr("G", "0?0" + "\t# RAPID (WITH OR WITHOUT LEADING 0)", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{ new MatchOption("", CommandLink.Rapid, true, 0) };
 
-                list.Add(new LexerStyle(black, "Absolute coordinates", GetGExpr("G", "90" + "\t# ABSOLUTE COORDINATES", ref list), false));
+                list.Add(new LexerStyle(color, "Absolute coordinates", GetGExpr("G", "90" + "\t# ABSOLUTE COORDINATES", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.SetXYZAbsolute, true, 0),
                     new MatchOption("", CommandLink.SetRotAbsolute, true, 0)
                 };
-                list.Add(new LexerStyle(black, "Relative coordinates", GetGExpr("G", "91" + "\t# RELATIVE COORDINATES", ref list), false));
+                list.Add(new LexerStyle(color, "Relative coordinates", GetGExpr("G", "91" + "\t# RELATIVE COORDINATES", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.SetXYZRelative, true, 0),
                     new MatchOption("", CommandLink.SetRotRelative, true, 0)
@@ -534,24 +534,24 @@ namespace BeldeNiaLib
 
                 // G90.1 must not be taken as plain G90; how GetGExpr guards against the shorter
                 // code winning is not visible here.
-                list.Add(new LexerStyle(black, "Absolute IJK coordinates", GetGExpr("G", @"90" + @"\s*" + @"\." + @"\s*" + "1\t# ABSOLUTE COORDINATES", ref list), false));
+                list.Add(new LexerStyle(color, "Absolute IJK coordinates", GetGExpr("G", @"90" + @"\s*" + @"\." + @"\s*" + "1\t# ABSOLUTE COORDINATES", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.SetIJKAbsolute, true, 0),
                 };
-                list.Add(new LexerStyle(black, "Relative IJK coordinates", GetGExpr("G", @"91"
+                list.Add(new LexerStyle(color, "Relative IJK coordinates", GetGExpr("G", @"91"
                     + @"\s*" + @"\." + @"\s*" + "1\t# RELATIVE COORDINATES", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.SetIJKRelative, true, 0),
                 };
                 if (wparams.MachType != WizardMachType.wLth_ZX && wparams.MachType != WizardMachType.wLth_ZY)
                 {
-                    list.Add(new LexerStyle(black, "Select Plane XY", GetGExpr("G", @"17" + "\t# XY PLANE", ref list), false));
+                    list.Add(new LexerStyle(color, "Select Plane XY", GetGExpr("G", @"17" + "\t# XY PLANE", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.SetWorkingPlaneXY, true, 0),};
-                    list.Add(new LexerStyle(black, "Select Plane XZ", GetGExpr("G", @"18" + "\t# XZ PLANE", ref list), false));
+                    list.Add(new LexerStyle(color, "Select Plane XZ", GetGExpr("G", @"18" + "\t# XZ PLANE", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.SetWorkingPlaneXZ, true, 0),};
-                    list.Add(new LexerStyle(black, "Select Plane YZ", GetGExpr("G", @"19" + "\t# YZ PLANE", ref list), false));
+                    list.Add(new LexerStyle(color, "Select Plane YZ", GetGExpr("G", @"19" + "\t# YZ PLANE", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.SetWorkingPlaneYZ, true, 0),};
                 }
@@ -563,44 +563,44 @@ namespace BeldeNiaLib
                 {
                     MachParams.WorkPlane = WorkingPlane.YZ;
                 }
-                list.Add(new LexerStyle(black, "Material side None", GetGExpr("G", @"40" + "\t# MATERIAL SIDE NONE", ref list), false));
+                list.Add(new LexerStyle(color, "Material side None", GetGExpr("G", @"40" + "\t# MATERIAL SIDE NONE", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.MatSideNone, true, 0),
                 };
-                list.Add(new LexerStyle(black, "Material side Left", GetGExpr("G", @"41" + "\t# MATERIAL SIDE LEFT", ref list), false));
+                list.Add(new LexerStyle(color, "Material side Left", GetGExpr("G", @"41" + "\t# MATERIAL SIDE LEFT", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.MatSideLeft, true, 0),
                 };
-                list.Add(new LexerStyle(black, "Material side Right", GetGExpr("G", @"42" + "\t# MATERIAL SIDE RIGHT", ref list), false));
+                list.Add(new LexerStyle(color, "Material side Right", GetGExpr("G", @"42" + "\t# MATERIAL SIDE RIGHT", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.MatSideRight, true, 0),
                 };
 
                 // G28.1 and G28 both start with "28"; they are distinguished only by the optional
                 // ".1" part.
-                list.Add(new LexerStyle(black, "Set Home", GetGExpr("G", @"28" + @"\s*" + @"\." + @"\s*" + "1" + "\t# SET HOME", ref list), false));
+                list.Add(new LexerStyle(color, "Set Home", GetGExpr("G", @"28" + @"\s*" + @"\." + @"\s*" + "1" + "\t# SET HOME", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.SetHome, true, 0)};
-                list.Add(new LexerStyle(black, "Goto home", GetGExpr("G", @"28" + "\t# HOME", ref list), false));
+                list.Add(new LexerStyle(color, "Goto home", GetGExpr("G", @"28" + "\t# HOME", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.Home, true, 0)};
 
-                list.Add(new LexerStyle(black, "Goto home by point", GetGExpr("G", @"29" + "\t# HOME", ref list), false));
+                list.Add(new LexerStyle(color, "Goto home by point", GetGExpr("G", @"29" + "\t# HOME", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.HomeByPoint, true, 0)};
 
-                list.Add(new LexerStyle(black, "Set Reference", GetGExpr("G", @"92" + "\t# SET COORDINATES REFERENCE", ref list), false));
+                list.Add(new LexerStyle(color, "Set Reference", GetGExpr("G", @"92" + "\t# SET COORDINATES REFERENCE", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.SetReference, true, 0)};
-                list.Add(new LexerStyle(black, "Reset Reference", GetGExpr("G", @"92" + @"\s*" + @"\." + @"\s*" + "1" + "\t# RESSET COORDINATES REFERENCE", ref list), false));
+                list.Add(new LexerStyle(color, "Reset Reference", GetGExpr("G", @"92" + @"\s*" + @"\." + @"\s*" + "1" + "\t# RESSET COORDINATES REFERENCE", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.ResetReference, true, 0)};
 
-                list.Add(new LexerStyle(black, "Set Offset", GetGExpr("G", @"52" + "\t# SET OFFSET", ref list), false));
+                list.Add(new LexerStyle(color, "Set Offset", GetGExpr("G", @"52" + "\t# SET OFFSET", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.WorkOffset, true, 0)};
 
-                list.Add(new LexerStyle(black, "Machine Datum", GetGExpr("G", @"53" + "\t# MACH DATUM", ref list), false));
+                list.Add(new LexerStyle(color, "Machine Datum", GetGExpr("G", @"53" + "\t# MACH DATUM", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.MachPos, true, 0)};
 
@@ -613,7 +613,7 @@ namespace BeldeNiaLib
                     MachParams.OffSetTables.Add(new OffsetTable(@"G5" + (3 + i).ToString(), false));
                     string sName = @"G5" + (3 + i).ToString() + " Offset";
                     string sRegEx = GetGExpr("G", @"5" + (3 + i).ToString() + "\t# CALL OFFSET", ref list);
-                    list.Add(new LexerStyle(black, sName, sRegEx, false));
+                    list.Add(new LexerStyle(color, sName, sRegEx, false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption(i.ToString(), CommandLink.WorkOffsetFromTable, false, 0)};
                 }
@@ -622,31 +622,31 @@ namespace BeldeNiaLib
                 {
                     if (wparams.IsoType == WizardIsoType.GCODE_EXTENDED || wparams.IsoType == WizardIsoType.GCODE_BMACROS)
                     {
-                        list.Add(new LexerStyle(black, "Scale", GetGExpr("G", @"51" + "\t# SCALE", ref list), false));
+                        list.Add(new LexerStyle(color, "Scale", GetGExpr("G", @"51" + "\t# SCALE", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.Scale, true, 0)};
-                        list.Add(new LexerStyle(black, "Reset Scale", GetGExpr("G", @"50" + "\t# RESET SCALE", ref list), false));
+                        list.Add(new LexerStyle(color, "Reset Scale", GetGExpr("G", @"50" + "\t# RESET SCALE", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.ResetScale, true, 0)};
 
-                        list.Add(new LexerStyle(black, "Rotate", GetGExpr("G", @"68" + "\t# ROTATE", ref list), false));
+                        list.Add(new LexerStyle(color, "Rotate", GetGExpr("G", @"68" + "\t# ROTATE", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.Rotate, true, 0)};
-                        list.Add(new LexerStyle(black, "Reset Rotate", GetGExpr("G", @"69" + "\t# RESET ROTATE", ref list), false));
+                        list.Add(new LexerStyle(color, "Reset Rotate", GetGExpr("G", @"69" + "\t# RESET ROTATE", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.ResetRotate, true, 0)};
 
                         // --> DRILL CYCLES
-                        list.Add(new LexerStyle(black, "Drill Cycle", GetGExpr("G", @"8[1-9]+ " + "\t# DRILL CYCLES 81->89", ref list), false));
+                        list.Add(new LexerStyle(color, "Drill Cycle", GetGExpr("G", @"8[1-9]+ " + "\t# DRILL CYCLES 81->89", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                          new MatchOption("", CommandLink.DrillCycle, true, 0)};
-                        list.Add(new LexerStyle(black, "Drill Cycle Retraction Ini", GetGExpr("G", @"98 " + "\t# DRILL CYCLE RETRACTION TO Z INI", ref list), false));
+                        list.Add(new LexerStyle(color, "Drill Cycle Retraction Ini", GetGExpr("G", @"98 " + "\t# DRILL CYCLE RETRACTION TO Z INI", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                          new MatchOption("", CommandLink.DrillCycleRetractionIni, true, 0)};
-                        list.Add(new LexerStyle(black, "Drill Cycle Retraction R", GetGExpr("G", @"99 " + "\t# DRILL CYCLE RETRACTION TO R", ref list), false));
+                        list.Add(new LexerStyle(color, "Drill Cycle Retraction R", GetGExpr("G", @"99 " + "\t# DRILL CYCLE RETRACTION TO R", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                          new MatchOption("", CommandLink.DrillCycleRetractionR, true, 0)};
-                        list.Add(new LexerStyle(black, "Reset Drill Cycle", GetGExpr("G", @"80 " + "\t# RESET DRILL CYCLE", ref list), false));
+                        list.Add(new LexerStyle(color, "Reset Drill Cycle", GetGExpr("G", @"80 " + "\t# RESET DRILL CYCLE", ref list), false));
                         // G80 cancels the cycle and leaves the machine in rapid mode, so it sets
                         // DrillCycle, DrillCycleReset and Rapid in that order.
                         list.Last().MatchOptions = new List<MatchOption>{
@@ -659,25 +659,25 @@ namespace BeldeNiaLib
                 else
                 {
                     // LATHE CYCLE  
-                    list.Add(new LexerStyle(black, "Lathe finishing cycle", GetGExpr("G", @"70 " + "\t# LATHE FINISHING CYCLE", ref list), false));
+                    list.Add(new LexerStyle(color, "Lathe finishing cycle", GetGExpr("G", @"70 " + "\t# LATHE FINISHING CYCLE", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{ new MatchOption("", CommandLink.LatheCycleFinishing, true, 0) };
 
 
-                    list.Add(new LexerStyle(black, "Lathe roughing cycle", GetGExpr("G", @"71 " + "\t# LATHE ROUGHING CYCLE", ref list), false));
+                    list.Add(new LexerStyle(color, "Lathe roughing cycle", GetGExpr("G", @"71 " + "\t# LATHE ROUGHING CYCLE", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{ new MatchOption("", CommandLink.LatheCycleRoughing, true, 0) };
 
-                    list.Add(new LexerStyle(black, "Lathe facing cycle", GetGExpr("G", @"72 " + "\t# LATHE FACING CYCLE", ref list), false));
+                    list.Add(new LexerStyle(color, "Lathe facing cycle", GetGExpr("G", @"72 " + "\t# LATHE FACING CYCLE", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{ new MatchOption("", CommandLink.LatheCycleFacing, true, 0) };
 
 
                     // LATHE DRILL CYCLES 
-                    list.Add(new LexerStyle(black, "Drill Cycle", GetGExpr("G", @"7[4-8]+ " + "\t# DRILL CYCLES 74->78", ref list), false));
+                    list.Add(new LexerStyle(color, "Drill Cycle", GetGExpr("G", @"7[4-8]+ " + "\t# DRILL CYCLES 74->78", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{ new MatchOption("", CommandLink.LatheCycleDrill, true, 0) };
 
 
                     // Q is only registered for lathes, where it ends the block range that P
                     // starts.
-                    list.Add(new LexerStyle(black, "Q", GetChar("Q", ref list), false));
+                    list.Add(new LexerStyle(color, "Q", GetChar("Q", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption(BlockNumberRegex, CommandLink.LatheCycleEndBlock, true, 0),
                     };
@@ -685,8 +685,8 @@ namespace BeldeNiaLib
                 // BMACROS ADDITIONAL COMMANDS
                 if (wparams.IsoType == WizardIsoType.GCODE_BMACROS)
                 {
-                    black = Color.FromArgb(90, 180, 180);
-                    list.Add(new LexerStyle(black, "Set Variable", ModifiersRegEx
+                    color = Color.FromArgb(90, 180, 180);
+                    list.Add(new LexerStyle(color, "Set Variable", ModifiersRegEx
                     + "\r\n" + @"\#[0-9]+" + "\t# VARIABLE NAME (#XXX)" +
                     "\r\n" + AllowWhiteSpacesRegex +
                     "\r\n" + @"\="
@@ -703,8 +703,8 @@ namespace BeldeNiaLib
                         + "\r\n" + @"[^=]*$" + "\t# MATCH STRING NOT STARTING WITH '='", CommandLink.SetVarExpression, true, 0)
                     };
 
-                    black = Color.FromArgb(255, 0, 0);
-                    list.Add(new LexerStyle(black, "PX#", GetCharVar("X", ref list), false));
+                    color = Color.FromArgb(255, 0, 0);
+                    list.Add(new LexerStyle(color, "PX#", GetCharVar("X", ref list), false));
                     // The hash forms of each letter are checked with NextIsExpression first, so
                     // the value is evaluated as an expression rather than parsed as a number.
                     list.Last().MatchOptions = new List<MatchOption>{
@@ -716,7 +716,7 @@ namespace BeldeNiaLib
                     wparams.MachType == WizardMachType.w5AHH_AB || wparams.MachType == WizardMachType.w5AH_AB ||
                     wparams.MachType == WizardMachType.w5A_AB || wparams.MachType == WizardMachType.w5AHH_AC)
                     {
-                        list.Add(new LexerStyle(black, "A#", GetCharVar("A", ref list), false));
+                        list.Add(new LexerStyle(color, "A#", GetCharVar("A", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption("", CommandLink.NextIsExpression, true, 0),
                             new MatchOption(GetCharVarValue("A", ref list), CommandLink.Rot1, true, 0)
@@ -728,15 +728,15 @@ namespace BeldeNiaLib
                     wparams.MachType == WizardMachType.w5AH_BA || wparams.MachType == WizardMachType.w5AH_CA ||
                     wparams.MachType == WizardMachType.w5A_BA || wparams.MachType == WizardMachType.w5A_CA)
                     {
-                        list.Add(new LexerStyle(black, "A#", GetCharVar("A", ref list), false));
+                        list.Add(new LexerStyle(color, "A#", GetCharVar("A", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption("", CommandLink.NextIsExpression, true, 0),
                             new MatchOption(GetCharVarValue("A", ref list), CommandLink.Rot2, true, 0)
                         };
                     }
 
-                    black = Color.FromArgb(0, 128, 0);
-                    list.Add(new LexerStyle(black, "PY#", GetCharVar("Y", ref list), false));
+                    color = Color.FromArgb(0, 128, 0);
+                    list.Add(new LexerStyle(color, "PY#", GetCharVar("Y", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.NextIsExpression, true, 0),
                         new MatchOption(GetCharVarValue("Y", ref list), CommandLink.AxisY, true, 0)
@@ -746,7 +746,7 @@ namespace BeldeNiaLib
                     wparams.MachType == WizardMachType.w5AHH_BA || wparams.MachType == WizardMachType.w5AH_BA ||
                     wparams.MachType == WizardMachType.w5A_BA || wparams.MachType == WizardMachType.w5AHH_BC)
                     {
-                        list.Add(new LexerStyle(black, "B#", GetCharVar("B", ref list), false));
+                        list.Add(new LexerStyle(color, "B#", GetCharVar("B", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption("", CommandLink.NextIsExpression, true, 0),
                             new MatchOption(GetCharVarValue("B", ref list), CommandLink.Rot1, true, 0)
@@ -758,15 +758,15 @@ namespace BeldeNiaLib
                     wparams.MachType == WizardMachType.w5AH_AB || wparams.MachType == WizardMachType.w5AH_CB ||
                     wparams.MachType == WizardMachType.w5A_AB || wparams.MachType == WizardMachType.w5A_CB)
                     {
-                        list.Add(new LexerStyle(black, "B#", GetCharVar("B", ref list), false));
+                        list.Add(new LexerStyle(color, "B#", GetCharVar("B", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption("", CommandLink.NextIsExpression, true, 0),
                             new MatchOption(GetCharVarValue("B", ref list), CommandLink.Rot2, true, 0)
                         };
                     }
 
-                    black = Color.FromArgb(0, 0, 255);
-                    list.Add(new LexerStyle(black, "PZ#", GetCharVar("Z", ref list), false));
+                    color = Color.FromArgb(0, 0, 255);
+                    list.Add(new LexerStyle(color, "PZ#", GetCharVar("Z", ref list), false));
                     // Z expressions always set both AxisZ and DrillCycleDepth here because this
                     // block only runs for the macro dialect.
                     list.Last().MatchOptions = new List<MatchOption>{
@@ -780,39 +780,39 @@ namespace BeldeNiaLib
                     wparams.MachType == WizardMachType.w5AH_CA || wparams.MachType == WizardMachType.w5AH_CB ||
                     wparams.MachType == WizardMachType.w5A_CA || wparams.MachType == WizardMachType.w5A_CB)
                     {
-                        list.Add(new LexerStyle(black, "C#", GetCharVar("C", ref list), false));
+                        list.Add(new LexerStyle(color, "C#", GetCharVar("C", ref list), false));
                         list.Last().MatchOptions = new List<MatchOption>{
                             new MatchOption("", CommandLink.NextIsExpression, true, 0),
                             new MatchOption(GetCharVarValue("C", ref list), wparams.MachType == WizardMachType.w5AHH_AC || wparams.MachType == WizardMachType.w5AHH_BC ? CommandLink.Rot2 : CommandLink.Rot1, true, 0)
                         };
                     }
 
-                    black = Color.FromArgb(255, 0, 0);
-                    list.Add(new LexerStyle(black, "CX#", GetCharVar("I", ref list), false));
+                    color = Color.FromArgb(255, 0, 0);
+                    list.Add(new LexerStyle(color, "CX#", GetCharVar("I", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.NextIsExpression, true, 0),
                         new MatchOption(GetCharVarValue("I", ref list), CommandLink.ArcCenterX, true, 0),
                         new MatchOption(GetCharVarValue("I", ref list), CommandLink.ScaleX, true, 0)
                     };
 
-                    black = Color.FromArgb(0, 128, 0);
-                    list.Add(new LexerStyle(black, "CY#", GetCharVar("J", ref list), false));
+                    color = Color.FromArgb(0, 128, 0);
+                    list.Add(new LexerStyle(color, "CY#", GetCharVar("J", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.NextIsExpression, true, 0),
                         new MatchOption(GetCharVarValue("J", ref list), CommandLink.ArcCenterY, true, 0),
                         new MatchOption(GetCharVarValue("J", ref list), CommandLink.ScaleY, true, 0)
                     };
 
-                    black = Color.FromArgb(0, 0, 255);
-                    list.Add(new LexerStyle(black, "CZ#", GetCharVar("K", ref list), false));
+                    color = Color.FromArgb(0, 0, 255);
+                    list.Add(new LexerStyle(color, "CZ#", GetCharVar("K", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.NextIsExpression, true, 0),
                         new MatchOption(GetCharVarValue("K", ref list), CommandLink.ArcCenterZ, true, 0),
                         new MatchOption(GetCharVarValue("K", ref list), CommandLink.ScaleZ, true, 0)
                     };
 
-                    black = Color.FromArgb(255, 0, 255);
-                    list.Add(new LexerStyle(black, "R#", GetCharVar("R", ref list), false));
+                    color = Color.FromArgb(255, 0, 255);
+                    list.Add(new LexerStyle(color, "R#", GetCharVar("R", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.NextIsExpression, true, 0),
                         new MatchOption(GetCharVarValue("R", ref list), CommandLink.ArcRadius, true, 0),
@@ -820,27 +820,27 @@ namespace BeldeNiaLib
                         new MatchOption(GetCharVarValue("R", ref list), CommandLink.DrillCycleRetractionValue, true, 0),
                     };
 
-                    list.Add(new LexerStyle(black, "P#", GetCharVar("P", ref list), false));
+                    list.Add(new LexerStyle(color, "P#", GetCharVar("P", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.NextIsExpression, true, 0),
                         new MatchOption(GetCharVarValue("P", ref list), CommandLink.ScaleUniform, true, 0)
                     };
 
-                    list.Add(new LexerStyle(black, "L#", GetCharVar("L", ref list), false));
+                    list.Add(new LexerStyle(color, "L#", GetCharVar("L", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.NextIsExpression, true, 0),
                         new MatchOption(GetCharVarValue("L", ref list), CommandLink.SubRepetitions, true, 0),
                         new MatchOption(GetCharVarValue("L", ref list), CommandLink.DrillCycleRepetitions, true, 0)
                     };
 
-                    black = Color.FromArgb(128, 128, 0);
-                    list.Add(new LexerStyle(black, "F#", GetCharVar("F", ref list), false));
+                    color = Color.FromArgb(128, 128, 0);
+                    list.Add(new LexerStyle(color, "F#", GetCharVar("F", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.NextIsExpression, true, 0),
                         new MatchOption(GetCharVarValue("F", ref list), CommandLink.SetFeedRate, true, 0)
                     };
 
-                    list.Add(new LexerStyle(black, "S#", GetCharVar("S", ref list), false));
+                    list.Add(new LexerStyle(color, "S#", GetCharVar("S", ref list), false));
                     list.Last().MatchOptions = new List<MatchOption>{
                         new MatchOption("", CommandLink.NextIsExpression, true, 0),
                         new MatchOption(GetCharVarValue("S", ref list), CommandLink.SetSpindleSpeed, true, 0)
@@ -849,11 +849,11 @@ namespace BeldeNiaLib
 
                 if (wparams.IsoType == WizardIsoType.GCODE_EXTENDED || wparams.IsoType == WizardIsoType.GCODE_BMACROS)
                 {
-                    black = Color.FromArgb(100, 50, 100);
+                    color = Color.FromArgb(100, 50, 100);
 
                     // M98 calls a subprogram; the subprogram name comes from the P word on the
                     // same line.
-                    list.Add(new LexerStyle(black, "Sub Call", ModifiersRegEx
+                    list.Add(new LexerStyle(color, "Sub Call", ModifiersRegEx
                        + "\r\n" + @"M" + "\t# MISC FUNCTIONS CHAR" +
                         "\r\n" + AllowWhiteSpacesRegex +
                         "\r\n" + @"98", false));
@@ -861,7 +861,7 @@ namespace BeldeNiaLib
                         new MatchOption("", CommandLink.SubCall, true, 0),
                     };
                     // M30, M99 and M2 or M02 all end a subprogram.
-                    list.Add(new LexerStyle(black, "Sub End", ModifiersRegEx
+                    list.Add(new LexerStyle(color, "Sub End", ModifiersRegEx
                         + "\r\n" + @"M" +
                         "\r\n" + AllowWhiteSpacesRegex +
                         "\r\n" + @"((30)|(99)|(0?2))", false));
@@ -869,8 +869,8 @@ namespace BeldeNiaLib
                     new MatchOption("", CommandLink.SubEnd, true, 0),
                     };
 
-                    black = Color.FromArgb(88, 155, 172);
-                    list.Add(new LexerStyle(black, "Sub Start", ModifiersRegEx
+                    color = Color.FromArgb(88, 155, 172);
+                    list.Add(new LexerStyle(color, "Sub Start", ModifiersRegEx
                         + "\r\n" + @"O" +
                         "\r\n" + AllowWhiteSpacesRegex +
                         "\r\n" + @"[0-9]+", false));
@@ -882,7 +882,7 @@ namespace BeldeNiaLib
 
                     if (wparams.IsoType == WizardIsoType.GCODE_BMACROS)
                     {
-                        list.Add(new LexerStyle(black, "GoTo", ModifiersRegEx
+                        list.Add(new LexerStyle(color, "GoTo", ModifiersRegEx
                                 + "\r\n" + @"GOTO" +
                                 "\r\n" + AllowWhiteSpacesRegex +
                                 "\r\n" + @"([0-9]+)", false));
@@ -890,7 +890,7 @@ namespace BeldeNiaLib
                                     new MatchOption(BlockNumberRegex, CommandLink.Goto, true, 0),};
                         // The balancing-group pattern matches the full bracketed condition, so
                         // nested brackets such as IF [#1 GT [#2 + 1]] are kept together.
-                        list.Add(new LexerStyle(black, "If", ModifiersRegEx
+                        list.Add(new LexerStyle(color, "If", ModifiersRegEx
                             + "\r\n" + @"IF" + AllowWhiteSpacesRegex +
                             "\r\n" + @"(\[(?:[^\[\[]|(?<open>\[)|(?<-open>\]))+(?(open)(?!))\])" + "\t #MATCH BALANCED BRACKETS CONDITIONS :" +
                             "\r\n" + AllowWhiteSpacesRegex +
@@ -903,7 +903,7 @@ namespace BeldeNiaLib
                         };
                         // DO and END take a loop label from 1 to 3, which pairs each WHILE with
                         // its END.
-                        list.Add(new LexerStyle(black, "While", ModifiersRegEx
+                        list.Add(new LexerStyle(color, "While", ModifiersRegEx
                             + "\r\n" + @"WHILE" + AllowWhiteSpacesRegex +
                             "\r\n" + @"(\[(?:[^\[\[]|(?<open>\[)|(?<-open>\]))+(?(open)(?!))\])" + "\t #MATCH BALANCED BRACKETS CONDITIONS :" +
                             "\r\n" + AllowWhiteSpacesRegex +
@@ -914,7 +914,7 @@ namespace BeldeNiaLib
                             new MatchOption(@"(\[).+(\])", CommandLink.ControlCondition, true, 0)
                         };
 
-                        list.Add(new LexerStyle(black, "End While", ModifiersRegEx
+                        list.Add(new LexerStyle(color, "End While", ModifiersRegEx
                             + "\r\n" + @"END" + AllowWhiteSpacesRegex +
                             "\r\n" + @"[1-3]", false));
                         list.Last().MatchOptions = new List<MatchOption>{
@@ -922,10 +922,10 @@ namespace BeldeNiaLib
                         };
 
                         // G65 
-                        black = Color.FromArgb(50, 200, 90);
+                        color = Color.FromArgb(50, 200, 90);
                         // The G65 rule consumes the rest of the line, and each letter that follows
                         // is turned into a local macro variable by the GetVarExpr calls below.
-                        list.Add(new LexerStyle(black, "G65", ModifiersRegEx
+                        list.Add(new LexerStyle(color, "G65", ModifiersRegEx
                             + "\r\n" + @"G" +
                             "\r\n" + AllowWhiteSpacesRegex +
                             "\r\n" + @"65" + AllowWhiteSpacesRegex +
@@ -965,16 +965,16 @@ namespace BeldeNiaLib
                     }
                 }
 
-                black = Color.FromArgb(100, 50, 100);
+                color = Color.FromArgb(100, 50, 100);
                 // These catch-alls come last so that every specific M and G code above is matched
                 // first; anything else is only coloured.
-                list.Add(new LexerStyle(black, "Other Misc functions", GetGExpr("M", "[0-9]+", ref list), false));
+                list.Add(new LexerStyle(color, "Other Misc functions", GetGExpr("M", "[0-9]+", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.None, true, 0),
                 };
 
-                black = Color.FromArgb(255, 105, 0);
-                list.Add(new LexerStyle(black, "Other Geometric functions", GetGExpr("G", "[0-9]+", ref list), false));
+                color = Color.FromArgb(255, 105, 0);
+                list.Add(new LexerStyle(color, "Other Geometric functions", GetGExpr("G", "[0-9]+", ref list), false));
                 list.Last().MatchOptions = new List<MatchOption>{
                     new MatchOption("", CommandLink.None, true, 0),
                 };
