@@ -338,8 +338,7 @@ namespace BeldeNiaLib
             // ignores Group tokens, so "[1+2" still evaluates to 3.
             while (TokenStack.Any())
             {
-                Token tok = TokenStack.Pop();
-                yield return tok;
+                yield return TokenStack.Pop();
             }
         }
 
