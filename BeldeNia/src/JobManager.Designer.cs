@@ -77,19 +77,19 @@ namespace BeldeNia
             this.FilterSubButton = new System.Windows.Forms.RibbonButton();
             this.FilterToolButton = new System.Windows.Forms.RibbonButton();
             this.ShowHidePanel = new System.Windows.Forms.RibbonPanel();
-            this.ribbonItemGroup2 = new System.Windows.Forms.RibbonItemGroup();
+            this.ShowHideGroup1 = new System.Windows.Forms.RibbonItemGroup();
             this.ShowMatButton = new System.Windows.Forms.RibbonButton();
             this.ShowAxisButton = new System.Windows.Forms.RibbonButton();
             this.ShowRefButton = new System.Windows.Forms.RibbonButton();
-            this.ribbonItemGroup1 = new System.Windows.Forms.RibbonItemGroup();
+            this.ShowHideGroup2 = new System.Windows.Forms.RibbonItemGroup();
             this.ShowToolButton = new System.Windows.Forms.RibbonButton();
             this.ShowDepthButton = new System.Windows.Forms.RibbonButton();
             this.ShowRapidButton = new System.Windows.Forms.RibbonButton();
             this.PanePanel = new System.Windows.Forms.RibbonPanel();
-            this.ribbonItemGroup4 = new System.Windows.Forms.RibbonItemGroup();
+            this.PaneGroup1 = new System.Windows.Forms.RibbonItemGroup();
             this.TextFormPaneButton = new System.Windows.Forms.RibbonButton();
             this.TreeFormPaneButton = new System.Windows.Forms.RibbonButton();
-            this.ribbonItemGroup6 = new System.Windows.Forms.RibbonItemGroup();
+            this.PaneGroup2 = new System.Windows.Forms.RibbonItemGroup();
             this.MoveFormPaneButton = new System.Windows.Forms.RibbonButton();
             this.ToolsFormPaneButton = new System.Windows.Forms.RibbonButton();
             this.FilesPanel = new System.Windows.Forms.RibbonPanel();
@@ -126,13 +126,13 @@ namespace BeldeNia
             this.JogPanel = new System.Windows.Forms.RibbonPanel();
             this.JogButton = new System.Windows.Forms.RibbonButton();
             this.ribbonSeparator9 = new System.Windows.Forms.RibbonSeparator();
-            this.ribbonItemGroup3 = new System.Windows.Forms.RibbonItemGroup();
+            this.JogPlusGroup = new System.Windows.Forms.RibbonItemGroup();
             this.XP = new System.Windows.Forms.RibbonButton();
             this.YP = new System.Windows.Forms.RibbonButton();
             this.ZP = new System.Windows.Forms.RibbonButton();
             this.ROT_1P = new System.Windows.Forms.RibbonButton();
             this.ROT_2P = new System.Windows.Forms.RibbonButton();
-            this.ribbonItemGroup5 = new System.Windows.Forms.RibbonItemGroup();
+            this.JogMinusGroup = new System.Windows.Forms.RibbonItemGroup();
             this.XM = new System.Windows.Forms.RibbonButton();
             this.YM = new System.Windows.Forms.RibbonButton();
             this.ZM = new System.Windows.Forms.RibbonButton();
@@ -661,18 +661,18 @@ namespace BeldeNia
             // 
             this.ShowHidePanel.ButtonMoreEnabled = false;
             this.ShowHidePanel.ButtonMoreVisible = false;
-            this.ShowHidePanel.Items.Add(this.ribbonItemGroup2);
-            this.ShowHidePanel.Items.Add(this.ribbonItemGroup1);
+            this.ShowHidePanel.Items.Add(this.ShowHideGroup1);
+            this.ShowHidePanel.Items.Add(this.ShowHideGroup2);
             this.ShowHidePanel.Name = "ShowHidePanel";
             this.ShowHidePanel.Text = "Show/Hide";
             // 
-            // ribbonItemGroup2
+            // ShowHideGroup1
             // 
-            this.ribbonItemGroup2.Items.Add(this.ShowMatButton);
-            this.ribbonItemGroup2.Items.Add(this.ShowAxisButton);
-            this.ribbonItemGroup2.Items.Add(this.ShowRefButton);
-            this.ribbonItemGroup2.Name = "ribbonItemGroup2";
-            this.ribbonItemGroup2.Text = "Show/Hide";
+            this.ShowHideGroup1.Items.Add(this.ShowMatButton);
+            this.ShowHideGroup1.Items.Add(this.ShowAxisButton);
+            this.ShowHideGroup1.Items.Add(this.ShowRefButton);
+            this.ShowHideGroup1.Name = "ShowHideGroup1";
+            this.ShowHideGroup1.Text = "Show/Hide";
             // 
             // ShowMatButton
             // 
@@ -701,13 +701,13 @@ namespace BeldeNia
             this.ShowRefButton.SmallImage = ((System.Drawing.Image)(resources.GetObject("ShowRefButton.SmallImage")));
             this.ShowRefButton.Text = "Reference";
             // 
-            // ribbonItemGroup1
+            // ShowHideGroup2
             // 
-            this.ribbonItemGroup1.Items.Add(this.ShowToolButton);
-            this.ribbonItemGroup1.Items.Add(this.ShowDepthButton);
-            this.ribbonItemGroup1.Items.Add(this.ShowRapidButton);
-            this.ribbonItemGroup1.Name = "ribbonItemGroup1";
-            this.ribbonItemGroup1.Text = "ribbonItemGroup1";
+            this.ShowHideGroup2.Items.Add(this.ShowToolButton);
+            this.ShowHideGroup2.Items.Add(this.ShowDepthButton);
+            this.ShowHideGroup2.Items.Add(this.ShowRapidButton);
+            this.ShowHideGroup2.Name = "ShowHideGroup2";
+            this.ShowHideGroup2.Text = "ribbonItemGroup1";
             // 
             // ShowToolButton
             // 
@@ -741,17 +741,17 @@ namespace BeldeNia
             // 
             this.PanePanel.ButtonMoreEnabled = false;
             this.PanePanel.ButtonMoreVisible = false;
-            this.PanePanel.Items.Add(this.ribbonItemGroup4);
-            this.PanePanel.Items.Add(this.ribbonItemGroup6);
+            this.PanePanel.Items.Add(this.PaneGroup1);
+            this.PanePanel.Items.Add(this.PaneGroup2);
             this.PanePanel.Name = "PanePanel";
             this.PanePanel.Text = "Panes";
             // 
-            // ribbonItemGroup4
+            // PaneGroup1
             // 
-            this.ribbonItemGroup4.Items.Add(this.TextFormPaneButton);
-            this.ribbonItemGroup4.Items.Add(this.TreeFormPaneButton);
-            this.ribbonItemGroup4.Name = "ribbonItemGroup4";
-            this.ribbonItemGroup4.Text = "ribbonItemGroup4";
+            this.PaneGroup1.Items.Add(this.TextFormPaneButton);
+            this.PaneGroup1.Items.Add(this.TreeFormPaneButton);
+            this.PaneGroup1.Name = "PaneGroup1";
+            this.PaneGroup1.Text = "ribbonItemGroup4";
             // 
             // TextFormPaneButton
             // 
@@ -771,12 +771,12 @@ namespace BeldeNia
             this.TreeFormPaneButton.SmallImage = ((System.Drawing.Image)(resources.GetObject("TreeFormPaneButton.SmallImage")));
             this.TreeFormPaneButton.Text = "Tree";
             // 
-            // ribbonItemGroup6
+            // PaneGroup2
             // 
-            this.ribbonItemGroup6.Items.Add(this.MoveFormPaneButton);
-            this.ribbonItemGroup6.Items.Add(this.ToolsFormPaneButton);
-            this.ribbonItemGroup6.Name = "ribbonItemGroup6";
-            this.ribbonItemGroup6.Text = "ribbonItemGroup6";
+            this.PaneGroup2.Items.Add(this.MoveFormPaneButton);
+            this.PaneGroup2.Items.Add(this.ToolsFormPaneButton);
+            this.PaneGroup2.Name = "PaneGroup2";
+            this.PaneGroup2.Text = "ribbonItemGroup6";
             // 
             // MoveFormPaneButton
             // 
@@ -1060,8 +1060,8 @@ namespace BeldeNia
             this.JogPanel.ButtonMoreVisible = false;
             this.JogPanel.Items.Add(this.JogButton);
             this.JogPanel.Items.Add(this.ribbonSeparator9);
-            this.JogPanel.Items.Add(this.ribbonItemGroup3);
-            this.JogPanel.Items.Add(this.ribbonItemGroup5);
+            this.JogPanel.Items.Add(this.JogPlusGroup);
+            this.JogPanel.Items.Add(this.JogMinusGroup);
             this.JogPanel.Items.Add(this.ribbonSeparator11);
             this.JogPanel.Items.Add(this.JogOptionsButton);
             this.JogPanel.Name = "JogPanel";
@@ -1079,15 +1079,15 @@ namespace BeldeNia
             // 
             this.ribbonSeparator9.Name = "ribbonSeparator9";
             // 
-            // ribbonItemGroup3
+            // JogPlusGroup
             // 
-            this.ribbonItemGroup3.Items.Add(this.XP);
-            this.ribbonItemGroup3.Items.Add(this.YP);
-            this.ribbonItemGroup3.Items.Add(this.ZP);
-            this.ribbonItemGroup3.Items.Add(this.ROT_1P);
-            this.ribbonItemGroup3.Items.Add(this.ROT_2P);
-            this.ribbonItemGroup3.Name = "ribbonItemGroup3";
-            this.ribbonItemGroup3.Text = "ribbonItemGroup3";
+            this.JogPlusGroup.Items.Add(this.XP);
+            this.JogPlusGroup.Items.Add(this.YP);
+            this.JogPlusGroup.Items.Add(this.ZP);
+            this.JogPlusGroup.Items.Add(this.ROT_1P);
+            this.JogPlusGroup.Items.Add(this.ROT_2P);
+            this.JogPlusGroup.Name = "JogPlusGroup";
+            this.JogPlusGroup.Text = "ribbonItemGroup3";
             // 
             // XP
             // 
@@ -1134,15 +1134,15 @@ namespace BeldeNia
             this.ROT_2P.SmallImage = ((System.Drawing.Image)(resources.GetObject("ROT_2P.SmallImage")));
             this.ROT_2P.Text = "ribbonButton5";
             // 
-            // ribbonItemGroup5
+            // JogMinusGroup
             // 
-            this.ribbonItemGroup5.Items.Add(this.XM);
-            this.ribbonItemGroup5.Items.Add(this.YM);
-            this.ribbonItemGroup5.Items.Add(this.ZM);
-            this.ribbonItemGroup5.Items.Add(this.ROT_1M);
-            this.ribbonItemGroup5.Items.Add(this.ROT_2M);
-            this.ribbonItemGroup5.Name = "ribbonItemGroup5";
-            this.ribbonItemGroup5.Text = "ribbonItemGroup5";
+            this.JogMinusGroup.Items.Add(this.XM);
+            this.JogMinusGroup.Items.Add(this.YM);
+            this.JogMinusGroup.Items.Add(this.ZM);
+            this.JogMinusGroup.Items.Add(this.ROT_1M);
+            this.JogMinusGroup.Items.Add(this.ROT_2M);
+            this.JogMinusGroup.Name = "JogMinusGroup";
+            this.JogMinusGroup.Text = "ribbonItemGroup5";
             // 
             // XM
             // 
@@ -1287,11 +1287,11 @@ namespace BeldeNia
         private RibbonButton ShowMatButton;
         private RibbonButton ShowAxisButton;
         private RibbonButton ShowRefButton;
-        private RibbonItemGroup ribbonItemGroup1;
+        private RibbonItemGroup ShowHideGroup2;
         private RibbonButton ShowToolButton;
         private RibbonButton ShowDepthButton;
         private RibbonButton ShowRapidButton;
-        private RibbonItemGroup ribbonItemGroup2;
+        private RibbonItemGroup ShowHideGroup1;
         private RibbonButton MultiFileButton;
         private RibbonButton ActiveOnlyButton;
         private RibbonTab ToolsTab;
@@ -1324,10 +1324,10 @@ namespace BeldeNia
         private RibbonPanel OptionsPanel;
         private RibbonButton OptionsButton;
         private RibbonButton FollowButton;
-        private RibbonItemGroup ribbonItemGroup4;
+        private RibbonItemGroup PaneGroup1;
         private RibbonButton TextFormPaneButton;
         private RibbonButton TreeFormPaneButton;
-        private RibbonItemGroup ribbonItemGroup6;
+        private RibbonItemGroup PaneGroup2;
         private RibbonButton MoveFormPaneButton;
         private RibbonButton ToolsFormPaneButton;
         private RibbonPanel PanePanel;
@@ -1341,13 +1341,13 @@ namespace BeldeNia
         private RibbonPanel JogPanel;
         private RibbonButton JogButton;
         private RibbonSeparator ribbonSeparator9;
-        private RibbonItemGroup ribbonItemGroup3;
+        private RibbonItemGroup JogPlusGroup;
         private RibbonButton XP;
         private RibbonButton YP;
         private RibbonButton ZP;
         private RibbonButton ROT_1P;
         private RibbonButton ROT_2P;
-        private RibbonItemGroup ribbonItemGroup5;
+        private RibbonItemGroup JogMinusGroup;
         private RibbonButton XM;
         private RibbonButton YM;
         private RibbonButton ZM;
