@@ -100,7 +100,7 @@ namespace BeldeNia
             else if (m.Msg == NativeMethods.WM_COPYDATA)
             {
                 var cds = Marshal.PtrToStructure<NativeMethods.COPYDATASTRUCT>(m.LParam);
-                LoadFile(new List<string> { Marshal.PtrToStringAnsi((IntPtr)cds.lpData, cds.cbData) });
+                LoadFile(new List<string> { Marshal.PtrToStringAnsi(cds.lpData, cds.cbData) });
             }
             base.WndProc(ref m);
         }
