@@ -69,7 +69,7 @@ namespace BeldeNia
         /// goes to the next shown move past the end of each move and stops at the last one.
         /// Nothing moves while paused, nor on a tick that was already queued when the timer stopped.
         /// </summary>
-        private void MainCollectScroll(double minutes)
+        private void ScrollerAdvance(double minutes)
         {
             if (Scroller.Paused || !Scroller.ScrollTimer.Enabled || !CurrentJob.MoveList.Any()) return;
             double total = CurrentJob.MoveList.Sum(m => m.Time);

@@ -780,7 +780,7 @@ namespace BeldeNia
         {
             // The timer interval in ms divided by 60000 gives minutes, scaled by ScrollRatio; for
             // example 50 ms at ratio 1 gives about 0.00083.
-            MainCollectScroll((Scroller.ScrollTimer.Interval / 60000.0) * Scroller.ScrollRatio);
+            ScrollerAdvance((Scroller.ScrollTimer.Interval / 60000.0) * Scroller.ScrollRatio);
         }
 
         #endregion
