@@ -511,7 +511,7 @@ namespace BeldeNia
                     Scroller.CurrentMoveStart += JobList[i].MoveList.Count;
                 }
             }
-            bool jobfound = false;
+            bool movefound = false;
             for (int i = 0; i < ViewForm.ObjCollection.MoveObjList.Count; i++)
             {
                 if (ViewForm.ObjCollection.MoveObjList[i].MoveGuid == ViewForm.ObjCollection.SelectedMoveGuid)
@@ -528,12 +528,12 @@ namespace BeldeNia
                     {
                         Scroller.CurrentMoveProgress = CurrentMove.c1;
                     }
-                    jobfound = true;
+                    movefound = true;
                     break;
                 }
             }
             // When no drawn move matches the selection, the index goes back to the first move.
-            if (!jobfound) { Scroller.CurrentMoveId = 0; }
+            if (!movefound) { Scroller.CurrentMoveId = 0; }
         }
 
         /// <summary>
