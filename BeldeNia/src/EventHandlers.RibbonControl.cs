@@ -719,7 +719,7 @@ namespace BeldeNia
                     {
                         auxList = FAO.PolygonizeFiveAxis(auxList, CurrentMachine.MachParams.Rot, CurrentMachine.MachParams.Ori);
                     }
-                    foreach (Move munchkin in auxList) { aux.Add(munchkin.Clone()); }
+                    foreach (Move segment in auxList) { aux.Add(segment.Clone()); }
                 }
                 // The filter is passed as text: "TOOL", "SUB", or an empty string for no filter.
                 string auxFilter = "";
