@@ -136,10 +136,9 @@ namespace BeldeNia
                 wizard.Text = this.MainOpts.LanguageOptions.StrKeys[Language.LanguageOptions.StrKey.MACH_ADD];
                 wizard.ApplyButton.Click += (ss, sea) =>
                 {
-                    Machine.WizardParams wParams = wizard.wParams;
                     // The new machine is appended, so every existing machine index, and every
                     // job's MachineId, stays valid.
-                    this.MachineList.Add(new Machine(wParams));
+                    this.MachineList.Add(new Machine(wizard.wParams));
                     // Rebuild the drop-down so it gains an entry for the new machine. Entry
                     // positions must keep matching MachineList indices.
                     InitializeMachineList();
