@@ -40,11 +40,9 @@ namespace BeldeNia
                 Process current = Process.GetCurrentProcess();
                 Process running = Array.Find(Process.GetProcessesByName(current.ProcessName), p => p.Id != current.Id && p.MainWindowHandle != IntPtr.Zero);
                 IntPtr hwnd = running?.MainWindowHandle ?? IntPtr.Zero;
-                uint WM_COPYDATA = 0x004A;
-                uint WM_NOTIFY_INSTANCE = 0x004B;
 
                 // send msg to running instance
-                NativeMethods.SendMessage(hwnd, WM_NOTIFY_INSTANCE, IntPtr.Zero, ref cds);
+                NativeMethods.SendMessage(hwnd, NativeMethods.WM_SHOWME, IntPtr.Zero, ref cds);
 
                 // send command line strings
                 string custMsg = "";
@@ -59,7 +57,7 @@ namespace BeldeNia
                         // cbData is the character count, so "a.nc" sends 4 bytes and leaves out
                         // the terminating zero.
                         cds.cbData = custMsg.Length;
-                        NativeMethods.SendMessage(hwnd, WM_COPYDATA, IntPtr.Zero, ref cds);
+                        NativeMethods.SendMessage(hwnd, NativeMethods.WM_COPYDATA, IntPtr.Zero, ref cds);
                         Marshal.FreeHGlobal(cds.lpData);
                     }
                 }
