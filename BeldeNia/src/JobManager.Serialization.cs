@@ -179,12 +179,12 @@ namespace BeldeNia
 
         private void SerializeMachine(string MachineFile, Machine mach)
         {
-            List<Tool> templist = new List<Tool>();
+            List<Tool> keptTools = new List<Tool>();
             foreach (Tool tool in mach.MachParams.ToolDataBase)
             {
-                if (!tool.Temp) { templist.Add(tool); }
+                if (!tool.Temp) { keptTools.Add(tool); }
             }
-            mach.MachParams.ToolDataBase = templist;
+            mach.MachParams.ToolDataBase = keptTools;
 
             try
             {
