@@ -511,7 +511,7 @@ namespace BeldeNia
                     Scroller.CurrentMoveStart += JobList[i].MoveList.Count;
                 }
             }
-            bool jobfound = false;
+            bool movefound = false;
             for (int i = 0; i < ViewForm.ObjCollection.MoveObjList.Count; i++)
             {
                 if (ViewForm.ObjCollection.MoveObjList[i].MoveGuid == ViewForm.ObjCollection.SelectedMoveGuid)
@@ -528,12 +528,12 @@ namespace BeldeNia
                     {
                         Scroller.CurrentMoveProgress = CurrentMove.c1;
                     }
-                    jobfound = true;
+                    movefound = true;
                     break;
                 }
             }
             // When no drawn move matches the selection, the index goes back to the first move.
-            if (!jobfound) { Scroller.CurrentMoveId = 0; }
+            if (!movefound) { Scroller.CurrentMoveId = 0; }
         }
 
         /// <summary>
@@ -780,9 +780,7 @@ namespace BeldeNia
         {
             // The timer interval in ms divided by 60000 gives minutes, scaled by ScrollRatio; for
             // example 50 ms at ratio 1 gives about 0.00083.
-            double ms = (Scroller.ScrollTimer.Interval / 60000.0) * Scroller.ScrollRatio;
-
-            MainCollectScroll(ms);
+            ScrollerAdvance((Scroller.ScrollTimer.Interval / 60000.0) * Scroller.ScrollRatio);
         }
 
         #endregion
