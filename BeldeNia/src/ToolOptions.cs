@@ -49,13 +49,13 @@ namespace BeldeNia {
             CustomTreeViewExtensions.SetTreeViewTheme(Tree.Handle);
 
             AddButton.Text = string.Empty;
-            AddButton.Image = (Image)Misc.BmpFromVectorFromFont(16, ((char)0xE94B).ToString(),Color.Black);
+            AddButton.Image = Misc.BmpFromVectorFromFont(16, ((char)0xE94B).ToString(),Color.Black);
 
             RemoveButton.Text = string.Empty;
-            RemoveButton.Image = (Image)Misc.BmpFromVectorFromFont(16, ((char)0xE94A).ToString(), Color.Black);
+            RemoveButton.Image = Misc.BmpFromVectorFromFont(16, ((char)0xE94A).ToString(), Color.Black);
 
             SetDefButton.Text = string.Empty;
-            SetDefButton.Image = (Image)Misc.BmpFromVectorFromFont(16, ((char)0xE967).ToString(), Color.Black);
+            SetDefButton.Image = Misc.BmpFromVectorFromFont(16, ((char)0xE967).ToString(), Color.Black);
 
             SaveButton.Text = LanguageOptions.StrKeys[LanguageOptions.StrKey.SAVE];
             DiscardButton.Text = LanguageOptions.StrKeys[LanguageOptions.StrKey.DISCARD];
@@ -656,7 +656,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "L", flat.L, CustomProperty.Type.PDBL));
                         // The icon is drawn at 1.5 times the box width and centered by the box's
                         // CenterImage mode, so its edges are cropped.
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5*ToolImgBox.Width),((char)0xE95E).ToString(),"",Color.Black,Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5*ToolImgBox.Width),((char)0xE95E).ToString(),"",Color.Black,Color.Black);
                     }
                     break;
                     case Tool.ToolType.BULL_MILL:
@@ -666,7 +666,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", bull.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", bull.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "R", bull.R, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE95F).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE95F).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.BALL_MILL:
@@ -675,7 +675,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tL0", ball.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tD", ball.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "L", ball.L, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE964).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE964).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.TAPER_MILL:
@@ -685,7 +685,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", taper.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", taper.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "α", taper.Alpha, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE963).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE963).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.TAPER_FLAT_MILL:
@@ -696,7 +696,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\td", taperflat.d, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", taperflat.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "α", taperflat.Alpha, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE962).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE962).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.TAPER_BALL_MILL:
@@ -707,7 +707,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tR", taperball.R, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", taperball.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "α", taperball.Alpha, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE961).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE961).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.SLOT_MILL:
@@ -717,7 +717,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", slot.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tD0", slot.D0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "L", slot.L, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE960).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE960).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.BEAM:
@@ -726,7 +726,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tL0", beam.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tD0", beam.D0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "L", beam.L, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE965).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE965).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.STL:
@@ -736,7 +736,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", stl.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", stl.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], strs[LanguageOptions.StrKey.FILE_TAB], stl.StlPath, CustomProperty.Type.FILE));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE955).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE955).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                 }
