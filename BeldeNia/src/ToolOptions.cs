@@ -99,7 +99,7 @@ namespace BeldeNia {
                     // properties: 0 name, 1 type, 2 color, 3 mode, 4 number, 5 axis, 6 rotation, 7
                     // feed, 8 spindle, and geometry from 9. Adding, removing or reordering a
                     // property there shifts every index read here.
-                    CurrentTool.Type = (Tool.ToolType)customClass[0 + 1].PropertyValue;
+                    CurrentTool.Type = (Tool.ToolType)customClass[1].PropertyValue;
                     // A type change replaces the tool with a new instance of the matching
                     // subclass, so its geometry starts from that subclass's defaults. Only name,
                     // number and color carry over. For EMPTY the clone is kept with only its Type
@@ -446,7 +446,6 @@ namespace BeldeNia {
                 NativeMethods.Scroll(Tree);
                 Point  point = Tree.PointToClient(new Point(ea.X, ea.Y));
                 TreeNode nod = Tree.GetNodeAt(point);
-                TreeNode drag = (TreeNode)ea.Data.GetData(typeof(TreeNode));
                 if (nod != null) {
                     if (nod.Level == 1) {
                         if (nod.Parent.Index == 0) {
@@ -602,7 +601,6 @@ namespace BeldeNia {
             Tree.Nodes[1].Text = LanguageOptions.StrKeys[LanguageOptions.StrKey.TOOL_MACH_DBT];
             foreach (var tool in ToolDbt) {
                 TreeNode nod = new TreeNode();
-                nod = new TreeNode();
                 nod.Name = tool.Key;
                 nod.Text = tool.Value.ToolName;
                 if (tool.Value.ToolNb > -1) {
