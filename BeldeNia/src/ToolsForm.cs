@@ -80,7 +80,6 @@ namespace BeldeNia
                 NativeMethods.Scroll(Tree);
                 Point p = Tree.PointToClient(new Point(ea.X, ea.Y));
                 TreeNode n = Tree.GetNodeAt(p);
-                TreeNode d = (TreeNode)ea.Data.GetData(typeof(TreeNode));
 
                 if (n != null)
                 {
@@ -260,7 +259,6 @@ namespace BeldeNia
 
             foreach (KeyValuePair<string, Tool> kp in ToolDbt)
             {
-                t = new TreeNode();
                 t = new TreeNode();
                 t.Name = kp.Key;
                 t.Text = kp.Value.ToolName;
