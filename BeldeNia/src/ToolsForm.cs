@@ -112,34 +112,34 @@ namespace BeldeNia
                             // to does nothing.
                             if (n.Name != d.Name)
                             {
-                                string name1 = d.Name;
-                                string name2 = n.Name;
+                                string libraryKey = d.Name;
+                                string programKey = n.Name;
 
                                 // The program tool takes the library tool's name. A program tool
                                 // that was linked to the dragged library tool goes back to its
                                 // plain "T" + number name.
-                                ToolList[name2].ToolName = ToolDbt[name1].ToolName;
-                                if (ToolList.ContainsKey(name1))
+                                ToolList[programKey].ToolName = ToolDbt[libraryKey].ToolName;
+                                if (ToolList.ContainsKey(libraryKey))
                                 {
-                                    ToolList[name1].ToolName = "T" + ToolList[name1].ToolNb.ToString();
+                                    ToolList[libraryKey].ToolName = "T" + ToolList[libraryKey].ToolNb.ToString();
                                 }
 
                                 // Any other library tool holding the target's number loses it, so
                                 // no two library tools share a number.
                                 foreach (KeyValuePair<string, Tool> i in ToolDbt)
                                 {
-                                    if (i.Value.ToolNb == ToolList[name2].ToolNb)
+                                    if (i.Value.ToolNb == ToolList[programKey].ToolNb)
                                     {
                                         i.Value.ToolNb = -1;
                                     }
                                 }
 
-                                Tool t = ToolDbt[name1];
-                                t.ToolNb = ToolList[name2].ToolNb;
+                                Tool t = ToolDbt[libraryKey];
+                                t.ToolNb = ToolList[programKey].ToolNb;
                                 // The library tool is re-keyed under a new GUID, which breaks the
                                 // old key link. PopulateTree then links program tools to library
                                 // tools again by matching names.
-                                ToolDbt.Remove(name1);
+                                ToolDbt.Remove(libraryKey);
                                 ToolDbt.Add(Guid.NewGuid().ToString(), t);
 
                                 PopulateTree();
