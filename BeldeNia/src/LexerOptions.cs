@@ -311,7 +311,7 @@ namespace BeldeNia
                             // that image recolors the whole group.
                             int imindex = this.Tree.Nodes[tvindex].ImageIndex;
                             this.SelectedLexerStyle.Color = cd.Color;
-                            this.Tree.ImageList.Images[imindex] = (Image)Misc.DrawColorSquare(cd.Color, Misc.FormIconsSize);
+                            this.Tree.ImageList.Images[imindex] = Misc.DrawColorSquare(cd.Color, Misc.FormIconsSize);
                             this.ColorButton.BackColor = cd.Color;
                             this.Tree.Refresh();
                         }
