@@ -49,13 +49,13 @@ namespace BeldeNia {
             CustomTreeViewExtensions.SetTreeViewTheme(Tree.Handle);
 
             AddButton.Text = string.Empty;
-            AddButton.Image = (Image)Misc.BmpFromVectorFromFont(16, ((char)0xE94B).ToString(),Color.Black);
+            AddButton.Image = Misc.BmpFromVectorFromFont(16, ((char)0xE94B).ToString(),Color.Black);
 
             RemoveButton.Text = string.Empty;
-            RemoveButton.Image = (Image)Misc.BmpFromVectorFromFont(16, ((char)0xE94A).ToString(), Color.Black);
+            RemoveButton.Image = Misc.BmpFromVectorFromFont(16, ((char)0xE94A).ToString(), Color.Black);
 
             SetDefButton.Text = string.Empty;
-            SetDefButton.Image = (Image)Misc.BmpFromVectorFromFont(16, ((char)0xE967).ToString(), Color.Black);
+            SetDefButton.Image = Misc.BmpFromVectorFromFont(16, ((char)0xE967).ToString(), Color.Black);
 
             SaveButton.Text = LanguageOptions.StrKeys[LanguageOptions.StrKey.SAVE];
             DiscardButton.Text = LanguageOptions.StrKeys[LanguageOptions.StrKey.DISCARD];
@@ -99,7 +99,7 @@ namespace BeldeNia {
                     // properties: 0 name, 1 type, 2 color, 3 mode, 4 number, 5 axis, 6 rotation, 7
                     // feed, 8 spindle, and geometry from 9. Adding, removing or reordering a
                     // property there shifts every index read here.
-                    CurrentTool.Type = (Tool.ToolType)customClass[0 + 1].PropertyValue;
+                    CurrentTool.Type = (Tool.ToolType)customClass[1].PropertyValue;
                     // A type change replaces the tool with a new instance of the matching
                     // subclass, so its geometry starts from that subclass's defaults. Only name,
                     // number and color carry over. For EMPTY the clone is kept with only its Type
@@ -446,7 +446,6 @@ namespace BeldeNia {
                 NativeMethods.Scroll(Tree);
                 Point  point = Tree.PointToClient(new Point(ea.X, ea.Y));
                 TreeNode nod = Tree.GetNodeAt(point);
-                TreeNode drag = (TreeNode)ea.Data.GetData(typeof(TreeNode));
                 if (nod != null) {
                     if (nod.Level == 1) {
                         if (nod.Parent.Index == 0) {
@@ -602,7 +601,6 @@ namespace BeldeNia {
             Tree.Nodes[1].Text = LanguageOptions.StrKeys[LanguageOptions.StrKey.TOOL_MACH_DBT];
             foreach (var tool in ToolDbt) {
                 TreeNode nod = new TreeNode();
-                nod = new TreeNode();
                 nod.Name = tool.Key;
                 nod.Text = tool.Value.ToolName;
                 if (tool.Value.ToolNb > -1) {
@@ -656,7 +654,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "L", flat.L, CustomProperty.Type.PDBL));
                         // The icon is drawn at 1.5 times the box width and centered by the box's
                         // CenterImage mode, so its edges are cropped.
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5*ToolImgBox.Width),((char)0xE95E).ToString(),"",Color.Black,Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5*ToolImgBox.Width),((char)0xE95E).ToString(),"",Color.Black,Color.Black);
                     }
                     break;
                     case Tool.ToolType.BULL_MILL:
@@ -666,7 +664,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", bull.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", bull.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "R", bull.R, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE95F).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE95F).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.BALL_MILL:
@@ -675,7 +673,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tL0", ball.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tD", ball.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "L", ball.L, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE964).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE964).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.TAPER_MILL:
@@ -685,7 +683,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", taper.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", taper.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "α", taper.Alpha, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE963).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE963).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.TAPER_FLAT_MILL:
@@ -696,7 +694,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\td", taperflat.d, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", taperflat.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "α", taperflat.Alpha, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE962).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE962).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.TAPER_BALL_MILL:
@@ -707,7 +705,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tR", taperball.R, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", taperball.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "α", taperball.Alpha, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE961).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE961).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.SLOT_MILL:
@@ -717,7 +715,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", slot.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tD0", slot.D0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "L", slot.L, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE960).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE960).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.BEAM:
@@ -726,7 +724,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tL0", beam.L0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tD0", beam.D0, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "L", beam.L, CustomProperty.Type.PDBL));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE965).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE965).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                     case Tool.ToolType.STL:
@@ -736,7 +734,7 @@ namespace BeldeNia {
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\t\tD", stl.D, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], "\tL", stl.L, CustomProperty.Type.PDBL));
                         customClass.Add(new CustomProperty(strs[LanguageOptions.StrKey.TOOL_GEO_PARAMS], strs[LanguageOptions.StrKey.FILE_TAB], stl.StlPath, CustomProperty.Type.FILE));
-                        ToolImgBox.Image = Misc.DrawStylingIcon((int)((double)1.5 * ToolImgBox.Width), ((char)0xE955).ToString(), "", Color.Black, Color.Black);
+                        ToolImgBox.Image = Misc.DrawStylingIcon((int)(1.5 * ToolImgBox.Width), ((char)0xE955).ToString(), "", Color.Black, Color.Black);
                     }
                     break;
                 }

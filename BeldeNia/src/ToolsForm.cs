@@ -80,7 +80,6 @@ namespace BeldeNia
                 NativeMethods.Scroll(Tree);
                 Point p = Tree.PointToClient(new Point(ea.X, ea.Y));
                 TreeNode n = Tree.GetNodeAt(p);
-                TreeNode d = (TreeNode)ea.Data.GetData(typeof(TreeNode));
 
                 if (n != null)
                 {
@@ -113,34 +112,34 @@ namespace BeldeNia
                             // to does nothing.
                             if (n.Name != d.Name)
                             {
-                                string name1 = d.Name;
-                                string name2 = n.Name;
+                                string libraryKey = d.Name;
+                                string programKey = n.Name;
 
                                 // The program tool takes the library tool's name. A program tool
                                 // that was linked to the dragged library tool goes back to its
                                 // plain "T" + number name.
-                                ToolList[name2].ToolName = ToolDbt[name1].ToolName;
-                                if (ToolList.ContainsKey(name1))
+                                ToolList[programKey].ToolName = ToolDbt[libraryKey].ToolName;
+                                if (ToolList.ContainsKey(libraryKey))
                                 {
-                                    ToolList[name1].ToolName = "T" + ToolList[name1].ToolNb.ToString();
+                                    ToolList[libraryKey].ToolName = "T" + ToolList[libraryKey].ToolNb.ToString();
                                 }
 
                                 // Any other library tool holding the target's number loses it, so
                                 // no two library tools share a number.
                                 foreach (KeyValuePair<string, Tool> i in ToolDbt)
                                 {
-                                    if (i.Value.ToolNb == ToolList[name2].ToolNb)
+                                    if (i.Value.ToolNb == ToolList[programKey].ToolNb)
                                     {
                                         i.Value.ToolNb = -1;
                                     }
                                 }
 
-                                Tool t = ToolDbt[name1];
-                                t.ToolNb = ToolList[name2].ToolNb;
+                                Tool t = ToolDbt[libraryKey];
+                                t.ToolNb = ToolList[programKey].ToolNb;
                                 // The library tool is re-keyed under a new GUID, which breaks the
                                 // old key link. PopulateTree then links program tools to library
                                 // tools again by matching names.
-                                ToolDbt.Remove(name1);
+                                ToolDbt.Remove(libraryKey);
                                 ToolDbt.Add(Guid.NewGuid().ToString(), t);
 
                                 PopulateTree();
@@ -260,7 +259,6 @@ namespace BeldeNia
 
             foreach (KeyValuePair<string, Tool> kp in ToolDbt)
             {
-                t = new TreeNode();
                 t = new TreeNode();
                 t.Name = kp.Key;
                 t.Text = kp.Value.ToolName;
