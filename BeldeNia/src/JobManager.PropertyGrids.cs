@@ -28,7 +28,7 @@ namespace BeldeNia
 
             bool readOnly = false;
             
-            // Machine options are read-only whenever a machining mode other than None is set.
+            // Machine options are read-only whenever a machining mode other than Standard is set.
             if (CurrentMachine.MachParams.Mode != MachiningMode.Standard)
             {
                 readOnly = true;

@@ -159,7 +159,7 @@ namespace BeldeNia
 
                             //Check if is 5-Axis mode
                             bool is5ax = false;
-                            // Every mode except NONE and THREEDBEVEL is drawn as five-axis, so its
+                            // Every mode except Standard and ThreeDBevel is drawn as five-axis, so its
                             // moves are split using the machine rotation and origin.
                             if (mov.Mode != BeldeNiaLib.FAO.MachiningMode.Standard && mov.Mode != BeldeNiaLib.FAO.MachiningMode.ThreeDBevel)
                             {

@@ -102,7 +102,7 @@ namespace BeldeNia {
                     CurrentTool.Type = (Tool.ToolType)customClass[1].PropertyValue;
                     // A type change replaces the tool with a new instance of the matching
                     // subclass, so its geometry starts from that subclass's defaults. Only name,
-                    // number and color carry over. For EMPTY the clone is kept with only its Type
+                    // number and color carry over. For NONE the clone is kept with only its Type
                     // changed.
                     if (CurrentTool.Type != ToolDbt[CurrentToolId].Type) {
                         switch (CurrentTool.Type) {
